@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ShineWaterController : MonoBehaviour
+{
+    void OnEnable()
+    {
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            transform.GetChild(i).GetComponent<Animator>().Play("Shine", 0, Random.Range(0.2f, 1f));
+            transform.GetChild(i).GetComponent<Animator>().speed = Random.Range(0.2f, 0.5f);
+        }
+    }
+
+}

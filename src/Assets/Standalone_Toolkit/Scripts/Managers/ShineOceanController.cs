@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ShineOceanController : MonoBehaviour
+{
+	public int shineOrder;
+	public int shineLayer;
+
+	private void OnEnable()
+	{
+		GetComponent<Animator>().Play("ShineMovement", 0, 0.5f * shineOrder);
+
+		GetComponent<Animator>().speed = shineLayer;
+
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			transform.GetChild(i).GetComponent<Animator>().Play("Shine", 0, Random.Range(0f, 1f));
+			transform.GetChild(i).GetComponent<Animator>().speed = Random.Range(0.1f, 1.1f);
+		}
+	}
+}
