@@ -32,7 +32,7 @@ public class AudioFromAnim : MonoBehaviour {
         }
     }
 
-    public void PlayAudioSFX(int audioToPlay, float volume) {
+    public void PlayAudioSFX(int audioToPlay, float volume = 1f) {
         if (sound != null && PlayerPrefs.GetInt("SFX") == 1) {
             mainCamera[2].PlayOneShot(sound[audioToPlay], volume);
         }

@@ -1,0 +1,302 @@
+// The start program's session: the scene, the player's commands and what the game printed after each.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Play
+{
+    public class Game
+    {
+        readonly StringBuilder output = new StringBuilder();
+        readonly bool realTime;
+
+        public Game(string saveFile, string cloudFile, bool realTime = false)
+        {
+            this.realTime = realTime;
+            Engine.Print = text => output.AppendLine(text);
+            Engine.QuitRequested = false;
+            Engine.Unload(true);
+            Time.timeScale = 1;
+            PlayerPrefs.Open(saveFile);
+            VoxelBusters.NativePlugins.CloudServices.FilePath = cloudFile;
+            Engine.SceneBuilder = SceneBuilder.Build;
+        }
+
+        public bool Over => Engine.QuitRequested;
+
+        public string Start()
+        {
+            Engine.LoadScene();
+            Engine.Frame();
+            return Flush();
+        }
+
+        // Frames for the time the player spent at the prompt.
+        public void CatchUp(double seconds)
+        {
+            Wait((float)Math.Min(seconds, 600));
+        }
+
+        public string Run(string line)
+        {
+            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return "";
+            }
+            string arg = words.Length > 1 ? words[1] : null;
+            switch (words[0])
+            {
+                case "tap":
+                    Tap(arg);
+                    break;
+                case "swipe":
+                    Swipe(arg);
+                    break;
+                case "key" when arg == "escape":
+                    Input.Release(KeyCode.Escape);
+                    Engine.Frame();
+                    break;
+                case "wait":
+                    Wait(float.Parse(arg ?? "1", CultureInfo.InvariantCulture));
+                    break;
+                case "event" when words.Length > 2:
+                    Event(arg, words[2], words.Length > 3 ? words[3] : null);
+                    break;
+                case "answer" when arg != null:
+                    Answer(string.Join(" ", words.Skip(1)));
+                    break;
+                case "show":
+                    Show(arg);
+                    break;
+                case "ls":
+                    List(arg);
+                    break;
+                case "prefs":
+                    Prefs(words.Skip(1));
+                    break;
+                case "quit":
+                    Engine.Quit();
+                    output.AppendLine("bye");
+                    break;
+                default:
+                    output.AppendLine("commands: tap [PATH], swipe left|right|up|down, key escape, wait SECONDS, event PATH METHOD [ARG], answer BUTTON, show PATH, ls [PATH], prefs [KEY...], quit");
+                    break;
+            }
+            return Flush();
+        }
+
+        string Flush()
+        {
+            var text = output.ToString();
+            output.Clear();
+            return text;
+        }
+
+        void Wait(float seconds)
+        {
+            var clock = Stopwatch.StartNew();
+            for (float t = 0; t < seconds - 0.0001f && !Over; t += Engine.FrameTime)
+            {
+                Engine.Frame();
+                if (realTime)
+                {
+                    var ahead = t + Engine.FrameTime - clock.Elapsed.TotalSeconds;
+                    if (ahead > 0)
+                    {
+                        System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+                    }
+                }
+            }
+        }
+
+        // PATH is name/child/child, a child being a name or an index; the first name is any object of the scene.
+        public static GameObject Find(string path)
+        {
+            var parts = path.Split('/');
+            var go = Engine.Objects.FirstOrDefault(o => o.name == parts[0] && o.transform.parent == null)
+                ?? Engine.Objects.FirstOrDefault(o => o.name == parts[0]);
+            foreach (var part in parts.Skip(1))
+            {
+                if (go == null)
+                {
+                    break;
+                }
+                var children = Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i)).ToList();
+                go = int.TryParse(part, out int index)
+                    ? (index < children.Count ? children[index].gameObject : null)
+                    : children.FirstOrDefault(c => c.name == part)?.gameObject;
+            }
+            return go;
+        }
+
+        GameObject Found(string path)
+        {
+            var go = path == null ? null : Find(path);
+            if (go == null)
+            {
+                output.AppendLine("no object " + path);
+            }
+            return go;
+        }
+
+        void Tap(string path)
+        {
+            GameObject go = null;
+            if (path != null)
+            {
+                go = Found(path);
+                if (go == null)
+                {
+                    return;
+                }
+                if (!go.activeInHierarchy)
+                {
+                    output.AppendLine(path + " is inactive: the tap does nothing");
+                    return;
+                }
+                if (!go.GetComponents<Collider2D>().Any(c => c.enabled))
+                {
+                    output.AppendLine(path + " has no enabled collider: the tap does nothing");
+                    return;
+                }
+            }
+            var gesture = new Gesture { pickObject = go, touchCount = 1, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+            EasyTouch.RaiseTouchStart(gesture);
+            if (go != null)
+            {
+                Engine.Send(go, "OnMouseDown");
+            }
+            Engine.Frame();
+            EasyTouch.RaiseTouchDown(gesture);
+            if (go != null && go.activeInHierarchy)
+            {
+                Engine.Send(go, "OnMouseUp");
+            }
+            EasyTouch.RaiseTouchUp(gesture);
+            Engine.Frame();
+        }
+
+        void Swipe(string direction)
+        {
+            var names = new[] { "left", "right", "up", "down" };
+            int index = Array.IndexOf(names, direction);
+            if (index < 0)
+            {
+                output.AppendLine("swipe left|right|up|down");
+                return;
+            }
+            EasyTouch.RaiseSwipeEnd(new Gesture { touchCount = 1, swipe = EasyTouch.SwipeType.Left + index });
+            Engine.Frame();
+        }
+
+        // The animation events that the missing clips would send.
+        void Event(string path, string method, string arg)
+        {
+            var go = Found(path);
+            if (go == null)
+            {
+                return;
+            }
+            bool sent = false;
+            foreach (var script in go.GetComponents<MonoBehaviour>())
+            {
+                var m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (m == null)
+                {
+                    continue;
+                }
+                var parameters = m.GetParameters();
+                var args = parameters.Length == 0 ? new object[0] : new[] { Convert.ChangeType(arg, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
+                sent = Engine.Send(script, method, args);
+            }
+            if (!sent)
+            {
+                output.AppendLine(path + " has no script with " + method);
+            }
+            Engine.Frame();
+        }
+
+        void Answer(string button)
+        {
+            if (!UI.Answer(button))
+            {
+                output.AppendLine("no alert is open");
+            }
+            Engine.Frame();
+        }
+
+        void Show(string path)
+        {
+            var go = Found(path);
+            if (go == null)
+            {
+                return;
+            }
+            output.AppendLine($"{path}: {(go.activeInHierarchy ? "active" : go.activeSelf ? "inactive parent" : "inactive")}, position {go.transform.localPosition}, {go.transform.childCount} children");
+            foreach (var c in go.GetComponents<Component>())
+            {
+                var line = "  " + c.GetType().Name + (c is Behaviour b && !b.enabled || c is Renderer r && !r.enabled ? " (disabled)" : "");
+                switch (c)
+                {
+                    case EasyFontTextMesh t:
+                        line += ": \"" + t.Text + "\"";
+                        break;
+                    case Text t:
+                        line += ": \"" + t.text + "\"";
+                        break;
+                    case InputField f:
+                        line += ": \"" + f.text + "\"";
+                        break;
+                    case SpriteRenderer s:
+                        line += ": sprite " + (s.sprite?.name ?? "none") + ", " + s.color;
+                        break;
+                    case Animator a:
+                        line += ": state \"" + a.State + "\"" + string.Concat(a.Parameters.Select(p => ", " + p.Key + "=" + p.Value));
+                        break;
+                    case ParticleSystem p:
+                        line += ": emitted " + p.emitted;
+                        break;
+                }
+                output.AppendLine(line);
+            }
+        }
+
+        void List(string path)
+        {
+            var children = path == null
+                ? Engine.Objects.Where(o => o.transform.parent == null).Select(o => o.transform).ToList()
+                : Enumerable.Range(0, Found(path)?.transform.childCount ?? 0).Select(i => Find(path).transform.GetChild(i)).ToList();
+            for (int i = 0; i < children.Count; i++)
+            {
+                var go = children[i].gameObject;
+                output.AppendLine($"{i} {go.name}{(go.activeSelf ? "" : " (inactive)")} [{string.Join(", ", go.GetComponents<MonoBehaviour>().Select(s => s.GetType().Name))}]");
+            }
+        }
+
+        void Prefs(IEnumerable<string> keys)
+        {
+            foreach (var key in keys.DefaultIfEmpty().SelectMany(k => k == null ? PlayerPrefs.Keys : new[] { k }).ToList())
+            {
+                if (EncryptedPlayerPrefs.HasKey(key))
+                {
+                    output.AppendLine(key + " = " + EncryptedPlayerPrefs.GetString(key));
+                }
+                else if (PlayerPrefs.HasKey(key))
+                {
+                    output.AppendLine(key + " = " + (PlayerPrefs.GetString(key) is var s && s != "" ? s : PlayerPrefs.GetInt(key).ToString()));
+                }
+                else
+                {
+                    output.AppendLine(key + " is not set");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,224 @@
+// Stand-in for the Unity engine's player loop: it keeps the scene, sends the messages, runs the frames,
+// coroutines and invokes, and loads the scene through the start program's scene builder.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        public const float FrameTime = 1f / 30f;
+
+        // The start program's scene builder: creates the objects of scene 0.
+        public static Action SceneBuilder;
+        // Where Debug.Log, printed alerts and logged exceptions go.
+        public static Action<string> Print = Console.WriteLine;
+        public static bool QuitRequested;
+
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        internal static bool loading;
+        internal static float unscaledTime;
+        internal static int frame;
+        static readonly List<Action> nextFrame = new List<Action>();
+        static bool sceneRequested;
+
+        public static IEnumerable<GameObject> Objects => objects;
+
+        public static void NextFrame(Action action)
+        {
+            nextFrame.Add(action);
+        }
+
+        // Destroys the scene's objects; all of them, objects kept on load too, for a new session.
+        public static void Unload(bool all)
+        {
+            foreach (var b in behaviours.ToList())
+            {
+                if (b.gameObject.kept && !all)
+                {
+                    continue;
+                }
+                if (b.awoken && b.isActiveAndEnabled)
+                {
+                    Send(b, "OnDisable");
+                }
+                Send(b, "OnDestroy");
+                b.StopAllCoroutines();
+                b.CancelInvoke();
+            }
+            behaviours.RemoveAll(b => all || !b.gameObject.kept);
+            objects.RemoveAll(o => all || !o.kept);
+            Camera.current = null;
+            nextFrame.Clear();
+        }
+
+        public static void LoadScene()
+        {
+            Unload(false);
+            loading = true;
+            try
+            {
+                SceneBuilder?.Invoke();
+                SceneFill.FillAll();
+            }
+            finally
+            {
+                loading = false;
+            }
+            foreach (var go in objects.ToList())
+            {
+                if (go.activeInHierarchy)
+                {
+                    go.Wake();
+                }
+            }
+        }
+
+        internal static void RequestScene()
+        {
+            sceneRequested = true;
+        }
+
+        public static void Frame()
+        {
+            if (sceneRequested)
+            {
+                sceneRequested = false;
+                LoadScene();
+            }
+            var actions = nextFrame.ToList();
+            nextFrame.Clear();
+            foreach (var a in actions)
+            {
+                Guard(a);
+            }
+            frame++;
+            unscaledTime += FrameTime;
+            Time.deltaTime = FrameTime * Time.timeScale;
+            Time.time += Time.deltaTime;
+            var list = behaviours.ToList();
+            foreach (var b in list)
+            {
+                if (!b.started && b.isActiveAndEnabled)
+                {
+                    b.started = true;
+                    Send(b, "Start");
+                }
+            }
+            foreach (var b in list)
+            {
+                if (b.started && b.isActiveAndEnabled)
+                {
+                    Send(b, "Update");
+                }
+            }
+            foreach (var b in list)
+            {
+                b.RunInvokes();
+            }
+            foreach (var b in list)
+            {
+                b.StepCoroutines(false);
+            }
+            foreach (var b in list)
+            {
+                if (b.started && b.isActiveAndEnabled)
+                {
+                    Send(b, "LateUpdate");
+                }
+            }
+            foreach (var b in list)
+            {
+                b.StepCoroutines(true);
+            }
+            Input.EndFrame();
+        }
+
+        public static void RunFor(float seconds)
+        {
+            for (float t = 0; t < seconds - 0.0001f && !QuitRequested; t += FrameTime)
+            {
+                Frame();
+            }
+        }
+
+        // Calls a message on every script of the object, as Unity's messages reach them.
+        public static void Send(GameObject go, string message, params object[] args)
+        {
+            foreach (var b in go.components.OfType<MonoBehaviour>().ToList())
+            {
+                Send(b, message, args);
+            }
+        }
+
+        public static bool Send(MonoBehaviour b, string message, params object[] args)
+        {
+            var m = Find(b.GetType(), message, args.Length);
+            if (m == null)
+            {
+                return false;
+            }
+            try
+            {
+                var result = m.Invoke(b, args);
+                if (result is IEnumerator routine)
+                {
+                    b.StartCoroutine(routine);
+                }
+            }
+            catch (TargetInvocationException e)
+            {
+                Log(e.InnerException);
+            }
+            return true;
+        }
+
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+        internal static MethodInfo Find(Type type, string name, int arity)
+        {
+            if (!methods.TryGetValue((type, name, arity), out var found))
+            {
+                for (var t = type; t != null && found == null; t = t.BaseType)
+                {
+                    found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == arity);
+                }
+                methods[(type, name, arity)] = found;
+            }
+            return found;
+        }
+
+        internal static void Guard(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Log(e);
+            }
+        }
+
+        internal static void Log(Exception e)
+        {
+            var at = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
+            Print(e.GetType().Name + ": " + e.Message + (at == null ? "" : "\n  " + at));
+        }
+
+        public static void Quit()
+        {
+            foreach (var b in behaviours.ToList())
+            {
+                Send(b, "OnApplicationQuit");
+            }
+            PlayerPrefs.Save();
+            QuitRequested = true;
+        }
+    }
+}
