@@ -6,40 +6,58 @@ using UnityEngine;
 
 namespace Play
 {
-    public static class SceneBuilder
+    public static partial class SceneBuilder
     {
         public static void Build()
         {
-            var camera = Script<Camera>("Main Camera");
-            Script<AudioSource>("music", camera.transform).clip = new AudioClip { name = "music" };
-            var mainMenu = Object("mainMenu");
-            for (int slot = 1; slot <= 3; slot++)
-            {
-                var cat = Script<CatsButton>("catButton" + slot, Object("catSlot" + slot, mainMenu).transform);
-                cat.catNumber = slot;
-                cat.gameObject.AddComponent<BoxCollider2D>();
-            }
-            Script<GameLogic>("gameLogic");
-            Script<FishBuild>("fishBuild");
-            Script<ModifyPlayerPrefs>("modifyPlayerPrefs");
-            Script<IAPManager>("iapManager");
-            Script<ClimateLogic>("climateLogic");
-            Script<MusicSFX>("musicSFX");
-            Script<LevelButton>("levelButton");
+            BuildLaunch();
+            BuildFishing();
+            BuildReelIn();
+            BuildProgress();
+            BuildStore();
+            BuildAquarium();
+            BuildSettings();
         }
 
-        static GameObject Object(string name, GameObject parent = null)
+        static partial void BuildFishing();
+        static partial void BuildReelIn();
+        static partial void BuildProgress();
+        static partial void BuildStore();
+        static partial void BuildAquarium();
+        static partial void BuildSettings();
+
+        // The scene's object of that name, created under the parent when there is none yet.
+        static GameObject Object(string name, GameObject parent = null, bool active = true)
         {
-            var go = new GameObject(name);
-            go.transform.parent = parent?.transform;
+            var go = Engine.Objects.FirstOrDefault(o => o.name == name);
+            if (go == null)
+            {
+                go = new GameObject(name);
+                go.transform.parent = parent?.transform;
+                go.SetActive(active);
+            }
             return go;
         }
 
-        static T Script<T>(string name, Transform parent = null) where T : Component
+        // The script on the scene's object of that name.
+        static T Script<T>(string name, GameObject parent = null, bool active = true) where T : Component
         {
-            var go = new GameObject(name);
-            go.transform.parent = parent;
-            return go.AddComponent<T>();
+            var go = Object(name, parent, active);
+            return go.GetComponents<T>().FirstOrDefault() ?? go.AddComponent<T>();
+        }
+
+        // A button: a script that the player taps, with its collider.
+        static T Button<T>(string name, GameObject parent = null, bool active = true) where T : Component
+        {
+            var script = Script<T>(name, parent, active);
+            script.GetComponent<BoxCollider2D>();
+            return script;
+        }
+
+        // Blank art where the game indexes an array of it.
+        static T[] Blanks<T>(string name, int count) where T : UnityEngine.Object, new()
+        {
+            return Enumerable.Range(0, count).Select(i => new T { name = name + i }).ToArray();
         }
     }
 }

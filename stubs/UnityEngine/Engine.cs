@@ -14,6 +14,9 @@ namespace UnityEngine
 
         // The start program's scene builder: creates the objects of scene 0.
         public static Action SceneBuilder;
+        // Field names ("field" or "Class.field") whose object the scene builder created under another name,
+        // or the names of the objects of an array field ("first,second,...").
+        public static readonly Dictionary<string, string> Aliases = new Dictionary<string, string>();
         // Where Debug.Log, printed alerts and logged exceptions go.
         public static Action<string> Print = Console.WriteLine;
         public static bool QuitRequested;

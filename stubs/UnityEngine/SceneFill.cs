@@ -28,13 +28,19 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    var value = Blank(f.FieldType, f.Name, f.GetCustomAttribute<HideInInspector>() != null, depth);
+                    var value = Blank(f.FieldType, ObjectName(f), f.GetCustomAttribute<HideInInspector>() != null, depth);
                     if (value != null)
                     {
                         f.SetValue(target, value);
                     }
                 }
             }
+        }
+
+        // The scene's name for the object a field refers to: the field's, unless the builder named it otherwise.
+        static string ObjectName(FieldInfo f)
+        {
+            return Engine.Aliases.TryGetValue(f.DeclaringType.Name + "." + f.Name, out var name) || Engine.Aliases.TryGetValue(f.Name, out name) ? name : f.Name;
         }
 
         static object Blank(Type type, string name, bool hidden, int depth)
@@ -45,7 +51,14 @@ namespace UnityEngine
             }
             if (type.IsArray)
             {
-                return Array.CreateInstance(type.GetElementType(), 0);
+                // An array of the scene's objects that the builder named "first,second,...".
+                var names = name.Contains(',') && typeof(Object).IsAssignableFrom(type.GetElementType()) ? name.Split(',') : new string[0];
+                var array = Array.CreateInstance(type.GetElementType(), names.Length);
+                for (int i = 0; i < names.Length; i++)
+                {
+                    array.SetValue(SceneObject(type.GetElementType(), names[i]), i);
+                }
+                return array;
             }
             if (typeof(IList).IsAssignableFrom(type) && type.IsGenericType)
             {
@@ -72,7 +85,13 @@ namespace UnityEngine
                 blank.name = name;
                 return blank;
             }
-            var go = Engine.objects.FirstOrDefault(o => o.name == name) ?? new GameObject(name);
+            var go = Engine.objects.FirstOrDefault(o => o.name == name);
+            if (go == null)
+            {
+                // Under a blank parent of its own, as the scene's objects all have one.
+                go = new GameObject(name);
+                go.transform.parent = new GameObject(name + " parent").transform;
+            }
             if (type == typeof(GameObject))
             {
                 return go;
