@@ -77,7 +77,6 @@ public class IAPManager : MonoBehaviour, IStoreListener{
 
     private void OnCurrencyBalanceChanged()
     {
-        EncryptedPlayerPrefs.OnCurrencyBalanceChanged += OnCurrencyBalanceChanged;
     }
 
     public void InitializePurchasing()
