@@ -28,6 +28,7 @@ namespace Tests
 
         public void Restart()
         {
+            IAPManager.m_StoreController = null; // static: a new scene's IAPManager initialises the store again
             Game = new Game(SaveFile, CloudFile);
             Log = Game.Start();
         }

@@ -37,7 +37,7 @@ public static class EasyTouch
     {
         if (enabled && On_TouchStart != null)
         {
-            On_TouchStart(gesture);
+            UnityEngine.Engine.Guard(() => On_TouchStart(gesture));
         }
     }
 
@@ -45,7 +45,7 @@ public static class EasyTouch
     {
         if (enabled && On_TouchDown != null)
         {
-            On_TouchDown(gesture);
+            UnityEngine.Engine.Guard(() => On_TouchDown(gesture));
         }
     }
 
@@ -53,7 +53,7 @@ public static class EasyTouch
     {
         if (enabled && On_TouchUp != null)
         {
-            On_TouchUp(gesture);
+            UnityEngine.Engine.Guard(() => On_TouchUp(gesture));
         }
     }
 
@@ -61,7 +61,7 @@ public static class EasyTouch
     {
         if (enabled && On_SwipeEnd != null)
         {
-            On_SwipeEnd(gesture);
+            UnityEngine.Engine.Guard(() => On_SwipeEnd(gesture));
         }
     }
 }

@@ -1,0 +1,90 @@
+using UnityEngine;
+
+namespace Play
+{
+    // Store: packs and the free-coins ad, promos, the bait shop with power-ups, the coins/gems exchange.
+    public static partial class SceneBuilder
+    {
+        static partial void BuildStore()
+        {
+            var mainMenu = Object("mainMenu");
+            Button<StoreButton>("storeButton", mainMenu);
+            Button<GearButton>("baitShopButton", mainMenu);
+            Script<PromoButton>("promoButton", mainMenu).GetComponent<CircleCollider2D>();
+
+            // The underwater store: its banner's child i is the close (0), the ad (1) or the pack of packSelected i.
+            var store = Object("store");
+            var storeBanner = Object("storeBanner", store);
+            Button<CancelStore>("cancelStore", storeBanner);
+            var ad = Script<StorePack>("adButton", storeBanner);
+            ad.packSelected = 1;
+            ad.GetComponent<CircleCollider2D>();
+            for (int pack = 1; pack <= 7; pack++)
+            {
+                Button<StorePack>("pack" + pack, storeBanner).packSelected = pack + 1;
+            }
+            var fade = new[] { Script<Animator>("fadeTransaction") };
+            var yes = Button<YesTransaction>("yesTransaction", store);
+            var no = Button<NoTransaction>("noTransaction", store);
+            yes.noButton = no.gameObject;
+            no.yesButton = yes.GetComponent<BoxCollider2D>();
+            no.yesButton.enabled = no.GetComponent<BoxCollider2D>().enabled = false;
+            no.fadeObjects = fade;
+            string[] exchanges = { "needGems", "needCoins" };
+            for (int i = 0; i < 2; i++)
+            {
+                var exchange = Button<TransactionButton>(exchanges[i], store);
+                exchange.transactionNumber = i + 1;
+                exchange.yesButton = yes.gameObject;
+                exchange.noButton = no.gameObject;
+                exchange.fadeObjects = fade;
+            }
+
+            // The promo banner: its child i is promo i's flag, with its buy button.
+            var promosBanner = Object("promosBanner", Object("promos"));
+            Script<Execute>("promosBanner");
+            Button<CancelPromos>("cancelPromo", promosBanner);
+            for (int promo = 1; promo <= 4; promo++)
+            {
+                Button<BuyPromo>("buyPromo" + promo, Object("promo" + promo, promosBanner)).promoNumber = promo;
+            }
+
+            // The bait shop: close, arrows, baits page, power-ups page, title; CancelPowerUps closes it after power-up 1.
+            var banner = Object("baitsPowerupsBanner", Object("baitsPowerups"));
+            Script<Execute>("baitsPowerupsBanner");
+            Script<CancelBaitBanner>("cancelBaitBanner", banner).GetComponent<CircleCollider2D>();
+            var arrows = Object("arrows", banner);
+            Object("baitComponents", banner);
+            var powerUps = Object("powerupsComponents", banner);
+            var title = Script<EasyFontTextMesh>("baitsTitle", banner);
+            Script<CancelPowerUps>("cancelPowerUps", banner);
+            for (int i = 1; i <= 3; i++)
+            {
+                Button<PowerUpButton>("powerUp" + i, powerUps).powerupNumber = i;
+            }
+            foreach (var side in new[] { "arrowLeft", "arrowRight" })
+            {
+                var arrow = Button<ArrowBaitsPowerUps>(side, arrows);
+                arrow.leftRight = side == "arrowRight";
+                arrow.titleText = title;
+            }
+
+            // Their sounds: the camera's six audio sources (AudioFromAnim plays on them) and blank clips.
+            var camera = Object("Main Camera");
+            while (camera.GetComponents<AudioSource>().Length < 6)
+            {
+                camera.AddComponent<AudioSource>();
+            }
+            foreach (var name in new[] { "storeButton", "cancelStore", "adButton", "pack1", "pack2", "pack3", "pack4", "pack5", "pack6", "pack7",
+                "iapManager", "needGems", "needCoins", "yesTransaction", "promoButton", "cancelPromo", "baitShopButton", "arrowLeft", "arrowRight",
+                "cancelBaitBanner", "cancelPowerUps" })
+            {
+                Object(name).GetComponent<AudioFromAnim>().sound = Blanks<AudioClip>(name, 2);
+            }
+            Engine.Aliases["IAPManager.powerUpsBanner"] = "baitsPowerupsBanner";
+            Engine.Aliases["CancelPowerUps.fadePowerUps"] = "fadeBaitsBanner";
+            Engine.Aliases["CancelBaitBanner.gearDescriptionBanner"] = "gearDescription";
+            Engine.Aliases["plusSprite1"] = Engine.Aliases["storePlusSprite"] = "plusStore";
+        }
+    }
+}
