@@ -33,11 +33,12 @@ public static class EasyTouch
         return enabled;
     }
 
+    // A handler that throws is logged, as Unity logs an exception from EasyTouch's Update, and the program goes on.
     public static void RaiseTouchStart(Gesture gesture)
     {
         if (enabled && On_TouchStart != null)
         {
-            On_TouchStart(gesture);
+            UnityEngine.Engine.Guard(() => On_TouchStart(gesture));
         }
     }
 
@@ -45,7 +46,7 @@ public static class EasyTouch
     {
         if (enabled && On_TouchDown != null)
         {
-            On_TouchDown(gesture);
+            UnityEngine.Engine.Guard(() => On_TouchDown(gesture));
         }
     }
 
@@ -53,7 +54,7 @@ public static class EasyTouch
     {
         if (enabled && On_TouchUp != null)
         {
-            On_TouchUp(gesture);
+            UnityEngine.Engine.Guard(() => On_TouchUp(gesture));
         }
     }
 
@@ -61,7 +62,7 @@ public static class EasyTouch
     {
         if (enabled && On_SwipeEnd != null)
         {
-            On_SwipeEnd(gesture);
+            UnityEngine.Engine.Guard(() => On_SwipeEnd(gesture));
         }
     }
 }
