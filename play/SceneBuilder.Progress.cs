@@ -18,6 +18,9 @@ namespace Play
             }
             Engine.Aliases["GameLogic.dayLogged"] = "daysLoggedIn";
             Engine.Aliases["catUnlocked"] = "catsUnlocked";
+            Engine.Aliases["ConfirmButton.totalBait"] = "baitsAquired";
+            Engine.Aliases["OkSellButton.level"] = "levelButton";
+            Engine.Aliases["PromosScript.dailyRewards"] = "dailyRewardsButton";
             Engine.Aliases["TreasureButton.dailyRewardButton"] = "dailyRewardsButton";
             Engine.Aliases["TreasureButton.fadeDailyReward"] = "fadeDailyRewards";
             Engine.Aliases["DailyRewardsButton.idleChests"] = "treasure1,treasure2,treasure3";

@@ -33,9 +33,9 @@ namespace Tests
             Assert.Equal(1, Pref(session, "FishestoLevel"));
             Assert.Contains("\"03\"", session.Run("show levelButton/1"));
             session.Run("tap levelButton", "wait 1");
-            Assert.Matches("3\"", session.Run("show youAreLevelText"));
-            Assert.Contains("4", session.Run("show getMoreFishesText"));
-            Assert.Contains("0%", session.Run("show fishCollectionText"));
+            Assert.Contains("\"You are level 3\"", session.Run("show youAreLevelText"));
+            Assert.Contains("\"Get 4 more fish to level up!\"", session.Run("show getMoreFishesText"));
+            Assert.Contains("\"Fish collection: 0%\"", session.Run("show fishCollectionText"));
             Assert.Contains("\"5/3\"", session.Run("show daysLoggedIn/0/1"));
             session.Run("tap daysLoggedIn", "wait 1");
             Assert.Equal(22, Pref(session, "jewel_currency_ID"));
@@ -72,7 +72,7 @@ namespace Tests
             Assert.Contains(steps.ToString(), session.Run("show taskButton/1"));
             session.Run("tap taskButton", "wait 1");
             Assert.Contains("\"x" + new[] { 50, 100, 30, 50 }[task - 1] + "\"", session.Run("show taskBanner/10"));
-            Assert.Contains("WatchAd", session.Run("show taskBanner/2"));
+            Assert.Contains("\"New task\"", session.Run("show taskBanner/2"));
             session.Run("tap collectTask", "wait 1");
             // Fewer than four casts: a fish task (1, 2) turns into a bottle task (3, 4) and back.
             int swapped = Pref(session, "ActualTask");
@@ -93,9 +93,9 @@ namespace Tests
             EncryptedPlayerPrefs.SetInt("Steps", 0);
             UnityEngine.PlayerPrefs.Save();
             session.Restart();
-            Assert.Contains("TaskComplete", session.Run("show taskButton/1"));
+            Assert.Contains("\"Task complete!\"", session.Run("show taskButton/1"));
             session.Run("tap taskButton", "wait 1");
-            Assert.Contains("Collect", session.Run("show taskBanner/2"));
+            Assert.Contains("\"Collect\"", session.Run("show taskBanner/2"));
             session.Run("tap collectTask", "wait 1");
             Assert.Equal(530, Pref(session, "coin_currency_ID"));
             Assert.InRange(Pref(session, "ActualTask"), 1, 2);
