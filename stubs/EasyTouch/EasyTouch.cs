@@ -33,6 +33,7 @@ public static class EasyTouch
         return enabled;
     }
 
+    // A handler that throws is logged, as Unity logs an exception from EasyTouch's Update, and the program goes on.
     public static void RaiseTouchStart(Gesture gesture)
     {
         if (enabled && On_TouchStart != null)
