@@ -255,7 +255,7 @@ namespace Play
                         line += ": \"" + f.text + "\"";
                         break;
                     case SpriteRenderer s:
-                        line += ": sprite " + (s.sprite?.name ?? "none") + ", " + s.color;
+                        line += ": sprite " + (s.sprite?.name ?? "none") + ", " + s.color + (s.sharedMaterial != null ? ", material " + s.sharedMaterial.name : "");
                         break;
                     case Animator a:
                         line += ": state \"" + a.State + "\"" + string.Concat(a.Parameters.Select(p => ", " + p.Key + "=" + p.Value));

@@ -37,7 +37,11 @@ public static class EasyTouch
     {
         if (enabled && On_TouchStart != null)
         {
-            On_TouchStart(gesture);
+            // Each handler on its own: an exception is logged and the others still run, as in Unity.
+            foreach (TouchStartHandler handler in On_TouchStart.GetInvocationList())
+            {
+                UnityEngine.Engine.Guard(() => handler(gesture));
+            }
         }
     }
 
@@ -45,7 +49,11 @@ public static class EasyTouch
     {
         if (enabled && On_TouchDown != null)
         {
-            On_TouchDown(gesture);
+            // Each handler on its own: an exception is logged and the others still run, as in Unity.
+            foreach (TouchDownHandler handler in On_TouchDown.GetInvocationList())
+            {
+                UnityEngine.Engine.Guard(() => handler(gesture));
+            }
         }
     }
 
@@ -53,7 +61,11 @@ public static class EasyTouch
     {
         if (enabled && On_TouchUp != null)
         {
-            On_TouchUp(gesture);
+            // Each handler on its own: an exception is logged and the others still run, as in Unity.
+            foreach (TouchUpHandler handler in On_TouchUp.GetInvocationList())
+            {
+                UnityEngine.Engine.Guard(() => handler(gesture));
+            }
         }
     }
 
@@ -61,7 +73,11 @@ public static class EasyTouch
     {
         if (enabled && On_SwipeEnd != null)
         {
-            On_SwipeEnd(gesture);
+            // Each handler on its own: an exception is logged and the others still run, as in Unity.
+            foreach (SwipeEndHandler handler in On_SwipeEnd.GetInvocationList())
+            {
+                UnityEngine.Engine.Guard(() => handler(gesture));
+            }
         }
     }
 }

@@ -29,7 +29,7 @@ namespace UnityEngine.UI
         public string text { get; set; } = "";
     }
 
-    public class InputField : Behaviour
+    public class InputField : MonoBehaviour
     {
         string value = "";
 

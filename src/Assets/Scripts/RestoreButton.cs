@@ -36,7 +36,6 @@ public class RestoreButton : MonoBehaviour {
 
 	void RestoreData ()
 	{
-		EncryptedPlayerPrefs.SetInt ("coin_currency_ID", (int)NPBinding.CloudServices.GetLong ("coin_currency_ID"));
 		EncryptedPlayerPrefs.SetString ("ChangeDayPromo", System.DateTime.Now.AddDays (3).ToString ());
 		if (NPBinding.CloudServices.HasKey ("FirstDayCicle")) {
 			EncryptedPlayerPrefs.SetString ("FirstDayCicle", NPBinding.CloudServices.GetString ("FirstDayCicle"));

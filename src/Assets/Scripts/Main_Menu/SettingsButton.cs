@@ -11,6 +11,7 @@ public class SettingsButton : MonoBehaviour
 	public GameObject musicTexts;
 	public GameObject sfxTexts;
 	public Animator fadeSettings;
+	public NoExit noExit;
 
 	void Awake()
 	{
@@ -20,6 +21,19 @@ public class SettingsButton : MonoBehaviour
 	void Start()
 	{
 		originalSize = transform.localScale;
+	}
+
+	// The back key on the idle main menu opens the exit banner, as NoExit closes it.
+	void Update()
+	{
+		if (GetComponent<Collider2D>().enabled && Input.GetKeyUp(KeyCode.Escape))
+		{
+			foreach (Collider2D collider in mainMenu.GetComponentsInChildren<Collider2D>()) collider.enabled = false;
+			noExit.transform.parent.gameObject.SetActive(true);
+			foreach (Animator fade in noExit.fadeObjects) fade.SetBool("Fade", true);
+			noExit.GetComponent<BoxCollider2D>().enabled = true;
+			noExit.fadeObjects[2].GetComponent<BoxCollider2D>().enabled = true;
+		}
 	}
 
 	IEnumerator ActivateSettings()
