@@ -27,7 +27,8 @@ namespace Play
             (modify.coins, modify.jewels, modify.levelNumber, modify.buscedaNumber, modify.rodLaunchesNumber, modify.fishCatch) = (1000, 50, 5, 20, 4, 3);
             ModifyPlayerPrefsInspector?.Invoke(modify);
 
-            // The exit banner, opened by the back key on the main menu (SettingsButton).
+            // The exit banner, opened by the back key on the main menu (SettingsButton); built first, so that
+            // NoExit's Update runs before the opener's and the key that opens the banner does not close it.
             var exitBanner = Object("exitBanner", null, false);
             var noExit = Button<NoExit>("noExit", exitBanner);
             Button<YesExit>("yesExit", exitBanner);

@@ -180,12 +180,17 @@ namespace Tests
             using var session = PastTutorial();
             var coins = Number(session.Run("prefs coin_currency_ID"), "coin_currency_ID");
             Assert.Contains("coin_currency_ID = " + (coins + 10), session.Run("tap giveCoins", "prefs coin_currency_ID"));
+            var text = session.Run("event modifyPlayerPrefs FishCapture", "event modifyPlayerPrefs LevelUp", "prefs FishNumbers Level",
+                "event modifyPlayerPrefs DeletePlayerPrefs", "prefs Tutorial");
+            Assert.Contains("FishNumbers = 1001", text);
+            Assert.Contains("Level = 5", text);
+            Assert.Contains("Tutorial is not set", text);
 
             SceneBuilder.ModifyPlayerPrefsInspector = m => (m.coinsGive, m.jewelsGive, m.level, m.allFishes, m.activateSlotCat2, m.rodLaunches) = (true, true, true, true, true, true);
             try
             {
                 using var granted = new GameSession();
-                var text = granted.Run("prefs coin_currency_ID jewel_currency_ID Level FishNumbers ExtraSlot CatCharacter2 RodLaunches");
+                text = granted.Run("prefs coin_currency_ID jewel_currency_ID Level FishNumbers ExtraSlot CatCharacter2 RodLaunches");
                 Assert.Contains("Level = 5", text);
                 Assert.Contains("FishNumbers = " + new string('3', 111), text);
                 Assert.Contains("ExtraSlot = 1", text);
