@@ -33,12 +33,15 @@ public static class EasyTouch
         return enabled;
     }
 
-    // A handler that throws is logged, as Unity logs an exception from EasyTouch's Update, and the program goes on.
     public static void RaiseTouchStart(Gesture gesture)
     {
         if (enabled && On_TouchStart != null)
         {
-            UnityEngine.Engine.Guard(() => On_TouchStart(gesture));
+            // Each handler on its own: an exception is logged and the others still run, as in Unity.
+            foreach (TouchStartHandler handler in On_TouchStart.GetInvocationList())
+            {
+                UnityEngine.Engine.Guard(() => handler(gesture));
+            }
         }
     }
 
@@ -46,7 +49,10 @@ public static class EasyTouch
     {
         if (enabled && On_TouchDown != null)
         {
-            UnityEngine.Engine.Guard(() => On_TouchDown(gesture));
+            foreach (TouchDownHandler handler in On_TouchDown.GetInvocationList())
+            {
+                UnityEngine.Engine.Guard(() => handler(gesture));
+            }
         }
     }
 
@@ -54,7 +60,10 @@ public static class EasyTouch
     {
         if (enabled && On_TouchUp != null)
         {
-            UnityEngine.Engine.Guard(() => On_TouchUp(gesture));
+            foreach (TouchUpHandler handler in On_TouchUp.GetInvocationList())
+            {
+                UnityEngine.Engine.Guard(() => handler(gesture));
+            }
         }
     }
 
@@ -62,7 +71,10 @@ public static class EasyTouch
     {
         if (enabled && On_SwipeEnd != null)
         {
-            UnityEngine.Engine.Guard(() => On_SwipeEnd(gesture));
+            foreach (SwipeEndHandler handler in On_SwipeEnd.GetInvocationList())
+            {
+                UnityEngine.Engine.Guard(() => handler(gesture));
+            }
         }
     }
 }
