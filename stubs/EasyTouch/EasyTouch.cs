@@ -35,33 +35,37 @@ public static class EasyTouch
 
     public static void RaiseTouchStart(Gesture gesture)
     {
-        if (enabled && On_TouchStart != null)
-        {
-            On_TouchStart(gesture);
-        }
+        Raise(On_TouchStart, gesture);
     }
 
     public static void RaiseTouchDown(Gesture gesture)
     {
-        if (enabled && On_TouchDown != null)
-        {
-            On_TouchDown(gesture);
-        }
+        Raise(On_TouchDown, gesture);
     }
 
     public static void RaiseTouchUp(Gesture gesture)
     {
-        if (enabled && On_TouchUp != null)
-        {
-            On_TouchUp(gesture);
-        }
+        Raise(On_TouchUp, gesture);
     }
 
     public static void RaiseSwipeEnd(Gesture gesture)
     {
-        if (enabled && On_SwipeEnd != null)
+        Raise(On_SwipeEnd, gesture);
+    }
+
+    // Each handler on its own: one that throws is logged, and the others still get the touch.
+    static void Raise(System.Delegate handlers, Gesture gesture)
+    {
+        foreach (var handler in enabled && handlers != null ? handlers.GetInvocationList() : new System.Delegate[0])
         {
-            On_SwipeEnd(gesture);
+            try
+            {
+                handler.DynamicInvoke(gesture);
+            }
+            catch (System.Reflection.TargetInvocationException e)
+            {
+                UnityEngine.Engine.Log(e.InnerException);
+            }
         }
     }
 }

@@ -38,16 +38,21 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
+        // How far the collider reaches from its object's position, for the trigger messages.
+        internal virtual float Reach => 0;
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 offset { get; set; }
         public Vector2 size { get; set; }
+        internal override float Reach => Math.Max(size.x, size.y) / 2;
     }
 
     public class CircleCollider2D : Collider2D
     {
+        public float radius { get; set; } = 0.5f;
+        internal override float Reach => radius;
     }
 
     public enum AnimatorUpdateMode

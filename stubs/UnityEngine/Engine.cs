@@ -123,6 +123,7 @@ namespace UnityEngine
             {
                 b.RunInvokes();
             }
+            Triggers(list);
             foreach (var b in list)
             {
                 b.StepCoroutines(false);
@@ -139,6 +140,35 @@ namespace UnityEngine
                 b.StepCoroutines(true);
             }
             Input.EndFrame();
+        }
+
+        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
+        // OnTriggerEnter2D to an object whose enabled collider has begun to overlap another: circles of
+        // the colliders' reach, scaled, in the x-y plane.
+        static void Triggers(List<MonoBehaviour> list)
+        {
+            var listening = list.Where(b => b.isActiveAndEnabled && Find(b.GetType(), "OnTriggerEnter2D", 1) != null).Select(b => b.gameObject).Distinct().ToList();
+            var colliders = listening.Count == 0 ? new List<Collider2D>() : objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            foreach (var mine in colliders.Where(c => listening.Contains(c.gameObject)))
+            {
+                foreach (var other in colliders.Where(c => c.gameObject != mine.gameObject))
+                {
+                    var d = mine.transform.position - other.transform.position;
+                    if (Math.Sqrt(d.x * d.x + d.y * d.y) < Size(mine) + Size(other) && now.Add((mine, other)) && !touching.Contains((mine, other)))
+                    {
+                        Send(mine.gameObject, "OnTriggerEnter2D", other);
+                    }
+                }
+            }
+            touching = now;
+        }
+
+        static float Size(Collider2D c)
+        {
+            var scale = c.transform.lossyScale;
+            return c.Reach * Math.Max(Math.Abs(scale.x), Math.Abs(scale.y));
         }
 
         public static void RunFor(float seconds)
