@@ -35,45 +35,36 @@ public static class EasyTouch
 
     public static void RaiseTouchStart(Gesture gesture)
     {
-        if (enabled && On_TouchStart != null)
-        {
-            // Each handler on its own: an exception is logged and the others still run, as in Unity.
-            foreach (TouchStartHandler handler in On_TouchStart.GetInvocationList())
-            {
-                UnityEngine.Engine.Guard(() => handler(gesture));
-            }
-        }
+        Raise(On_TouchStart, gesture);
     }
 
     public static void RaiseTouchDown(Gesture gesture)
     {
-        if (enabled && On_TouchDown != null)
-        {
-            foreach (TouchDownHandler handler in On_TouchDown.GetInvocationList())
-            {
-                UnityEngine.Engine.Guard(() => handler(gesture));
-            }
-        }
+        Raise(On_TouchDown, gesture);
     }
 
     public static void RaiseTouchUp(Gesture gesture)
     {
-        if (enabled && On_TouchUp != null)
-        {
-            foreach (TouchUpHandler handler in On_TouchUp.GetInvocationList())
-            {
-                UnityEngine.Engine.Guard(() => handler(gesture));
-            }
-        }
+        Raise(On_TouchUp, gesture);
     }
 
     public static void RaiseSwipeEnd(Gesture gesture)
     {
-        if (enabled && On_SwipeEnd != null)
+        Raise(On_SwipeEnd, gesture);
+    }
+
+    // Each handler on its own: one that throws is logged, and the others still get the touch.
+    static void Raise(System.Delegate handlers, Gesture gesture)
+    {
+        foreach (var handler in enabled && handlers != null ? handlers.GetInvocationList() : new System.Delegate[0])
         {
-            foreach (SwipeEndHandler handler in On_SwipeEnd.GetInvocationList())
+            try
             {
-                UnityEngine.Engine.Guard(() => handler(gesture));
+                handler.DynamicInvoke(gesture);
+            }
+            catch (System.Reflection.TargetInvocationException e)
+            {
+                UnityEngine.Engine.Log(e.InnerException);
             }
         }
     }
