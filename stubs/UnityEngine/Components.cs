@@ -51,8 +51,7 @@ namespace UnityEngine
 
     public class CircleCollider2D : Collider2D
     {
-        public float radius { get; set; } = 0.5f;
-        internal override float Reach => radius;
+        internal override float Reach => 0.5f;
     }
 
     public enum AnimatorUpdateMode
