@@ -8,21 +8,15 @@ namespace Play
     {
         static partial void BuildAquarium()
         {
-            // AudioFromAnim plays through the camera's sources 0 to 5.
-            var camera = Object("Main Camera");
-            while (camera.GetComponents<AudioSource>().Length < 6)
-            {
-                camera.AddComponent<AudioSource>();
-            }
-            Sound(Button<FishCollectorButton>("fishCollectorButton", Object("mainMenu")));
+            Button<FishCollectorButton>("fishCollectorButton", Object("mainMenu"));
             Object("newFishIcon", Object("fishCollectorButton"));
 
             // The tank: the fish swim in bGAquarium's child 4; 8 and 9 are the floor the mini game lifts.
             var aquarium = Object("aquarium", null, false);
             Script<AquariumScroll>("aquariumScroll", aquarium);
-            Sound(Circle<HomeAquariumButton>("homeButton", aquarium));
-            Sound(Circle<FishInventory>("fishInventory", aquarium));
-            Sound(Circle<MiniGames>("miniGames", aquarium));
+            Circle<HomeAquariumButton>("homeButton", aquarium);
+            Circle<FishInventory>("fishInventory", aquarium);
+            Circle<MiniGames>("miniGames", aquarium);
             var bg = Object("bGAquarium", null, false);
             Script<BubbleAquarium>("bubbleAquarium", bg);
             for (int i = 1; i < 10; i++)
@@ -36,15 +30,15 @@ namespace Play
                 var fish = Object((i < 105 ? "Fish" : "LegendaryFish") + i, tank, false);
                 fish.GetComponent<CircleCollider2D>();
                 fish.GetComponent<ParticleSystem>();
-                Sound<Component>(i < 105 ? fish.AddComponent<FishBehaviour>() : fish.AddComponent<LegendaryBehaviour>());
+                fish.AddComponent(i < 105 ? typeof(FishBehaviour) : typeof(LegendaryBehaviour));
             }
 
             // The collection book: 15 fish buttons a page, each with the puppets of the 7 pages; the legends' page.
             var book = Object("fishCollectionBanner", Object("fishCollectionFrame", null, false));
-            Sound(Button<CancelFishCollection>("cancelFishCollection", book));
+            Button<CancelFishCollection>("cancelFishCollection", book);
             var arrows = Object("arrowsFishCollection", book);
-            Sound(Button<ArrowsFishCollection>("arrowFishLeft", arrows));
-            Sound(Button<ArrowsFishCollection>("arrowFishRight", arrows)).leftRight = true;
+            Button<ArrowsFishCollection>("arrowFishLeft", arrows);
+            Button<ArrowsFishCollection>("arrowFishRight", arrows).leftRight = true;
             var buttons = Object("commonFishesButtons", book);
             for (int i = 0; i < 15; i++)
             {
@@ -64,10 +58,10 @@ namespace Play
 
             // A fish's description: its stars are the banner's child 4.
             var description = Object("fishDescriptionBanner", Object("fishDescriptionFrame", null, false));
-            var cancel = Sound(Button<CancelFishDescription>("cancelFishDescription", description));
+            var cancel = Button<CancelFishDescription>("cancelFishDescription", description);
             var describe = Object("arrowsFishDescription", description);
-            Sound(Button<ArrowsFishDescription>("arrowDescriptionLeft", describe)).climateSprites = Blanks<Sprite>("climate", 6);
-            var right = Sound(Button<ArrowsFishDescription>("arrowDescriptionRight", describe));
+            Button<ArrowsFishDescription>("arrowDescriptionLeft", describe).climateSprites = Blanks<Sprite>("climate", 6);
+            var right = Button<ArrowsFishDescription>("arrowDescriptionRight", describe);
             right.leftRight = true;
             right.climateSprites = Blanks<Sprite>("climate", 6);
             cancel.puppetFishParent = Object("puppetFishParent", description);
@@ -86,13 +80,12 @@ namespace Play
 
             // The mini games' banner: close (0), Play (1), the best score.
             var banner = Object("miniGamesBanner", Object("miniGamesFrame", null, false));
-            Sound(Circle<CancelMiniGames>("cancelMiniGames", banner));
-            Sound(Button<PlayMiniGames>("playMiniGames", banner));
+            Circle<CancelMiniGames>("cancelMiniGames", banner);
+            Button<PlayMiniGames>("playMiniGames", banner);
             Script<EasyFontTextMesh>("bestScore", banner);
 
             // The piranha game: piranhas (0), the worm (1), home (2), score (4, 5), the end screen (6).
             var game = Script<AquariumGameLogic>("miniGameAquarium", null, false);
-            Sound(game);
             foreach (var art in new[] { "tails", "flippers", "bodies", "eyesOpen", "eyesClose", "jaws" })
             {
                 typeof(AquariumGameLogic).GetField(art).SetValue(game, Blanks<Sprite>(art, 4));
@@ -103,18 +96,17 @@ namespace Play
                 var piranha = Script<FishGameAquarium>("Piranha" + i, Object("piranhasGameParent", game.gameObject), false);
                 piranha.GetComponent<CircleCollider2D>();
                 piranha.GetComponent<ParticleSystem>();
-                Sound(piranha);
                 (piranha.speed, piranha.lowSpeed, piranha.fastSpeed, piranha.awaySpeed) = (1.5f, 1f, 2f, 8f);
             }
             Object("Worm", game.gameObject).GetComponent<CircleCollider2D>();
-            Sound(Circle<HomeMiniGameAquarium>("homeMiniGame", game.gameObject)).GetComponent<CircleCollider2D>().enabled = false;
+            Circle<HomeMiniGameAquarium>("homeMiniGame", game.gameObject).GetComponent<CircleCollider2D>().enabled = false;
             Object("miniGameTop", game.gameObject);
             Script<Animator>("scoreTextAquarium", game.gameObject);
             Script<EasyFontTextMesh>("scoreNumber", game.gameObject);
             var end = Object("endComponents", game.gameObject, false);
-            Sound(Circle<RetryMiniGames>("retryMiniGames", end));
-            Sound(Circle<HomeMiniGameAquarium>("homeEndMiniGame", end));
-            Sound(Circle<ShareMiniGames>("shareMiniGames", end));
+            Circle<RetryMiniGames>("retryMiniGames", end);
+            Circle<HomeMiniGameAquarium>("homeEndMiniGame", end);
+            Circle<ShareMiniGames>("shareMiniGames", end);
             Object("newRecord", end);
             Object("endScoreText", end);
             Script<EasyFontTextMesh>("endScore", end);
@@ -144,18 +136,11 @@ namespace Play
             return script;
         }
 
-        // The script's object gets its sounds (AudioFromAnim indexes them).
-        static T Sound<T>(T script) where T : Component
-        {
-            var go = script.gameObject;
-            (go.GetComponents<AudioFromAnim>().FirstOrDefault() ?? go.AddComponent<AudioFromAnim>()).sound = Blanks<AudioClip>("sound", 3);
-            return script;
-        }
 
         // A button of the collection book: frame (0), the puppet fish of each page (1), stars (2-4).
         static FishButton BookButton(string name, GameObject parent, int pages)
         {
-            var button = Sound(Button<FishButton>(name, parent));
+            var button = Button<FishButton>(name, parent);
             button.climateSprites = Blanks<Sprite>("climate", 6);
             Object(name + "Frame", button.gameObject);
             for (int page = 0; page < pages; page++)

@@ -10,12 +10,6 @@ namespace Play
         static partial void BuildProgress()
         {
             var mainMenu = Object("mainMenu");
-            // AudioFromAnim plays through the camera's first five AudioSources.
-            var camera = Object("Main Camera");
-            while (camera.GetComponents<AudioSource>().Length < 5)
-            {
-                camera.AddComponent<AudioSource>();
-            }
             Engine.Aliases["GameLogic.dayLogged"] = "daysLoggedIn";
             Engine.Aliases["catUnlocked"] = "catsUnlocked";
             Engine.Aliases["ConfirmButton.totalBait"] = "baitsAquired";
@@ -29,13 +23,12 @@ namespace Play
             var levelButton = Button<LevelButton>("levelButton");
             levelButton.transform.parent = mainMenu.transform;
             levelButton.quantities = Enumerable.Range(0, 99).Select(level => Math.Max(1, 2 * level - 1)).ToArray();
-            Sounds(levelButton);
 
             // The status window: the banner with its close button, and beside it the scroll with the texts and,
             // at children 6 to 13, the eight achievements (targets after the achievement names, rewards: 1-3 gems, 4-8 coins).
             var statusWindow = Object("statusWindow", null, false);
             var statusBanner = Object("statusBanner", statusWindow);
-            Sounds(Script<CancelStatus>("cancelStatus", statusBanner)).GetComponent<CircleCollider2D>().enabled = false;
+            Script<CancelStatus>("cancelStatus", statusBanner).GetComponent<CircleCollider2D>().enabled = false;
             var scroll = Script<AchievementScroll>("scrollStatus", statusWindow);
             scroll.enabled = false;
             foreach (var text in new[] { "youAreLevelText", "getMoreFishesText", "fishCollectionText", "fishNumber" })
@@ -53,22 +46,22 @@ namespace Play
             Achievement(scroll, "baitsAquired", 8, "TotalBait", new[] { 50, 100, 250, 500, 1000 }, new[] { 50, 100, 200, 400, 800 });
 
             // The daily task: the button on the menu; the banner with close (0), Collect/ad (1), texts (2-5) and prize (10).
-            Sounds(Button<TaskButton>("taskButton", mainMenu));
+            Button<TaskButton>("taskButton", mainMenu);
             var taskBanner = Object("taskBanner", Object("taskWindow", null, false));
-            Sounds(Script<CancelTask>("cancelTask", taskBanner)).GetComponent<CircleCollider2D>();
-            var collect = Sounds(Button<CollectWatchTask>("collectTask", taskBanner));
+            Script<CancelTask>("cancelTask", taskBanner).GetComponent<CircleCollider2D>();
+            var collect = Button<CollectWatchTask>("collectTask", taskBanner);
             collect.taskValue = new[] { 50, 100, 30, 50, 40, 60, 100, 50, 80, 100 };
             collect.GetComponent<SpriteRenderer>();
             taskBanner.transform.GetChild(10);
 
             // The daily chest: the button on the menu; the banner with the plain, the ad and the VIP chests.
-            var daily = Sounds(Script<DailyRewardsButton>("dailyRewardsButton", mainMenu));
+            var daily = Script<DailyRewardsButton>("dailyRewardsButton", mainMenu);
             daily.GetComponent<CircleCollider2D>();
             daily.GetComponent<SpriteRenderer>();
             var dailyBanner = Object("dailyRewardsBanner", Object("dailyRewardsWindow", null, false));
             for (int chest = 1; chest <= 3; chest++)
             {
-                var treasure = Sounds(Script<TreasureButton>("treasure" + chest, dailyBanner));
+                var treasure = Script<TreasureButton>("treasure" + chest, dailyBanner);
                 treasure.treasureNumber = chest;
                 treasure.treasureMinGive = new[] { 20, 30, 40, 50 };
                 treasure.treasureMaxGive = new[] { 30, 40, 50, 60 };
@@ -78,19 +71,12 @@ namespace Play
 
         static void Achievement(Component scroll, string name, int number, string key, int[] targets, int[] prices)
         {
-            var achievement = Sounds(Button<AchievementButton>(name, scroll.gameObject));
+            var achievement = Button<AchievementButton>(name, scroll.gameObject);
             achievement.achievementNumber = number;
             achievement.PPAchievement = key;
             achievement.numberAchievement = targets;
             achievement.priceAchievement = prices;
             achievement.GetComponent<BoxCollider2D>().enabled = false;
-        }
-
-        // The blank sounds that a script plays through its AudioFromAnim.
-        static T Sounds<T>(T script) where T : Component
-        {
-            script.GetComponent<AudioFromAnim>().sound = Blanks<AudioClip>("sound", 3);
-            return script;
         }
     }
 }

@@ -69,18 +69,6 @@ namespace Play
                 arrow.titleText = title;
             }
 
-            // Their sounds: the camera's six audio sources (AudioFromAnim plays on them) and blank clips.
-            var camera = Object("Main Camera");
-            while (camera.GetComponents<AudioSource>().Length < 6)
-            {
-                camera.AddComponent<AudioSource>();
-            }
-            foreach (var name in new[] { "storeButton", "cancelStore", "adButton", "pack1", "pack2", "pack3", "pack4", "pack5", "pack6", "pack7",
-                "iapManager", "needGems", "needCoins", "yesTransaction", "promoButton", "cancelPromo", "baitShopButton", "arrowLeft", "arrowRight",
-                "cancelBaitBanner", "cancelPowerUps" })
-            {
-                Object(name).GetComponent<AudioFromAnim>().sound = Blanks<AudioClip>(name, 2);
-            }
             Engine.Aliases["IAPManager.powerUpsBanner"] = "baitsPowerupsBanner";
             Engine.Aliases["CancelPowerUps.fadePowerUps"] = "fadeBaitsBanner";
             Engine.Aliases["CancelBaitBanner.gearDescriptionBanner"] = "gearDescription";
