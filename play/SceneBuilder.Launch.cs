@@ -9,23 +9,61 @@ namespace Play
         static void BuildLaunch()
         {
             // The splash first: its Awake writes the caught-fish record that the others read.
-            Script<FishBuild>("fishBuild");
+            // Under the splash that it closes (transform.parent.parent) once it has faded to the main menu.
+            Script<FishBuild>("fishBuild", Object("splashFishes", Object("splash")));
             var camera = Script<Camera>("Main Camera");
             Script<AudioSource>("music", camera.gameObject).clip = new AudioClip { name = "music" };
-            var mainMenu = Object("mainMenu");
+            for (int i = 0; i < 5; i++)
+            {
+                camera.gameObject.AddComponent<AudioSource>();
+            }
+            var mainMenu = Object("mainMenu", null, false);
+            Script<Quantity>("quantity", mainMenu);
             for (int slot = 1; slot <= 3; slot++)
             {
                 Button<CatsButton>("catButton" + slot, Object("catSlot" + slot, mainMenu)).catNumber = slot;
             }
+            // Its sounds first: their Awake finds the camera's audio sources that GameLogic.Awake plays.
+            Script<AudioFromAnim>("gameLogic").sound = Blanks<AudioClip>("sound", 3);
             var gameLogic = Script<GameLogic>("gameLogic");
             gameLogic.fishes = Enumerable.Range(0, 105).Select(Fish).ToList();
             gameLogic.weatherSprite = Blanks<Sprite>("weather", 6);
             gameLogic.balloons = Enumerable.Range(0, 3).Select(i => Object("balloon" + i)).ToArray();
             Script<ModifyPlayerPrefs>("modifyPlayerPrefs");
             Script<IAPManager>("iapManager");
-            Script<ClimateLogic>("climateLogic");
+            var climate = Script<ClimateLogic>("climateLogic");
+            foreach (var f in typeof(ClimateLogic).GetFields().Where(f => f.FieldType == typeof(Sprite[])))
+            {
+                f.SetValue(climate, Blanks<Sprite>(f.Name, 6));
+            }
+            foreach (var field in new[] { "shadowCatsAfter", "shadowFishBefore", "shadowFishAfter", "ShadowFishPuppet" })
+            {
+                Engine.Aliases["ClimateLogic." + field] = string.Join(",", Enumerable.Range(0, 3).Select(i => field + i));
+            }
+            Engine.Aliases["ClimateLogic.catsButton"] = "catButton1,catButton2,catButton3";
+            Engine.Aliases["gamelogic"] = "gameLogic";
+            climate.GetComponent<AudioFromAnim>().sound = Blanks<AudioClip>("sound", 3);
             Script<MusicSFX>("musicSFX");
             Script<LevelButton>("levelButton");
+
+            // What the other parts' scripts need so that the launch logs nothing.
+            var pp = new[] { "DaysLogged", "Level", "FishPorcentage", "TotalCapture", "CatCollection", "GearUnlock", "RepairGear", "TotalBait" };
+            var names = new[] { "daysLoggedIn", "fishermanLevel", "fishesCollection", "fishesCaught", "catsUnlocked", "gearUnlocked", "repairGear", "baitsAquired" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                var achievement = Script<AchievementButton>(names[i]);
+                achievement.achievementNumber = i + 1;
+                achievement.PPAchievement = pp[i];
+                achievement.numberAchievement = new[] { 1, 5, 10, 25, 50, 100 };
+                achievement.priceAchievement = new[] { 10, 20, 30, 40, 50, 60 };
+            }
+            Engine.Aliases["dayLogged"] = "daysLoggedIn";
+            Engine.Aliases["catUnlocked"] = "catsUnlocked";
+            Script<MiniGame1>("miniGame1", null, false);
+            foreach (var field in new[] { "miniGame1Logic", "minigame1", "CatConstructor.miniGame" })
+            {
+                Engine.Aliases[field] = "miniGame1";
+            }
         }
 
         // The catalogue of common fish: ids equal to their index, climates 1 to 6, every seventh rare.
