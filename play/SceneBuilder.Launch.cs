@@ -21,28 +21,45 @@ namespace Play
             Script<Quantity>("quantity", mainMenu);
             for (int slot = 1; slot <= 3; slot++)
             {
-                Button<CatsButton>("catButton" + slot, Object("catSlot" + slot, mainMenu)).catNumber = slot;
+                var catSlot = Object("catSlot" + slot, mainMenu);
+                Sounds("catButton" + slot, catSlot);
+                var cat = Button<CatsButton>("catButton" + slot, catSlot);
+                cat.catNumber = slot;
+                cat.catSlot = catSlot;
+                cat.idleSignals = new[] { Script<Animator>("idleSignal" + slot + "a"), Script<Animator>("idleSignal" + slot + "b") };
             }
             // Its sounds first: their Awake finds the camera's audio sources that GameLogic.Awake plays.
-            Script<AudioFromAnim>("gameLogic").sound = Blanks<AudioClip>("sound", 3);
+            Sounds("gameLogic");
             var gameLogic = Script<GameLogic>("gameLogic");
             gameLogic.fishes = Enumerable.Range(0, 105).Select(Fish).ToList();
             gameLogic.weatherSprite = Blanks<Sprite>("weather", 6);
             gameLogic.balloons = Enumerable.Range(0, 3).Select(i => Object("balloon" + i)).ToArray();
+            // The tutorial: GameLogic shows it on a first launch.
+            Sounds("tutorialButton", null, false);
+            Script<TutorialButton>("tutorialButton");
+            Engine.Aliases["TutorialButton.catButton"] = "catButton1";
             Script<ModifyPlayerPrefs>("modifyPlayerPrefs");
             Script<IAPManager>("iapManager");
+            // The weather: its button in the main menu, its banner (close, change by ad, ..., the five daily fish at 7).
+            Sounds("weatherButton", mainMenu);
+            Button<WeatherButton>("weatherButton", mainMenu);
+            var weatherBanner = Script<Execute>("weatherBanner", Object("weatherBannerParent")).gameObject;
+            Sounds("cancelWeather", weatherBanner);
+            Button<CancelWeather>("cancelWeather", weatherBanner).GetComponent<CircleCollider2D>();
+            Button<ChangeClimate>("changeClimate", weatherBanner);
             var climate = Script<ClimateLogic>("climateLogic");
             foreach (var f in typeof(ClimateLogic).GetFields().Where(f => f.FieldType == typeof(Sprite[])))
             {
                 f.SetValue(climate, Blanks<Sprite>(f.Name, 6));
             }
-            foreach (var field in new[] { "shadowCatsAfter", "shadowFishBefore", "shadowFishAfter", "ShadowFishPuppet" })
+            foreach (var field in new[] { "shadowCatsBefore", "shadowCatsAfter", "shadowFishBefore", "shadowFishAfter", "ShadowFishPuppet" })
             {
                 Engine.Aliases["ClimateLogic." + field] = string.Join(",", Enumerable.Range(0, 3).Select(i => field + i));
             }
             Engine.Aliases["ClimateLogic.catsButton"] = "catButton1,catButton2,catButton3";
             Engine.Aliases["gamelogic"] = "gameLogic";
-            climate.GetComponent<AudioFromAnim>().sound = Blanks<AudioClip>("sound", 3);
+            Object("homeButton", null, false); // the aquarium's: the back key in the main menu is not for it
+            Sounds("climateLogic");
             Script<MusicSFX>("musicSFX");
             Script<LevelButton>("levelButton");
 
@@ -64,6 +81,12 @@ namespace Play
             {
                 Engine.Aliases[field] = "miniGame1";
             }
+        }
+
+        // The sounds of a script that plays them (AudioFromAnim), added before the script so that they are there at its Awake.
+        static void Sounds(string name, GameObject parent = null, bool active = true)
+        {
+            Script<AudioFromAnim>(name, parent, active).sound = Blanks<AudioClip>("sound", 8);
         }
 
         // The catalogue of common fish: ids equal to their index, climates 1 to 6, every seventh rare.

@@ -37,5 +37,59 @@ namespace Tests
             Assert.Equal(new[] { 12, 21 }, NotificationService.Scheduled.Select(n => n.FireDate.Hour).OrderBy(h => h));
             Assert.DoesNotContain("Exception", session.Log + session.Run("wait 5"));
         }
+
+        // The climate and the five daily fish that the banner shows: each a fish of that climate.
+        static int DailyFishOfTheClimate(GameSession session)
+        {
+            int climate = Prefs(session, "ActualClimate")[0];
+            var fishes = Prefs(session, "DailyFishes0", "DailyFishes1", "DailyFishes2", "DailyFishes3", "DailyFishes4");
+            for (int i = 0; i < 5; i++)
+            {
+                Assert.Equal(climate, 1 + fishes[i] % 6);
+                Assert.Contains($"sprite fish{fishes[i]}0,", session.Run($"show weatherBanner/7/{i}/0/0"));
+            }
+            Assert.Equal(5, fishes.Distinct().Count());
+            return climate;
+        }
+
+        static int[] Prefs(GameSession session, params string[] keys)
+        {
+            return session.Run("prefs " + string.Join(" ", keys)).Split('\n', System.StringSplitOptions.RemoveEmptyEntries)
+                .Select(line => int.Parse(line.Split(" = ")[1])).ToArray();
+        }
+
+        [Fact]
+        public void WeatherBannerListsTheDailyFishAndClosesByTapOrBackKey()
+        {
+            using var session = new GameSession();
+            Assert.Contains(DailyFishOfTheClimate(session), new[] { 1, 2 });
+            session.Run("wait 5", "tap weatherButton", "wait 1");
+            Assert.Contains("weatherBannerParent: active", session.Run("show weatherBannerParent"));
+            // The banner blocks the main menu's buttons.
+            Assert.Contains("weatherButton has no enabled collider: the tap does nothing", session.Run("tap weatherButton"));
+            session.Run("tap cancelWeather", "wait 1");
+            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            session.Run("tap weatherButton", "wait 1", "key escape", "wait 1");
+            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            // The back key with no banner open does nothing.
+            session.Run("key escape", "wait 1");
+            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            Assert.DoesNotContain("Exception", session.Log);
+        }
+
+        [Fact]
+        public void WatchingTheAdChangesTheClimateAndItsDailyFish()
+        {
+            using var session = new GameSession();
+            int before = DailyFishOfTheClimate(session);
+            session.Run("wait 5", "tap weatherButton", "wait 1", "tap changeClimate", "wait 2");
+            int after = DailyFishOfTheClimate(session);
+            Assert.NotEqual(before, after);
+            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            Assert.Contains($"sprite weather{after - 1},", session.Run("show climateSimbol"));
+            // Well past the change of scenery, the scene still runs cleanly.
+            session.Run("wait 30");
+            Assert.DoesNotContain("Exception", session.Log);
+        }
     }
 }
