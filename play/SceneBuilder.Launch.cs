@@ -38,6 +38,10 @@ namespace Play
             Sounds("tutorialButton", null, false);
             Script<TutorialButton>("tutorialButton");
             Engine.Aliases["TutorialButton.catButton"] = "catButton1";
+            Engine.Aliases["basicRodButton"] = "rodButton1";
+            Engine.Aliases["basicLineButton"] = "lineButton1";
+            Engine.Aliases["basicBaitButton"] = "baitButton0";
+            BuildGear();
             Script<ModifyPlayerPrefs>("modifyPlayerPrefs");
             Script<IAPManager>("iapManager");
             // The weather: its button in the main menu, its banner (close, change by ad, ..., the five daily fish at 7).
@@ -76,11 +80,54 @@ namespace Play
             }
             Engine.Aliases["dayLogged"] = "daysLoggedIn";
             Engine.Aliases["catUnlocked"] = "catsUnlocked";
+            Engine.Aliases["ConfirmButton.totalBait"] = "baitsAquired";
             Script<MiniGame1>("miniGame1", null, false);
             foreach (var field in new[] { "miniGame1Logic", "minigame1", "CatConstructor.miniGame" })
             {
                 Engine.Aliases[field] = "miniGame1";
             }
+        }
+
+        // The cat's gear banner as far as the tutorial goes through it: its four tabs, six rods, six lines, seven baits.
+        static void BuildGear()
+        {
+            var gearBanner = Object("gearBanner", Object("gearBannerParent"), false);
+            var tabs = Object("gearTabs", gearBanner);
+            Object("gearTabsBack", tabs);
+            var tabNames = new[] { "catTab", "rodButton", "fishingLineButton", "baitButton" };
+            for (int type = 1; type <= 4; type++)
+            {
+                Sounds(tabNames[type - 1], type == 1 ? tabs : Object(tabNames[type - 1] + "Holder", tabs));
+                Button<GearOption>(tabNames[type - 1]).gearType = type;
+            }
+            Engine.Aliases["gearButtons"] = string.Join(",", tabNames);
+            Engine.Aliases["RodButton.gearButton"] = "rodButton";
+            Engine.Aliases["LineButton.gearButton"] = "fishingLineButton";
+            Engine.Aliases["BaitButton.gearButton"] = "baitButton";
+            var levels = new[] { 1, 5, 10, 20, 30, 40, 50 };
+            var prices = new[] { 0, 500, 1000, 2000, 4000, 8000, 16000 };
+            for (int type = 1; type <= 6; type++)
+            {
+                Sounds("rodButton" + type, Object("rodComponents", gearBanner));
+                var rod = Button<RodButton>("rodButton" + type);
+                (rod.rodType, rod.unlockables, rod.priceBuy, rod.priceRepair) = (type, levels, prices, prices);
+                (rod.rodSprites, rod.reelSprites, rod.fixedRod) = (Blanks<Sprite>("rod", 6), Blanks<Sprite>("reel", 6), Blanks<Sprite>("fixedRod", 6));
+                Sounds("lineButton" + type, Object("linesComponents", gearBanner));
+                var line = Button<LineButton>("lineButton" + type);
+                (line.lineType, line.unlockables, line.priceBuy, line.priceRepair) = (type, levels, prices, prices);
+                (line.fixedLine, line.brokenLine, line.lineColors) = (Blanks<Sprite>("line", 6), Blanks<Sprite>("brokenLine", 6), new Gradient[6]);
+            }
+            for (int type = 0; type < 7; type++)
+            {
+                Sounds("baitButton" + type, Object("baitsComponets", gearBanner));
+                var bait = Button<BaitButton>("baitButton" + type);
+                (bait.baitType, bait.unlockables, bait.priceBuy) = (type, levels, prices);
+                (bait.wormImages, bait.wormBait, bait.climateSymbols) = (Blanks<Sprite>("worm", 7), Blanks<Sprite>("wormBait", 7), Blanks<Sprite>("climate", 7));
+            }
+            Engine.Aliases["rodSelectedButton"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "rodButton" + i));
+            Engine.Aliases["lineSelectedButton"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "lineButton" + i));
+            Engine.Aliases["baitSelectedButton"] = string.Join(",", Enumerable.Range(0, 7).Select(i => "baitButton" + i));
+            Engine.Aliases["BaitButton.baitsTag"] = string.Join(",", Enumerable.Range(0, 7).Select(i => "baitTag" + i));
         }
 
         // The sounds of a script that plays them (AudioFromAnim), added before the script so that they are there at its Awake.
