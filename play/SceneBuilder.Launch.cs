@@ -106,15 +106,17 @@ namespace Play
             Engine.Aliases["BaitButton.gearButton"] = "baitButton";
             var levels = new[] { 1, 5, 10, 20, 30, 40, 50 };
             var prices = new[] { 0, 500, 1000, 2000, 4000, 8000, 16000 };
+            var repairs = new[] { 200, 300, 400, 500, 600, 700 };
             for (int type = 1; type <= 6; type++)
             {
                 Sounds("rodButton" + type, Object("rodComponents", gearBanner));
                 var rod = Button<RodButton>("rodButton" + type);
-                (rod.rodType, rod.unlockables, rod.priceBuy, rod.priceRepair) = (type, levels, prices, prices);
+                (rod.rodType, rod.unlockables, rod.priceBuy, rod.priceRepair) = (type, levels, prices, repairs);
                 (rod.rodSprites, rod.reelSprites, rod.fixedRod) = (Blanks<Sprite>("rod", 6), Blanks<Sprite>("reel", 6), Blanks<Sprite>("fixedRod", 6));
                 Sounds("lineButton" + type, Object("linesComponents", gearBanner));
                 var line = Button<LineButton>("lineButton" + type);
-                (line.lineType, line.unlockables, line.priceBuy, line.priceRepair) = (type, levels, prices, prices);
+                (line.lineType, line.unlockables, line.priceBuy, line.priceRepair) = (type, levels, prices, repairs);
+                line.maxLifeLine = new[] { 3, 4, 5, 6, 7, 9 }[type - 1];
                 (line.fixedLine, line.brokenLine, line.lineColors) = (Blanks<Sprite>("line", 6), Blanks<Sprite>("brokenLine", 6), new Gradient[6]);
             }
             for (int type = 0; type < 7; type++)
@@ -124,6 +126,13 @@ namespace Play
                 (bait.baitType, bait.unlockables, bait.priceBuy) = (type, levels, prices);
                 (bait.wormImages, bait.wormBait, bait.climateSymbols) = (Blanks<Sprite>("worm", 7), Blanks<Sprite>("wormBait", 7), Blanks<Sprite>("climate", 7));
             }
+            var description = Script<Execute>("descriptionGearBanner", gearBanner, false).gameObject;
+            Sounds("cancelDescription", description);
+            Button<CancelDescription>("cancelDescription").GetComponent<CircleCollider2D>();
+            Engine.Aliases["CancelDescription.catCharacterButton"] = "catTab";
+            Sounds("confirmButton", description);
+            Button<ConfirmButton>("confirmButton");
+            Engine.Aliases["linesButtons"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "lineButton" + i));
             Engine.Aliases["rodSelectedButton"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "rodButton" + i));
             Engine.Aliases["lineSelectedButton"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "lineButton" + i));
             Engine.Aliases["baitSelectedButton"] = string.Join(",", Enumerable.Range(0, 7).Select(i => "baitButton" + i));
