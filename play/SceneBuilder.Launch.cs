@@ -13,12 +13,11 @@ namespace Play
             Script<FishBuild>("fishBuild", Object("splashFishes", Object("splash")));
             var camera = Script<Camera>("Main Camera");
             Script<AudioSource>("music", camera.gameObject).clip = new AudioClip { name = "music" };
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 6; i++)
             {
                 camera.gameObject.AddComponent<AudioSource>();
             }
             var mainMenu = Object("mainMenu", null, false);
-            Script<Quantity>("quantity", mainMenu);
             for (int slot = 1; slot <= 3; slot++)
             {
                 var catSlot = Object("catSlot" + slot, mainMenu);
@@ -26,8 +25,11 @@ namespace Play
                 var cat = Button<CatsButton>("catButton" + slot, catSlot);
                 cat.catNumber = slot;
                 cat.catSlot = catSlot;
+                Object("catShadow" + slot, catSlot);
+                cat.catPuppet = Object("catPuppet" + slot, catSlot);
                 cat.idleSignals = new[] { Script<Animator>("idleSignal" + slot + "a"), Script<Animator>("idleSignal" + slot + "b") };
             }
+            Script<Quantity>("quantity", mainMenu);
             // Its sounds first: their Awake finds the camera's audio sources that GameLogic.Awake plays.
             Sounds("gameLogic");
             var gameLogic = Script<GameLogic>("gameLogic");
@@ -81,7 +83,8 @@ namespace Play
             Engine.Aliases["dayLogged"] = "daysLoggedIn";
             Engine.Aliases["catUnlocked"] = "catsUnlocked";
             Engine.Aliases["ConfirmButton.totalBait"] = "baitsAquired";
-            Script<MiniGame1>("miniGame1", null, false);
+            Sounds("miniGame1");
+            Script<MiniGame1>("miniGame1").enabled = false; // on until CatsButton enables it
             foreach (var field in new[] { "miniGame1Logic", "minigame1", "CatConstructor.miniGame" })
             {
                 Engine.Aliases[field] = "miniGame1";
@@ -132,6 +135,13 @@ namespace Play
             Engine.Aliases["CancelDescription.catCharacterButton"] = "catTab";
             Sounds("confirmButton", description);
             Button<ConfirmButton>("confirmButton");
+            Sounds("readyButton", gearBanner);
+            Button<ReadyButton>("readyButton");
+            Engine.Aliases["ReadyButton.catButtons"] = "catButton1,catButton2,catButton3";
+            Sounds("cancelGear", gearBanner);
+            Button<CancelGear>("cancelGear").GetComponent<CircleCollider2D>();
+            Engine.Aliases["catSlots"] = "catSlot1,catSlot2,catSlot3";
+            Engine.Aliases["gearDescription"] = "descriptionGearBanner";
             Engine.Aliases["linesButtons"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "lineButton" + i));
             Engine.Aliases["rodSelectedButton"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "rodButton" + i));
             Engine.Aliases["lineSelectedButton"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "lineButton" + i));

@@ -63,11 +63,11 @@ namespace UnityEngine
                 return;
             }
             bool was = activeInHierarchy;
+            active = value; // already off in OnDisable, as in Unity: a script that switches its parent off there ends
             if (!value && was)
             {
                 Sleep();
             }
-            active = value;
             if (value && activeInHierarchy)
             {
                 Wake();
