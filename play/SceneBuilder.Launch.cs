@@ -27,6 +27,8 @@ namespace Play
                 cat.catSlot = catSlot;
                 Object("catShadow" + slot, catSlot);
                 cat.catPuppet = Object("catPuppet" + slot, catSlot);
+                Art(Script<MissedTapCat>("cat" + slot, cat.catPuppet), 10);
+                cat.fish = Object("fish" + slot);
                 cat.idleSignals = new[] { Script<Animator>("idleSignal" + slot + "a"), Script<Animator>("idleSignal" + slot + "b") };
             }
             Script<Quantity>("quantity", mainMenu);
@@ -40,6 +42,8 @@ namespace Play
             Sounds("tutorialButton", null, false);
             Script<TutorialButton>("tutorialButton");
             Engine.Aliases["TutorialButton.catButton"] = "catButton1";
+            // The main menu's buttons that the tutorial hides: the level bar third, then blanks.
+            Engine.Aliases["deactivateObjects"] = string.Join(",", Enumerable.Range(0, 12).Select(i => i == 2 ? "levelButton" : "tutorialHides" + i));
             Engine.Aliases["basicRodButton"] = "rodButton1";
             Engine.Aliases["basicLineButton"] = "lineButton1";
             Engine.Aliases["basicBaitButton"] = "baitButton0";
@@ -54,10 +58,7 @@ namespace Play
             Button<CancelWeather>("cancelWeather", weatherBanner).GetComponent<CircleCollider2D>();
             Button<ChangeClimate>("changeClimate", weatherBanner);
             var climate = Script<ClimateLogic>("climateLogic");
-            foreach (var f in typeof(ClimateLogic).GetFields().Where(f => f.FieldType == typeof(Sprite[])))
-            {
-                f.SetValue(climate, Blanks<Sprite>(f.Name, 6));
-            }
+            Art(climate, 6);
             foreach (var field in new[] { "shadowCatsBefore", "shadowCatsAfter", "shadowFishBefore", "shadowFishAfter", "ShadowFishPuppet" })
             {
                 Engine.Aliases["ClimateLogic." + field] = string.Join(",", Enumerable.Range(0, 3).Select(i => field + i));
@@ -84,7 +85,13 @@ namespace Play
             Engine.Aliases["catUnlocked"] = "catsUnlocked";
             Engine.Aliases["ConfirmButton.totalBait"] = "baitsAquired";
             Sounds("miniGame1");
-            Script<MiniGame1>("miniGame1").enabled = false; // on until CatsButton enables it
+            var miniGame = Script<MiniGame1>("miniGame1");
+            (miniGame.enabled, miniGame.climateImages) = (false, Blanks<Sprite>("climate", 6)); // off until CatsButton enables it
+            Sounds("okSellMiniGame", Object("fishCaptureBanner", Object("fishCaptureBannerParent")));
+            Button<OkSellButton>("okSellMiniGame");
+            Engine.Aliases["OkSellButton.level"] = "levelButton";
+            Engine.Aliases["OkSellButton.cats"] = "catSlot1,catSlot2,catSlot3";
+            Engine.Aliases["OkSellButton.fishes"] = "fish1,fish2,fish3";
             foreach (var field in new[] { "miniGame1Logic", "minigame1", "CatConstructor.miniGame" })
             {
                 Engine.Aliases[field] = "miniGame1";
@@ -147,6 +154,15 @@ namespace Play
             Engine.Aliases["lineSelectedButton"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "lineButton" + i));
             Engine.Aliases["baitSelectedButton"] = string.Join(",", Enumerable.Range(0, 7).Select(i => "baitButton" + i));
             Engine.Aliases["BaitButton.baitsTag"] = string.Join(",", Enumerable.Range(0, 7).Select(i => "baitTag" + i));
+        }
+
+        // Blank art in every array of sprites of the script.
+        static void Art(Component script, int count)
+        {
+            foreach (var f in script.GetType().GetFields().Where(f => f.FieldType == typeof(Sprite[])))
+            {
+                f.SetValue(script, Blanks<Sprite>(f.Name, count));
+            }
         }
 
         // The sounds of a script that plays them (AudioFromAnim), added before the script so that they are there at its Awake.
