@@ -17,7 +17,7 @@ namespace Play
             {
                 camera.gameObject.AddComponent<AudioSource>();
             }
-            var mainMenu = Object("mainMenu", null, false);
+            var mainMenu = Object("mainMenu");
             for (int slot = 1; slot <= 3; slot++)
             {
                 var catSlot = Object("catSlot" + slot, mainMenu);
@@ -108,7 +108,9 @@ namespace Play
             for (int type = 1; type <= 4; type++)
             {
                 Sounds(tabNames[type - 1], type == 1 ? tabs : Object(tabNames[type - 1] + "Holder", tabs));
-                Button<GearOption>(tabNames[type - 1]).gearType = type;
+                var tab = Button<GearOption>(tabNames[type - 1]);
+                (tab.gearType, tab.lineColors) = (type, new Gradient[6]);
+                Art(tab, 7);
             }
             Engine.Aliases["gearButtons"] = string.Join(",", tabNames);
             Engine.Aliases["RodButton.gearButton"] = "rodButton";

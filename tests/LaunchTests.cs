@@ -26,7 +26,7 @@ namespace Tests
         {
             NotificationService.Scheduled.Clear();
             using var session = new GameSession();
-            Assert.Contains("mainMenu: inactive", session.Run("show mainMenu"));
+            Assert.Contains("splash: active", session.Run("show splash"));
             var shown = session.Run("wait 5", "show mainMenu", "show splash", "show quantity/0", "show quantity/1");
             Assert.Contains("mainMenu: active", shown);
             Assert.Contains("splash: inactive", shown);
@@ -36,6 +36,77 @@ namespace Tests
             session.Restart();
             Assert.Equal(new[] { 12, 21 }, NotificationService.Scheduled.Select(n => n.FireDate.Hour).OrderBy(h => h));
             Assert.DoesNotContain("Exception", session.Log + session.Run("wait 5"));
+        }
+
+        // Taps on the water, each after the balloon has grown.
+        static string[] Taps(int count)
+        {
+            return Enumerable.Repeat(new[] { "tap", "wait 1" }, count).SelectMany(c => c).ToArray();
+        }
+
+        static string Tutorial(GameSession session)
+        {
+            return session.Run("prefs Tutorial").Trim();
+        }
+
+        [Fact]
+        public void TutorialGoesFromTheFirstBalloonThroughTheGearToTheFirstCatchAndResumes()
+        {
+            using var session = new GameSession();
+            Assert.Contains("\"Meow! Welcome to the dock!\"", session.Run("show balloon0/0"));
+            session.Run(Taps(15));
+            session.Run("tap catButton1", "wait 2");
+            session.Run(Taps(2));
+            session.Run("tap rodButton", "wait 1");
+            session.Run(Taps(3));
+            session.Run("tap rodButton1", "wait 1");
+            Assert.Equal("Tutorial = 1", Tutorial(session));
+            // A second launch opens the gear again at the step it had reached.
+            session.Run("quit");
+            session.Restart();
+            Assert.Contains("gearBanner: active", session.Run("wait 5", "show gearBanner"));
+            session.Run("tap fishingLineButton", "wait 1");
+            Assert.Contains("\"Great! Now the fishing line.\"", session.Run("show balloon0/0"));
+            session.Run(Taps(4));
+            Assert.Equal("Tutorial = 2", Tutorial(session));
+            session.Run("tap lineButton1", "wait 1", "tap confirmButton", "wait 1", "tap lineButton1", "wait 1");
+            Assert.Contains("coin_currency_ID = 800", session.Run("prefs coin_currency_ID"));
+            Assert.Equal("Tutorial = 4", Tutorial(session));
+            session.Run("tap baitButton", "wait 1");
+            session.Run(Taps(3));
+            session.Run("tap baitButton0", "wait 1", "tap readyButton", "wait 1");
+            Assert.Equal("Tutorial = 6", Tutorial(session));
+            session.Run("wait 10");
+            Assert.Contains("\"Look! A fish is biting!\"", session.Run("show balloon0/0"));
+            session.Run(Taps(2));
+            session.Run("tap catButton1", "wait 5");
+            session.Run(Enumerable.Repeat("tap", 40).ToArray());
+            session.Run("wait 3");
+            Assert.Equal("Tutorial = 7", Tutorial(session));
+            session.Run("tap okSellMiniGame", "wait 3");
+            session.Run(Taps(7));
+            session.Run("wait 2");
+            Assert.Equal("Tutorial = 9", Tutorial(session));
+            Assert.StartsWith("1", session.Run("prefs FishNumbers").Split(" = ")[1]);
+            Assert.DoesNotContain("Exception", session.Log);
+        }
+
+        [Theory]
+        [InlineData(0, "ENG")]
+        [InlineData(1, "ESP")]
+        [InlineData(2, "POR")]
+        [InlineData(3, "CHS")]
+        [InlineData(4, "CHT")]
+        public void TutorialSpeaksTheSavedLanguage(int language, string file)
+        {
+            using var session = new GameSession();
+            UnityEngine.PlayerPrefs.SetInt("language", language);
+            UnityEngine.PlayerPrefs.Save();
+            session.Restart();
+            var json = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(
+                System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "TutorialEventTree" + file + ".json")));
+            var first = json.RootElement.GetProperty("nodes")[0].GetProperty("nodeText").GetString();
+            Assert.Contains("\"" + first + "\"", session.Run("show balloon0/0"));
         }
 
         // The climate and the five daily fish that the banner shows: each a fish of that climate.
