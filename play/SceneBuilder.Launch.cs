@@ -68,7 +68,7 @@ namespace Play
             Object("homeButton", null, false); // the aquarium's: the back key in the main menu is not for it
             Sounds("climateLogic");
             Script<MusicSFX>("musicSFX");
-            Script<LevelButton>("levelButton");
+            Script<LevelButton>("levelButton").quantities = Enumerable.Range(0, 100).Select(level => 2 + level / 10).ToArray(); // fish to each level
 
             // What the other parts' scripts need so that the launch logs nothing.
             var pp = new[] { "DaysLogged", "Level", "FishPorcentage", "TotalCapture", "CatCollection", "GearUnlock", "RepairGear", "TotalBait" };

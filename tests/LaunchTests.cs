@@ -53,8 +53,11 @@ namespace Tests
         public void TutorialGoesFromTheFirstBalloonThroughTheGearToTheFirstCatchAndResumes()
         {
             using var session = new GameSession();
-            Assert.Contains("\"Meow! Welcome to the dock!\"", session.Run("show balloon0/0"));
-            session.Run(Taps(15));
+            // Before the balloon has grown a tap does not skip it, and the cat waits for its turn.
+            Assert.Contains("\"Meow! Welcome to the dock!\"", session.Run("tap", "show balloon0/0"));
+            Assert.Contains("catButton1 has no enabled collider", session.Run("tap catButton1"));
+            session.Run("wait 1");
+            session.Run(Taps(14));
             session.Run("tap catButton1", "wait 2");
             session.Run(Taps(2));
             session.Run("tap rodButton", "wait 1");
@@ -88,6 +91,11 @@ namespace Tests
             session.Run("wait 2");
             Assert.Equal("Tutorial = 9", Tutorial(session));
             Assert.StartsWith("1", session.Run("prefs FishNumbers").Split(" = ")[1]);
+            Assert.DoesNotContain("Exception", session.Log);
+            // Launches after the tutorial are clean too.
+            session.Run("quit");
+            session.Restart();
+            session.Run("wait 5");
             Assert.DoesNotContain("Exception", session.Log);
         }
 
