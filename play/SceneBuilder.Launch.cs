@@ -8,8 +8,8 @@ namespace Play
     {
         static void BuildLaunch()
         {
-            // The splash first: its Awake writes the caught-fish record that the others read.
-            // Under the splash that it closes (transform.parent.parent) once it has faded to the main menu.
+            // The splash first: its Awake writes the caught-fish record that the others read. It closes the
+            // splash (transform.parent.parent) once it has faded to the main menu.
             Script<FishBuild>("fishBuild", Object("splashFishes", Object("splash")));
             var camera = Script<Camera>("Main Camera");
             Script<AudioSource>("music", camera.gameObject).clip = new AudioClip { name = "music" };
@@ -86,7 +86,8 @@ namespace Play
             Engine.Aliases["ConfirmButton.totalBait"] = "baitsAquired";
             Sounds("miniGame1");
             var miniGame = Script<MiniGame1>("miniGame1");
-            (miniGame.enabled, miniGame.climateImages) = (false, Blanks<Sprite>("climate", 6)); // off until CatsButton enables it
+            miniGame.enabled = false; // until CatsButton enables it
+            Art(miniGame, 6);
             Sounds("okSellMiniGame", Object("fishCaptureBanner", Object("fishCaptureBannerParent")));
             Button<OkSellButton>("okSellMiniGame");
             Engine.Aliases["OkSellButton.level"] = "levelButton";
@@ -124,19 +125,20 @@ namespace Play
                 Sounds("rodButton" + type, Object("rodComponents", gearBanner));
                 var rod = Button<RodButton>("rodButton" + type);
                 (rod.rodType, rod.unlockables, rod.priceBuy, rod.priceRepair) = (type, levels, prices, repairs);
-                (rod.rodSprites, rod.reelSprites, rod.fixedRod) = (Blanks<Sprite>("rod", 6), Blanks<Sprite>("reel", 6), Blanks<Sprite>("fixedRod", 6));
+                Art(rod, 6);
                 Sounds("lineButton" + type, Object("linesComponents", gearBanner));
                 var line = Button<LineButton>("lineButton" + type);
                 (line.lineType, line.unlockables, line.priceBuy, line.priceRepair) = (type, levels, prices, repairs);
                 line.maxLifeLine = new[] { 3, 4, 5, 6, 7, 9 }[type - 1];
-                (line.fixedLine, line.brokenLine, line.lineColors) = (Blanks<Sprite>("line", 6), Blanks<Sprite>("brokenLine", 6), new Gradient[6]);
+                line.lineColors = new Gradient[6];
+                Art(line, 6);
             }
             for (int type = 0; type < 7; type++)
             {
                 Sounds("baitButton" + type, Object("baitsComponets", gearBanner));
                 var bait = Button<BaitButton>("baitButton" + type);
                 (bait.baitType, bait.unlockables, bait.priceBuy) = (type, levels, prices);
-                (bait.wormImages, bait.wormBait, bait.climateSymbols) = (Blanks<Sprite>("worm", 7), Blanks<Sprite>("wormBait", 7), Blanks<Sprite>("climate", 7));
+                Art(bait, 7);
             }
             var description = Script<Execute>("descriptionGearBanner", gearBanner, false).gameObject;
             Sounds("cancelDescription", description);

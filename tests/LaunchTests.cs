@@ -73,7 +73,9 @@ namespace Tests
             session.Run(Taps(4));
             Assert.Equal("Tutorial = 2", Tutorial(session));
             session.Run("tap lineButton1", "wait 1", "tap confirmButton", "wait 1", "tap lineButton1", "wait 1");
+            // The tutorial's 1000 coins less the repair, in the save and on the main menu's coin count.
             Assert.Contains("coin_currency_ID = 800", session.Run("prefs coin_currency_ID"));
+            Assert.Contains("EasyFontTextMesh: \"800\"", session.Run("show quantity/0"));
             Assert.Equal("Tutorial = 4", Tutorial(session));
             session.Run("tap baitButton", "wait 1");
             session.Run(Taps(3));
