@@ -13,15 +13,17 @@ namespace Play
             Script<FishBuild>("fishBuild", Object("splashFishes", Object("splash")));
             var camera = Script<Camera>("Main Camera");
             Script<AudioSource>("music", camera.gameObject).clip = new AudioClip { name = "music" };
+            // The sounds: AudioFromAnim plays its clips on the camera's six audio sources.
             for (int i = 0; i < 6; i++)
             {
                 camera.gameObject.AddComponent<AudioSource>();
             }
+            Engine.Aliases["AudioFromAnim.sound"] = "sfx0,sfx1,sfx2,sfx3,sfx4,sfx5,sfx6,sfx7";
             var mainMenu = Object("mainMenu");
             for (int slot = 1; slot <= 3; slot++)
             {
                 var catSlot = Object("catSlot" + slot, mainMenu);
-                Sounds("catButton" + slot, catSlot);
+                Object("catButton" + slot, catSlot);
                 var cat = Button<CatsButton>("catButton" + slot, catSlot);
                 cat.catNumber = slot;
                 cat.catSlot = catSlot;
@@ -32,14 +34,12 @@ namespace Play
                 cat.idleSignals = new[] { Script<Animator>("idleSignal" + slot + "a"), Script<Animator>("idleSignal" + slot + "b") };
             }
             Script<Quantity>("quantity", mainMenu);
-            // Its sounds first: their Awake finds the camera's audio sources that GameLogic.Awake plays.
-            Sounds("gameLogic");
             var gameLogic = Script<GameLogic>("gameLogic");
             gameLogic.fishes = Enumerable.Range(0, 105).Select(Fish).ToList();
             gameLogic.weatherSprite = Blanks<Sprite>("weather", 6);
             gameLogic.balloons = Enumerable.Range(0, 3).Select(i => Object("balloon" + i)).ToArray();
             // The tutorial: GameLogic shows it on a first launch.
-            Sounds("tutorialButton", null, false);
+            Object("tutorialButton", null, false);
             Script<TutorialButton>("tutorialButton");
             Engine.Aliases["TutorialButton.catButton"] = "catButton1";
             // The main menu's buttons that the tutorial hides: the level bar third, then blanks.
@@ -51,10 +51,10 @@ namespace Play
             Script<ModifyPlayerPrefs>("modifyPlayerPrefs");
             Script<IAPManager>("iapManager");
             // The weather: its button in the main menu, its banner (close, change by ad, ..., the five daily fish at 7).
-            Sounds("weatherButton", mainMenu);
+            Object("weatherButton", mainMenu);
             Button<WeatherButton>("weatherButton", mainMenu);
             var weatherBanner = Script<Execute>("weatherBanner", Object("weatherBannerParent")).gameObject;
-            Sounds("cancelWeather", weatherBanner);
+            Object("cancelWeather", weatherBanner);
             Button<CancelWeather>("cancelWeather", weatherBanner).GetComponent<CircleCollider2D>();
             Button<ChangeClimate>("changeClimate", weatherBanner);
             var climate = Script<ClimateLogic>("climateLogic");
@@ -65,30 +65,13 @@ namespace Play
             }
             Engine.Aliases["ClimateLogic.catsButton"] = "catButton1,catButton2,catButton3";
             Engine.Aliases["gamelogic"] = "gameLogic";
-            Object("homeButton", null, false); // the aquarium's: the back key in the main menu is not for it
-            Sounds("climateLogic");
             Script<MusicSFX>("musicSFX");
-            Script<LevelButton>("levelButton").quantities = Enumerable.Range(0, 100).Select(level => 2 + level / 10).ToArray(); // fish to each level
+            Script<LevelButton>("levelButton");
 
-            // What the other parts' scripts need so that the launch logs nothing.
-            var pp = new[] { "DaysLogged", "Level", "FishPorcentage", "TotalCapture", "CatCollection", "GearUnlock", "RepairGear", "TotalBait" };
-            var names = new[] { "daysLoggedIn", "fishermanLevel", "fishesCollection", "fishesCaught", "catsUnlocked", "gearUnlocked", "repairGear", "baitsAquired" };
-            for (int i = 0; i < names.Length; i++)
-            {
-                var achievement = Script<AchievementButton>(names[i]);
-                achievement.achievementNumber = i + 1;
-                achievement.PPAchievement = pp[i];
-                achievement.numberAchievement = new[] { 1, 5, 10, 25, 50, 100 };
-                achievement.priceAchievement = new[] { 10, 20, 30, 40, 50, 60 };
-            }
-            Engine.Aliases["dayLogged"] = "daysLoggedIn";
-            Engine.Aliases["catUnlocked"] = "catsUnlocked";
-            Engine.Aliases["ConfirmButton.totalBait"] = "baitsAquired";
-            Sounds("miniGame1");
             var miniGame = Script<MiniGame1>("miniGame1");
             miniGame.enabled = false; // until CatsButton enables it
             Art(miniGame, 6);
-            Sounds("okSellMiniGame", Object("fishCaptureBanner", Object("fishCaptureBannerParent")));
+            Object("okSellMiniGame", Object("fishCaptureBanner", Object("fishCaptureBannerParent")));
             Button<OkSellButton>("okSellMiniGame");
             Engine.Aliases["OkSellButton.level"] = "levelButton";
             Engine.Aliases["OkSellButton.cats"] = "catSlot1,catSlot2,catSlot3";
@@ -108,7 +91,7 @@ namespace Play
             var tabNames = new[] { "catTab", "rodButton", "fishingLineButton", "baitButton" };
             for (int type = 1; type <= 4; type++)
             {
-                Sounds(tabNames[type - 1], type == 1 ? tabs : Object(tabNames[type - 1] + "Holder", tabs));
+                Object(tabNames[type - 1], type == 1 ? tabs : Object(tabNames[type - 1] + "Holder", tabs));
                 var tab = Button<GearOption>(tabNames[type - 1]);
                 (tab.gearType, tab.lineColors) = (type, new Gradient[6]);
                 Art(tab, 7);
@@ -122,11 +105,11 @@ namespace Play
             var repairs = new[] { 200, 300, 400, 500, 600, 700 };
             for (int type = 1; type <= 6; type++)
             {
-                Sounds("rodButton" + type, Object("rodComponents", gearBanner));
+                Object("rodButton" + type, Object("rodComponents", gearBanner));
                 var rod = Button<RodButton>("rodButton" + type);
                 (rod.rodType, rod.unlockables, rod.priceBuy, rod.priceRepair) = (type, levels, prices, repairs);
                 Art(rod, 6);
-                Sounds("lineButton" + type, Object("linesComponents", gearBanner));
+                Object("lineButton" + type, Object("linesComponents", gearBanner));
                 var line = Button<LineButton>("lineButton" + type);
                 (line.lineType, line.unlockables, line.priceBuy, line.priceRepair) = (type, levels, prices, repairs);
                 line.maxLifeLine = new[] { 3, 4, 5, 6, 7, 9 }[type - 1];
@@ -135,21 +118,21 @@ namespace Play
             }
             for (int type = 0; type < 7; type++)
             {
-                Sounds("baitButton" + type, Object("baitsComponets", gearBanner));
+                Object("baitButton" + type, Object("baitsComponets", gearBanner));
                 var bait = Button<BaitButton>("baitButton" + type);
                 (bait.baitType, bait.unlockables, bait.priceBuy) = (type, levels, prices);
                 Art(bait, 7);
             }
             var description = Script<Execute>("descriptionGearBanner", gearBanner, false).gameObject;
-            Sounds("cancelDescription", description);
+            Object("cancelDescription", description);
             Button<CancelDescription>("cancelDescription").GetComponent<CircleCollider2D>();
             Engine.Aliases["CancelDescription.catCharacterButton"] = "catTab";
-            Sounds("confirmButton", description);
+            Object("confirmButton", description);
             Button<ConfirmButton>("confirmButton");
-            Sounds("readyButton", gearBanner);
+            Object("readyButton", gearBanner);
             Button<ReadyButton>("readyButton");
             Engine.Aliases["ReadyButton.catButtons"] = "catButton1,catButton2,catButton3";
-            Sounds("cancelGear", gearBanner);
+            Object("cancelGear", gearBanner);
             Button<CancelGear>("cancelGear").GetComponent<CircleCollider2D>();
             Engine.Aliases["catSlots"] = "catSlot1,catSlot2,catSlot3";
             Engine.Aliases["gearDescription"] = "descriptionGearBanner";
@@ -169,11 +152,6 @@ namespace Play
             }
         }
 
-        // The sounds of a script that plays them (AudioFromAnim), added before the script so that they are there at its Awake.
-        static void Sounds(string name, GameObject parent = null, bool active = true)
-        {
-            Script<AudioFromAnim>(name, parent, active).sound = Blanks<AudioClip>("sound", 8);
-        }
 
         // The catalogue of common fish: ids equal to their index, climates 1 to 6, every seventh rare.
         static Fishes Fish(int id)

@@ -12,17 +12,6 @@ namespace Play
 
         static partial void BuildSettings()
         {
-            // The button sounds: the camera's audio sources and every AudioFromAnim's clips.
-            var camera = Object("Main Camera");
-            while (camera.GetComponents<AudioSource>().Length < 6)
-            {
-                camera.AddComponent<AudioSource>();
-            }
-            Engine.Aliases["AudioFromAnim.sound"] = "sfx0,sfx1,sfx2,sfx3,sfx4,sfx5,sfx6,sfx7";
-
-            // One GameLogic: the restore reads GameLogic.Instance's catalogue.
-            Engine.Aliases["ClimateLogic.gamelogic"] = "gameLogic";
-
             var modify = Script<ModifyPlayerPrefs>("modifyPlayerPrefs");
             (modify.coins, modify.jewels, modify.levelNumber, modify.buscedaNumber, modify.rodLaunchesNumber, modify.fishCatch) = (1000, 50, 5, 20, 4, 3);
             ModifyPlayerPrefsInspector?.Invoke(modify);
