@@ -63,11 +63,11 @@ namespace UnityEngine
                 return;
             }
             bool was = activeInHierarchy;
+            active = value;
             if (!value && was)
             {
                 Sleep();
             }
-            active = value;
             if (value && activeInHierarchy)
             {
                 Wake();

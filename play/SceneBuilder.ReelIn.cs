@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Play
+{
+    // Reel-in: the mini game, keep or sell, the extra cat slot and the idle pickups.
+    public static partial class SceneBuilder
+    {
+        static partial void BuildReelIn()
+        {
+            // The main camera's audio sources that AudioFromAnim plays on (0-5).
+            var camera = Object("Main Camera");
+            while (camera.GetComponents<AudioSource>().Length < 6)
+            {
+                camera.AddComponent<AudioSource>();
+            }
+
+            // The background: child 15 holds the cats on the dock (slots 0-2) and their fish (3-5).
+            var bg = Object("BGMainMenu");
+            bg.transform.GetChild(14);
+            var miniGame = Script<MiniGame1>("miniGame1", bg);
+            miniGame.enabled = false;
+            miniGame.arrowPositions = Enumerable.Range(0, 4).Select(side => new Vector3(side, 0, 0)).ToArray();
+            miniGame.arrowRotations = new Vector3[4];
+            miniGame.climateImages = Blanks<Sprite>("climate", 6);
+            bg.transform.GetChild(18);
+            string[] slots = { "catSlot", "dockSlot2", "dockSlot3" }, fishes = { "fish", "fish2", "fish3" };
+            string[] puppets = { "catPuppet", "catPuppet2", "catPuppet3" }, cats = { "cat", "cat2", "cat3" };
+            for (int i = 0; i < 3; i++)
+            {
+                var slot = Object(slots[i], miniGame.gameObject, i == 0);
+                slot.transform.GetChild(1);
+                var puppet = Script<CatConstructor>(puppets[i], slot);
+                puppet.catBuild = i + 1;
+                puppet.rodSprites = Blanks<Sprite>("rod", 6);
+                puppet.reelSprites = Blanks<Sprite>("reel", 6);
+                puppet.lineColors = new Gradient[6];
+                puppet.cats = Enumerable.Range(0, 9).Select(c => new Cats(Blanks<Sprite>("cat" + c, 33))).ToList();
+                var cat = Script<MissedTapCat>(cats[i], puppet.gameObject);
+                cat.catSlot = i + 1;
+                // The puppet's last child is the catnip effect, which the mini game switches off.
+                puppet.transform.GetChild(6);
+                cat.eyeLids = Blanks<Sprite>("eyelid", 36);
+                cat.spritesMouth = Blanks<Sprite>("mouth", 10);
+                var rod = cat.transform.GetChild(0).GetChild(0);
+                rod.GetChild(0);
+                Script<LineBehaviour>(i == 0 ? "line" : "line" + (i + 1), rod.gameObject);
+                puppet.actualCatBody = Enumerable.Repeat(cat.GetComponent<SpriteRenderer>(), 33).ToArray();
+                var catsButton = Script<CatsButton>("catButton" + (i + 1));
+                // The slot on the menu: the button, the lock (1, 2), the new-cat mark (4), the bite warning last.
+                catsButton.transform.parent.GetChild(4);
+                catsButton.catSlot = slot;
+                catsButton.catPuppet = puppet.gameObject;
+                catsButton.fish = Script<FishEvents>(fishes[i], miniGame.gameObject, false).gameObject;
+                catsButton.garbageImage = Blanks<Sprite>("garbage", 3);
+                catsButton.buoySprites = Blanks<Sprite>("buoy", 6);
+            }
+            Engine.Aliases["miniGame1Logic"] = Engine.Aliases["minigame1"] = Engine.Aliases["CatConstructor.miniGame"] = "miniGame1";
+            Engine.Aliases["bgMainMenu"] = "BGMainMenu";
+            Engine.Aliases["SellGarbageButton.cats"] = "miniGame1";
+            Engine.Aliases["OkSellButton.cats"] = Engine.Aliases["YesQuit.cats"] = string.Join(",", slots);
+            Engine.Aliases.TryAdd("CancelGear.catSlots", string.Join(",", slots));
+            Engine.Aliases["OkSellButton.fishes"] = Engine.Aliases["YesQuit.fishes"] = string.Join(",", fishes);
+            Engine.Aliases.TryAdd("idleSignals", "idleSignal1,idleSignal2");
+            Engine.Aliases.TryAdd("gamelogic", "gameLogic");
+            Engine.Aliases.TryAdd("catsButton", "catButton1,catButton2,catButton3");
+            // Every AudioFromAnim's sound effects, which it indexes up to 8.
+            Engine.Aliases.TryAdd("AudioFromAnim.sound", string.Join(",", Enumerable.Range(0, 10).Select(i => "sound" + i)));
+            // The lines' hearts, where the gear part gives none.
+            if (Engine.Aliases.GetValueOrDefault("lineSelectedButton", "lineButton1,").StartsWith("lineButton1,"))
+            {
+                var lines = Object("lineButtons", null, false);
+                int[] hearts = { 3, 4, 5, 6, 7, 9 };
+                Engine.Aliases["lineSelectedButton"] = string.Join(",", hearts.Select((h, i) => Script<LineButton>("lineButton" + (i + 1), lines).name));
+                for (int i = 0; i < hearts.Length; i++)
+                {
+                    Script<LineButton>("lineButton" + (i + 1)).maxLifeLine = hearts[i];
+                }
+            }
+
+            // Cast and pay for the wait, where the gear part gave no Ready button or price tag of its own.
+            var gear = Object("gearBanner", Object("gearBanners", null, false), false);
+            Button<CancelGear>("cancelGear", gear);
+            var ready = Button<ReadyButton>("readyButton", gear);
+            ready.gearCat = ready.gearCat == 0 ? 1 : ready.gearCat;
+            Engine.Aliases.TryAdd("catButtons", "catButton1,catButton2,catButton3");
+            var pay = Button<PayCountDown>("paymentTag");
+            pay.catButton ??= Script<CatsButton>("catButton1");
+            pay.catSlot = pay.catSlot == 0 ? 1 : pay.catSlot;
+
+            // The achievements that GameLogic and the slot purchase update, where no other part gave their steps.
+            foreach (var name in new[] { "fishesCollection", "dayLogged", "catUnlocked", "gearUnlocked" })
+            {
+                var achievement = Script<AchievementButton>(name, Object(name + " parent"));
+                achievement.numberAchievement ??= new[] { 5, 10, 25, 50, 100 };
+                achievement.priceAchievement ??= new[] { 5, 10, 25, 50, 100 };
+            }
+
+            // The mini game's interface: pause (0), hearts (1), the pause banner (2), the catch banners.
+            var ui = Object("miniGameInterface", null, false);
+            var pause = Script<PauseButton>("pauseButton", ui);
+            pause.GetComponent<CircleCollider2D>().enabled = false;
+            Object("heartsMiniGame", ui).transform.GetChild(8);
+            var pauseBanner = Object("pauseBanner", ui, false);
+            Object("fadePause", pauseBanner);
+            Button<ResumeButton>("resumeButton", pauseBanner);
+            Button<ReleaseButton>("releaseButton", pauseBanner);
+            Button<NoQuitButton>("noQuitButton", pauseBanner);
+            Button<YesQuit>("yesQuitMiniGame", pauseBanner);
+            Engine.Aliases["yesQuitButton"] = "yesQuitMiniGame";
+            var captureBanner = Object("fishCaptureBanner", ui, false);
+            Button<OkSellButton>("okSellMiniGame", captureBanner);
+            Engine.Aliases["okSellButton"] = "okSellMiniGame";
+            var share = Button<ShareButton>("shareButton", Object("screenShotBanner", ui));
+            share.textureBytes = new Texture2D(1, 1, TextureFormat.ARGB32, false);
+            Object("sprite", share.gameObject);
+
+            // The garbage banner: sell (0).
+            var garbage = Object("garbageBanner", Object("garbageBanners", null, false));
+            Button<SellGarbageButton>("sellGarbageButton", garbage);
+
+            // The extra slot's banner: cancel (0), buy (1).
+            var spot = Object("spotBanner", Object("spotBanners", null, false));
+            Script<Execute>("spotBanner");
+            Script<CancelSpot>("cancelSpot", spot);
+            Script<CancelSpot>("cancelSpot").GetComponent<CircleCollider2D>().enabled = false;
+            Button<BuySpotButton>("buySpotButton", spot);
+
+            // The idle pickups, each under the parent that ClimateLogic shows.
+            Button<BottleButton>("bottleButton", Object("bottleParent", null, false));
+            Button<EnvelopeButton>("envelopeButton", Object("envelopeParent", null, false));
+
+            foreach (var name in new[] { "resumeButton", "releaseButton", "noQuitButton", "yesQuitMiniGame", "okSellMiniGame", "shareButton", "sellGarbageButton", "buySpotButton", "bottleButton", "envelopeButton" })
+            {
+                Object(name).GetComponent<BoxCollider2D>().enabled = false;
+            }
+        }
+    }
+}

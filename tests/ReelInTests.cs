@@ -1,0 +1,210 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests
+{
+    public class ReelInTests
+    {
+        // A game past the tutorial: cat 1 with rod 1, line 1 (3 hearts) and 5 baits, 6 casts done.
+        const string Saved = "coin_currency_ID=500\njewel_currency_ID=60\nTutorial=9\nRodLaunches=6\nCatSelected1=1\n"
+            + "SlotSelectedRod1=1\nSlotSelectedLine1=1\nSlot1LineLife1=3\nSelectedBait1=1\nBaitQuantity1=5\nTotalBait=5\n";
+        static readonly string NoFish = "FishNumbers=" + new string('0', 111) + "\n";
+        const string GarbageBite = "PossibleCaptureFish1=-1\nPossibleLevelFish1=1\nIdleTime1=01/01/2020 00:00:00\n";
+
+        // The saved game restored from the cloud at the first launch, as the player answers the prompt.
+        static GameSession Restored(string cloud)
+        {
+            var session = new GameSession(cloud);
+            session.Run("answer Yes", "wait 1");
+            return session;
+        }
+
+        static string Pref(GameSession session, string key)
+        {
+            return session.Run("prefs " + key).Trim().Split(" = ").Last();
+        }
+
+        static int Coins(GameSession session) => int.Parse(Pref(session, "coin_currency_ID"));
+
+        // Cast with Ready, pay a gem to end the wait, tap the cat with the bite; the mini game has said GO.
+        static void StartReel(GameSession session)
+        {
+            session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5", "tap paymentTag", "wait 1", "tap catButton1", "wait 4");
+        }
+
+        static void Taps(GameSession session, int count)
+        {
+            session.Run(Enumerable.Repeat("tap", count).ToArray());
+        }
+
+        // The side the swipe arrow points to (the builder places arrow i at x = i).
+        static int ArrowSide(GameSession session)
+        {
+            return int.Parse(Regex.Match(session.Run("show arrowMiniGame"), @"position \((\d)").Groups[1].Value);
+        }
+
+        static void NoErrorsFrom(GameSession session, string scripts)
+        {
+            Assert.DoesNotMatch(@"Exception: .*\n\s+at (" + scripts + @")\.", session.Log);
+        }
+
+        [Fact]
+        public void TappingTheCatWithABiteStartsTheMiniGameAndTapsReelTheFishIn()
+        {
+            using var session = Restored(Saved + NoFish);
+            StartReel(session);
+            Assert.Contains("  MiniGame1\n", session.Run("show miniGame1"));
+            Assert.Contains("miniGameInterface: active", session.Run("show miniGameInterface"));
+            Assert.Equal("59", Pref(session, "jewel_currency_ID"));
+            int fish = int.Parse(Pref(session, "PossibleCaptureFish1"));
+            Taps(session, 200);
+            Assert.Equal("1", Pref(session, "TotalCapture"));
+            Assert.NotEqual('0', Pref(session, "FishNumbers")[fish]);
+            Assert.Contains("is not set", session.Run("prefs PossibleCaptureFish1"));
+            NoErrorsFrom(session, "MiniGame1|CatsButton|MissedTapCat|ReadyButton|PayCountDown|CancelGear|FishEvents");
+        }
+
+        [Fact]
+        public void ARightSwipeKeepsTheHeartsAndAWrongOneCostsOne()
+        {
+            using var session = Restored(Saved + NoFish);
+            StartReel(session);
+            session.Run("event fish JumpStarted");
+            for (int i = 0; i < 50 && ArrowSide(session) == 0; i++)
+            {
+                session.Run("event fish JumpStarted");
+            }
+            session.Run("swipe " + new[] { "none", "left", "right", "up" }[ArrowSide(session)]);
+            Assert.Equal("3", Pref(session, "Slot1LineLife1"));
+            Assert.Contains("RGBA(0.000, 0.882, 0.835, 1.000)", session.Run("show arrowMiniGame"));
+            // The arrow never points down.
+            session.Run("event fish JumpStarted", "swipe down");
+            Assert.Equal("2", Pref(session, "Slot1LineLife1"));
+        }
+
+        [Fact]
+        public void MissedJumpsCostHeartsUntilTheLineBreaks()
+        {
+            using var session = Restored(Saved + NoFish);
+            StartReel(session);
+            session.Run("event fish JumpStarted", "event fish JumpEnded");
+            Assert.Equal("2", Pref(session, "Slot1LineLife1"));
+            session.Run("event fish JumpStarted", "event fish JumpEnded", "event fish JumpStarted", "event fish JumpEnded", "wait 10");
+            Assert.Equal("0", Pref(session, "Slot1LineLife1"));
+            Assert.Equal("0", Pref(session, "SlotSelectedLine1"));
+            Assert.Contains("is not set", session.Run("prefs PossibleCaptureFish1"));
+            Assert.Contains("TotalCapture is not set", session.Run("prefs TotalCapture"));
+            Assert.Contains("mainMenu: active", session.Run("show mainMenu"));
+            Assert.Contains("miniGameInterface: inactive", session.Run("show miniGameInterface"));
+        }
+
+        [Fact]
+        public void PauseResumeReleaseAndQuitOrNotDoWhatTheySay()
+        {
+            using var session = Restored(Saved + NoFish);
+            StartReel(session);
+            Assert.Contains("does nothing", session.Run("tap resumeButton"));
+            session.Run("tap pauseButton", "wait 1");
+            Assert.Contains("BoxCollider2D\n", session.Run("show resumeButton"));
+            // Paused: the fish neither flees nor comes closer.
+            var fish = session.Run("show fish");
+            Taps(session, 20);
+            session.Run("wait 5");
+            Assert.Equal(fish, session.Run("show fish"));
+            session.Run("tap resumeButton", "wait 1");
+            Assert.Contains("BoxCollider2D (disabled)", session.Run("show resumeButton"));
+            session.Run("key escape", "wait 1", "tap releaseButton", "wait 1", "tap noQuitButton", "wait 1");
+            Assert.Contains("BoxCollider2D (disabled)", session.Run("show yesQuitMiniGame"));
+            Assert.Contains("miniGameInterface: active", session.Run("show miniGameInterface"));
+            session.Run("tap releaseButton", "wait 1", "tap yesQuitMiniGame", "wait 3");
+            Assert.Contains("mainMenu: active", session.Run("show mainMenu"));
+            Assert.Contains("miniGameInterface: inactive", session.Run("show miniGameInterface"));
+            Assert.Contains("is not set", session.Run("prefs PossibleCaptureFish1"));
+            Assert.Equal("3", Pref(session, "Slot1LineLife1"));
+        }
+
+        [Fact]
+        public void OkKeepsTheCaughtFishAndShareShowsTheSheet()
+        {
+            using var session = Restored(Saved + NoFish);
+            StartReel(session);
+            Taps(session, 200);
+            session.Run("event cat Snapshot", "wait 2");
+            Assert.Contains("Share: Look what I caught in CatFish!", session.Run("tap shareButton"));
+            session.Run("tap okSellMiniGame", "wait 3");
+            Assert.InRange(Coins(session) - 500, 35, 124);
+            Assert.Equal("1", Pref(session, "TotalCapture"));
+            Assert.Single(Pref(session, "FishNumbers"), c => c != '0');
+            Assert.Contains("mainMenu: active", session.Run("show mainMenu"));
+            NoErrorsFrom(session, "OkSellButton|ShareButton|MissedTapCat");
+        }
+
+        [Fact]
+        public void SellingAFishCaughtBeforePaysCoinsAndLeavesTheCollection()
+        {
+            var caught = new string('3', 111);
+            using var session = Restored(Saved + "FishNumbers=" + caught + "\n");
+            StartReel(session);
+            Taps(session, 200);
+            session.Run("event cat Snapshot", "wait 2", "tap okSellMiniGame", "wait 3");
+            Assert.InRange(Coins(session) - 500, 35, 124);
+            Assert.Equal(caught, Pref(session, "FishNumbers"));
+            Assert.Contains("BoxCollider2D\n", session.Run("show catButton1"));
+        }
+
+        [Fact]
+        public void AGarbageCatchIsSoldForCoins()
+        {
+            using var session = Restored(Saved + NoFish + GarbageBite);
+            Assert.Contains("is inactive", session.Run("tap sellGarbageButton"));
+            session.Run("tap catButton1", "wait 4");
+            Assert.Contains("Grow=True", session.Run("show garbageBanner"));
+            session.Run("tap sellGarbageButton", "wait 1");
+            Assert.InRange(Coins(session) - 500, 40, 75);
+            Assert.Contains("is not set", session.Run("prefs PossibleCaptureFish1"));
+            Assert.Contains("is not set", session.Run("prefs IdleTime1"));
+            Assert.Contains("no enabled collider", session.Run("tap sellGarbageButton"));
+            NoErrorsFrom(session, "SellGarbageButton|CatsButton");
+        }
+
+        [Fact]
+        public void BuyingTheSecondSlotWith50GemsGivesItACat()
+        {
+            using var session = Restored(Saved + NoFish);
+            session.Run("tap catButton2", "wait 1", "tap buySpotButton", "wait 1");
+            Assert.Equal("1", Pref(session, "ExtraSlot"));
+            Assert.Equal("10", Pref(session, "jewel_currency_ID"));
+            Assert.Equal("2", Pref(session, "CatSelected2"));
+            Assert.Contains("dockSlot2: active", session.Run("show dockSlot2"));
+            Assert.Contains("spotBanners: inactive", session.Run("show spotBanners"));
+            NoErrorsFrom(session, "BuySpotButton|CancelSpot|CatConstructor|CatsButton");
+        }
+
+        [Fact]
+        public void TooFewGemsForTheSlotOpenTheStoreAndTakeNothing()
+        {
+            using var session = Restored(Saved.Replace("jewel_currency_ID=60", "jewel_currency_ID=40") + NoFish);
+            session.Run("tap catButton2", "wait 1", "tap buySpotButton", "wait 1");
+            Assert.Contains("Grow=True", session.Run("show storeBanner"));
+            Assert.Equal("40", Pref(session, "jewel_currency_ID"));
+            Assert.Equal("0", Pref(session, "ExtraSlot"));
+            session.Run("tap cancelSpot", "wait 1", "key escape", "wait 1");
+            Assert.Contains("spotBanners: inactive", session.Run("show spotBanners"));
+        }
+
+        [Fact]
+        public void TheIdleBottleAndEnvelopePayCoins()
+        {
+            using var session = Restored(Saved + NoFish);
+            Assert.Contains("is inactive", session.Run("tap bottleButton"));
+            session.Run("wait 21", "tap bottleButton");
+            Assert.Contains(Coins(session) - 500, new[] { 15, 20, 25 });
+            int coins = Coins(session);
+            Assert.Contains("no enabled collider", session.Run("tap bottleButton"));
+            session.Run("wait 40", "tap envelopeButton", "wait 1");
+            Assert.Equal(coins + 65, Coins(session));
+            NoErrorsFrom(session, "BottleButton|EnvelopeButton|ClimateLogic.ActivateIdle");
+        }
+    }
+}
