@@ -46,7 +46,7 @@ namespace Tests
 
         static void NoErrorsFrom(GameSession session, string scripts)
         {
-            Assert.DoesNotMatch(@"Exception: .*\n\s+at (" + scripts + @")\.", session.Log);
+            Assert.DoesNotMatch(@"Exception: .*\n\s+at (" + scripts + @")\b", session.Log);
         }
 
         [Fact]
@@ -189,8 +189,20 @@ namespace Tests
             Assert.Contains("Grow=True", session.Run("show storeBanner"));
             Assert.Equal("40", Pref(session, "jewel_currency_ID"));
             Assert.Equal("0", Pref(session, "ExtraSlot"));
-            session.Run("tap cancelSpot", "wait 1", "key escape", "wait 1");
+            Assert.Contains("no enabled collider", session.Run("tap cancelSpot"));
+        }
+
+        [Fact]
+        public void ClosingTheSlotBannerTakesNothing()
+        {
+            using var session = Restored(Saved + NoFish);
+            session.Run("tap catButton2", "wait 1", "tap cancelSpot", "wait 1");
             Assert.Contains("spotBanners: inactive", session.Run("show spotBanners"));
+            session.Run("key escape", "wait 1");
+            Assert.Equal("60", Pref(session, "jewel_currency_ID"));
+            Assert.Equal("0", Pref(session, "ExtraSlot"));
+            Assert.Contains("BoxCollider2D\n", session.Run("show catButton2"));
+            NoErrorsFrom(session, "CancelSpot|CatsButton");
         }
 
         [Fact]
