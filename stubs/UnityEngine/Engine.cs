@@ -72,9 +72,10 @@ namespace UnityEngine
             {
                 loading = false;
             }
+            // From the roots down, so each script gets one OnEnable.
             foreach (var go in objects.ToList())
             {
-                if (go.activeInHierarchy)
+                if (go.transform.parent == null && go.activeInHierarchy)
                 {
                     go.Wake();
                 }

@@ -63,11 +63,12 @@ namespace UnityEngine
                 return;
             }
             bool was = activeInHierarchy;
+            // Inactive in the hierarchy before OnDisable runs, as in Unity.
+            active = value;
             if (!value && was)
             {
                 Sleep();
             }
-            active = value;
             if (value && activeInHierarchy)
             {
                 Wake();
