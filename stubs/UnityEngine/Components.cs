@@ -38,16 +38,20 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
+        // How far the collider reaches from its object's position, for the trigger messages.
+        internal virtual float Reach => 0;
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 offset { get; set; }
         public Vector2 size { get; set; }
+        internal override float Reach => Math.Max(size.x, size.y) / 2;
     }
 
     public class CircleCollider2D : Collider2D
     {
+        internal override float Reach => 0.5f;
     }
 
     public enum AnimatorUpdateMode
