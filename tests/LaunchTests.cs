@@ -1,3 +1,5 @@
+using System.Linq;
+using VoxelBusters.NativePlugins;
 using Xunit;
 
 namespace Tests
@@ -17,6 +19,148 @@ namespace Tests
             session.Run("quit");
             session.Restart();
             Assert.Contains("Level = 1", session.Run("prefs Level"));
+        }
+
+        [Fact]
+        public void SplashFadesToTheMainMenuWithCurrenciesAndTheTwoDailyNotifications()
+        {
+            NotificationService.Scheduled.Clear();
+            using var session = new GameSession();
+            Assert.Contains("splash: active", session.Run("show splash"));
+            var shown = session.Run("wait 5", "show mainMenu", "show splash", "show quantity/0", "show quantity/1");
+            Assert.Contains("mainMenu: active", shown);
+            Assert.Contains("splash: inactive", shown);
+            Assert.Equal(2, shown.Split("EasyFontTextMesh: \"0\"").Length - 1);
+            // A second launch replaces the day's notifications instead of adding more.
+            session.Run("quit");
+            session.Restart();
+            Assert.Equal(new[] { 12, 21 }, NotificationService.Scheduled.Select(n => n.FireDate.Hour).OrderBy(h => h));
+            Assert.DoesNotContain("Exception", session.Log + session.Run("wait 5"));
+        }
+
+        // Taps on the water, each after the balloon has grown.
+        static string[] Taps(int count)
+        {
+            return Enumerable.Repeat(new[] { "tap", "wait 1" }, count).SelectMany(c => c).ToArray();
+        }
+
+        static string Tutorial(GameSession session)
+        {
+            return session.Run("prefs Tutorial").Trim();
+        }
+
+        [Fact]
+        public void TutorialGoesFromTheFirstBalloonThroughTheGearToTheFirstCatchAndResumes()
+        {
+            using var session = new GameSession();
+            Assert.Contains("\"Meow! Welcome to the dock!\"", session.Run("show balloon0/0"));
+            session.Run(Taps(15));
+            session.Run("tap catButton1", "wait 2");
+            session.Run(Taps(2));
+            session.Run("tap rodButton", "wait 1");
+            session.Run(Taps(3));
+            session.Run("tap rodButton1", "wait 1");
+            Assert.Equal("Tutorial = 1", Tutorial(session));
+            // A second launch opens the gear again at the step it had reached.
+            session.Run("quit");
+            session.Restart();
+            Assert.Contains("gearBanner: active", session.Run("wait 5", "show gearBanner"));
+            session.Run("tap fishingLineButton", "wait 1");
+            Assert.Contains("\"Great! Now the fishing line.\"", session.Run("show balloon0/0"));
+            session.Run(Taps(4));
+            Assert.Equal("Tutorial = 2", Tutorial(session));
+            session.Run("tap lineButton1", "wait 1", "tap confirmButton", "wait 1", "tap lineButton1", "wait 1");
+            Assert.Contains("coin_currency_ID = 800", session.Run("prefs coin_currency_ID"));
+            Assert.Equal("Tutorial = 4", Tutorial(session));
+            session.Run("tap baitButton", "wait 1");
+            session.Run(Taps(3));
+            session.Run("tap baitButton0", "wait 1", "tap readyButton", "wait 1");
+            Assert.Equal("Tutorial = 6", Tutorial(session));
+            session.Run("wait 10");
+            Assert.Contains("\"Look! A fish is biting!\"", session.Run("show balloon0/0"));
+            session.Run(Taps(2));
+            session.Run("tap catButton1", "wait 5");
+            session.Run(Enumerable.Repeat("tap", 40).ToArray());
+            session.Run("wait 3");
+            Assert.Equal("Tutorial = 7", Tutorial(session));
+            session.Run("tap okSellMiniGame", "wait 3");
+            session.Run(Taps(7));
+            session.Run("wait 2");
+            Assert.Equal("Tutorial = 9", Tutorial(session));
+            Assert.StartsWith("1", session.Run("prefs FishNumbers").Split(" = ")[1]);
+            Assert.DoesNotContain("Exception", session.Log);
+        }
+
+        [Theory]
+        [InlineData(0, "ENG")]
+        [InlineData(1, "ESP")]
+        [InlineData(2, "POR")]
+        [InlineData(3, "CHS")]
+        [InlineData(4, "CHT")]
+        public void TutorialSpeaksTheSavedLanguage(int language, string file)
+        {
+            using var session = new GameSession();
+            UnityEngine.PlayerPrefs.SetInt("language", language);
+            UnityEngine.PlayerPrefs.Save();
+            session.Restart();
+            var json = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(
+                System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "TutorialEventTree" + file + ".json")));
+            var first = json.RootElement.GetProperty("nodes")[0].GetProperty("nodeText").GetString();
+            Assert.Contains("\"" + first + "\"", session.Run("show balloon0/0"));
+        }
+
+        // The climate and the five daily fish that the banner shows: each a fish of that climate.
+        static int DailyFishOfTheClimate(GameSession session)
+        {
+            int climate = Prefs(session, "ActualClimate")[0];
+            var fishes = Prefs(session, "DailyFishes0", "DailyFishes1", "DailyFishes2", "DailyFishes3", "DailyFishes4");
+            for (int i = 0; i < 5; i++)
+            {
+                Assert.Equal(climate, 1 + fishes[i] % 6);
+                Assert.Contains($"sprite fish{fishes[i]}0,", session.Run($"show weatherBanner/7/{i}/0/0"));
+            }
+            Assert.Equal(5, fishes.Distinct().Count());
+            return climate;
+        }
+
+        static int[] Prefs(GameSession session, params string[] keys)
+        {
+            return session.Run("prefs " + string.Join(" ", keys)).Split('\n', System.StringSplitOptions.RemoveEmptyEntries)
+                .Select(line => int.Parse(line.Split(" = ")[1])).ToArray();
+        }
+
+        [Fact]
+        public void WeatherBannerListsTheDailyFishAndClosesByTapOrBackKey()
+        {
+            using var session = new GameSession();
+            Assert.Contains(DailyFishOfTheClimate(session), new[] { 1, 2 });
+            session.Run("wait 5", "tap weatherButton", "wait 1");
+            Assert.Contains("weatherBannerParent: active", session.Run("show weatherBannerParent"));
+            // The banner blocks the main menu's buttons.
+            Assert.Contains("weatherButton has no enabled collider: the tap does nothing", session.Run("tap weatherButton"));
+            session.Run("tap cancelWeather", "wait 1");
+            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            session.Run("tap weatherButton", "wait 1", "key escape", "wait 1");
+            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            // The back key with no banner open does nothing.
+            session.Run("key escape", "wait 1");
+            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            Assert.DoesNotContain("Exception", session.Log);
+        }
+
+        [Fact]
+        public void WatchingTheAdChangesTheClimateAndItsDailyFish()
+        {
+            using var session = new GameSession();
+            int before = DailyFishOfTheClimate(session);
+            session.Run("wait 5", "tap weatherButton", "wait 1", "tap changeClimate", "wait 2");
+            int after = DailyFishOfTheClimate(session);
+            Assert.NotEqual(before, after);
+            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            Assert.Contains($"sprite weather{after - 1},", session.Run("show climateSimbol"));
+            // Well past the change of scenery, the scene still runs cleanly.
+            session.Run("wait 30");
+            Assert.DoesNotContain("Exception", session.Log);
         }
     }
 }

@@ -63,8 +63,7 @@ namespace UnityEngine
                 return;
             }
             bool was = activeInHierarchy;
-            // Inactive in the hierarchy before OnDisable runs, as in Unity.
-            active = value;
+            active = value; // already off in OnDisable, as in Unity: a script that switches its parent off there ends
             if (!value && was)
             {
                 Sleep();
