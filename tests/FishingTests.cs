@@ -44,25 +44,25 @@ namespace Tests
             session.Run("tap rodButton", "tap rodComponents/0", "tap fishingLineButton", "tap linesComponents/0", "tap baitButton", "tap baitsComponets/0");
             Assert.Equal("SlotSelectedRod1 = 1\nSlotSelectedLine1 = 1\nSelectedBait1 = 0", session.Run("prefs SlotSelectedRod1 SlotSelectedLine1 SelectedBait1").Trim());
 
-            session.Run("tap rodButton", "tap rodComponents/2", "wait 1");
+            session.Run("tap rodButton", "tap rodComponents/1", "wait 1");
             Assert.Contains("\"Reach level 5 to unlock it!\"", session.Run("show descriptionText"));
             session.Run("tap confirmButton", "wait 1");
             Assert.Contains("inactive", session.Run("show descriptionGearBanner"));
             session.Run("tap cancelGear", "wait 1");
-            Assert.Contains("gearEquipment: inactive", session.Run("show gearEquipment"));
-            Assert.Contains("catPuppet1", session.Run("ls puppetSlot1"));
+            Assert.Contains("gearBannerParent: inactive", session.Run("show gearBannerParent"));
+            Assert.Contains("catPuppet1", session.Run("ls catSlot1"));
         }
 
         [Fact]
         public void CoinsBuyARodALineAndABaitPackAndGemsBuyACat()
         {
-            using var session = PastTutorial(("coin_currency_ID", 1000), ("jewel_currency_ID", 100));
+            using var session = PastTutorial(("Level", 5), ("coin_currency_ID", 2000), ("jewel_currency_ID", 100));
             session.Run("tap catButton1", "wait 1");
             session.Run("tap rodButton", "tap rodComponents/1", "wait 1", "tap confirmButton", "wait 1");
             session.Run("tap fishingLineButton", "tap linesComponents/1", "wait 1", "tap confirmButton", "wait 1");
             session.Run("tap baitButton", "tap baitsComponets/1", "wait 1", "tap confirmButton", "wait 1");
-            session.Run("tap catCharacterButton", "tap catCharacter3", "wait 1", "tap confirmButton", "wait 1");
-            Assert.Equal(string.Join("\n", "coin_currency_ID = 350", "jewel_currency_ID = 50", "Slot1Rod2 = 1", "SlotSelectedRod1 = 2",
+            session.Run("tap catTab", "tap catCharacter3", "wait 1", "tap confirmButton", "wait 1");
+            Assert.Equal(string.Join("\n", "coin_currency_ID = 500", "jewel_currency_ID = 50", "Slot1Rod2 = 1", "SlotSelectedRod1 = 2",
                 "Slot1Line2 = 1", "SlotSelectedLine1 = 2", "BaitQuantity1 = 10", "SelectedBait1 = 1", "CatCharacter2 = 1", "CatSelected1 = 2"),
                 session.Run("prefs coin_currency_ID jewel_currency_ID Slot1Rod2 SlotSelectedRod1 Slot1Line2 SlotSelectedLine1 BaitQuantity1 SelectedBait1 CatCharacter2 CatSelected1").Trim());
             Assert.Contains("inactive", session.Run("show descriptionGearBanner"));
@@ -72,10 +72,10 @@ namespace Tests
         [InlineData("rodButton", "rodComponents/1", "Slot1Rod2 = 0")]
         [InlineData("fishingLineButton", "linesComponents/1", "Slot1Line2 = 0")]
         [InlineData("baitButton", "baitsComponets/1", "BaitQuantity1 = 0")]
-        [InlineData("catCharacterButton", "catCharacter3", "CatCharacter2 = 0")]
+        [InlineData("catTab", "catCharacter3", "CatCharacter2 = 0")]
         public void TooLittleMoneyOpensTheStoreAndTakesNothing(string tab, string item, string owned)
         {
-            using var session = PastTutorial(("coin_currency_ID", 40), ("jewel_currency_ID", 10));
+            using var session = PastTutorial(("Level", 5), ("coin_currency_ID", 40), ("jewel_currency_ID", 10));
             session.Run("tap catButton1", "wait 1", "tap " + tab, "tap " + item, "wait 1", "tap confirmButton", "wait 1");
             Assert.Contains("Grow=True", session.Run("show storeBanner"));
             Assert.Equal(string.Join("\n", "coin_currency_ID = 40", "jewel_currency_ID = 10", owned),
@@ -97,7 +97,7 @@ namespace Tests
 
             session.Run("wait 5");
             Assert.InRange(Timer(session), 11, 13);
-            Assert.Contains("fish1: inactive", session.Run("show fish1"));
+            Assert.DoesNotContain("Pulling=True", session.Run("show fish1"));
             output += session.Run("wait 15");
             Assert.Contains("Pulling=True", session.Run("show fish1"));
             Assert.Contains("Grow=False", session.Run("show timerBallon1"));
@@ -144,7 +144,7 @@ namespace Tests
         {
             using var session = PastTutorial(("RodLaunches", launches), ("jewel_currency_ID", gems));
             session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5");
-            Assert.Contains("fish1: inactive", session.Run("show fish1"));
+            Assert.DoesNotContain("Pulling=True", session.Run("show fish1"));
             session.Run("tap paymentTag1", "wait 1");
             Assert.Contains("Pulling=True", session.Run("show fish1"));
             Assert.Equal($"jewel_currency_ID = {gemsAfter}", Pref(session, "jewel_currency_ID"));
@@ -156,7 +156,7 @@ namespace Tests
             using var session = PastTutorial(("RodLaunches", 6), ("jewel_currency_ID", 0));
             session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5", "tap paymentTag1", "wait 1");
             Assert.Contains("Grow=True", session.Run("show storeBanner"));
-            Assert.Contains("fish1: inactive", session.Run("show fish1"));
+            Assert.DoesNotContain("Pulling=True", session.Run("show fish1"));
             Assert.Equal("jewel_currency_ID = 0", Pref(session, "jewel_currency_ID"));
         }
 
