@@ -17,31 +17,18 @@ namespace Play
                 Engine.Aliases[owner + ".catComponents"] = "descriptionCatComponents";
             }
 
-            // Each cat: its puppet (the body, parts, and the catnip sparks last), how it is built, its timer and payment tag.
-            var puppets = new CatConstructor[3];
+            // Each cat's timer balloon and payment tag; the puppets are the reel-in part's.
             foreach (var cat in cats)
             {
                 int n = cat.catNumber;
-                var body = Object("cat" + n);
-                for (int i = 1; i < 6; i++)
-                {
-                    Object("catPuppet" + n + "part" + i, cat.catPuppet);
-                }
-                Object("catnipSparks" + n, cat.catPuppet, false);
-                var puppet = puppets[n - 1] = Script<CatConstructor>("catPuppet" + n);
-                puppet.catBuild = n;
-                puppet.actualCatBody = new[] { body.GetComponent<SpriteRenderer>() }
-                    .Concat(Enumerable.Range(1, 32).Select(i => Script<SpriteRenderer>("cat" + n + "Part" + i, Object("catParts" + n)))).ToArray();
-                puppet.cats = Enumerable.Range(1, 9).Select(c => new Cats(Blanks<Sprite>("cat" + c + "part", 33))).ToList();
-                (puppet.rodSprites, puppet.reelSprites, puppet.lineColors) = (Blanks<Sprite>("rod", 6), Blanks<Sprite>("reel", 6), new Gradient[6]);
-                cat.timerBallon = Object("timerBallon" + n);
-                Sounds("paymentTag" + n, cat.timerBallon);
-                var pay = Button<PayCountDown>("paymentTag" + n);
+                string own = n == 1 ? "" : n.ToString();
+                cat.timerBallon = Object("timerBallon" + own);
+                var pay = Button<PayCountDown>("paymentTag" + own, cat.timerBallon);
                 (pay.catButton, pay.catSlot, cat.paymentTag) = (cat, n, pay.gameObject);
                 cat.arrowPuppet = Object("arrowPuppet" + n, null, false);
-                cat.buoySprites = Blanks<Sprite>("buoy", 6);
                 cat.lessCostTime = new[] { 0, 5, 10, 15, 20, 30 };
             }
+            Engine.Aliases["ConfirmButton.puppets"] = Engine.Aliases["CatCharacterButton.puppets"] = "catPuppet,catPuppet2,catPuppet3";
 
             // The cat tab: three cats around the selected one (the tab's child 0), arrows, the selected one's description (2/0).
             var catTab = Object("catComponents", gear);
@@ -49,9 +36,8 @@ namespace Play
             var characters = new CatCharacterButton[3];
             for (int i = 1; i <= 3; i++)
             {
-                Sounds("catCharacter" + i, Object("catCharacterSlot" + i, holder));
-                var c = characters[i - 1] = Button<CatCharacterButton>("catCharacter" + i);
-                (c.slotCat, c.gearCat, c.puppets, c.catImages) = (i, 1, puppets, Blanks<Sprite>("catImage", 9));
+                var c = characters[i - 1] = Button<CatCharacterButton>("catCharacter" + i, Object("catCharacterSlot" + i, holder));
+                (c.slotCat, c.gearCat, c.catImages) = (i, 1, Blanks<Sprite>("catImage", 9));
                 c.unlockables = new[] { 1, 1, 5, 10, 15, 20, 30, 40, 99 };
                 c.priceCharacters = new[] { 0, 50, 60, 80, 100, 120, 150, 200, 250 };
                 c.nameCats = Enumerable.Range(1, 9).Select(k => "Cat " + k).ToArray();
@@ -59,8 +45,7 @@ namespace Play
             var arrows = Object("catArrows", catTab);
             foreach (var right in new[] { false, true })
             {
-                Sounds(right ? "arrowCatRight" : "arrowCatLeft", arrows);
-                var arrow = Button<ArrowCats>(right ? "arrowCatRight" : "arrowCatLeft");
+                var arrow = Button<ArrowCats>(right ? "arrowCatRight" : "arrowCatLeft", arrows);
                 (arrow.leftRight, arrow.catButtons) = (right, holder);
             }
             Object("catDescription", Object("catInfo", catTab));
@@ -78,7 +63,6 @@ namespace Play
             var baitCount = Script<BaitCount>("baitCount", Object("baitsComponets"));
             baitCount.baitNumbers = Enumerable.Range(0, 7).Select(i => Script<EasyFontTextMesh>("baitNumber" + i, baitCount.gameObject)).ToArray();
             confirm.baitCount = baitCount.gameObject;
-            confirm.puppets = puppets;
             confirm.catButtons = characters.Select(c => c.gameObject).ToArray();
             confirm.rodsButtons = Enumerable.Range(1, 6).Select(i => Object("rodButton" + i)).ToArray();
             (confirm.baitsButtons, confirm.poings) = (baits, baits.Select(b => b.GetComponent<Animator>()).ToArray());
@@ -89,19 +73,17 @@ namespace Play
             Tip<ClaimCatchButton>("instantCatchBanner", "claimCatch").paymentTags = cats.Select(c => c.paymentTag).ToArray();
 
             // Shortening the wait: food on the water, and catnip (spawned by the idle pickups).
-            Sounds("fishFood");
             var food = Script<FishFoodParticles>("fishFood");
             food.cats = cats;
             food.gameObject.AddComponent<FoodParticlesToWater>();
-            Sounds("catnipButton", Object("catnipParent", null, false));
-            Button<CatnipButton>("catnipButton").catButtons = cats;
+            Button<CatnipButton>("catnipButton", Object("catnipParent", null, false)).catButtons = cats;
             Script<CatnipEffect>("catnipEffect").catButtons = cats;
         }
 
         static T Tip<T>(string banner, string close) where T : Component
         {
-            Sounds(close, Object(banner, Object(banner + "Parent", null, false)));
-            return close == "claimCatch" ? Button<T>(close) : Script<T>(close);
+            var parent = Object(banner, Object(banner + "Parent", null, false));
+            return close == "claimCatch" ? Button<T>(close, parent) : Script<T>(close, parent);
         }
     }
 }

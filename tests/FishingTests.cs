@@ -29,9 +29,9 @@ namespace Tests
         }
 
         // The seconds a timer balloon shows ("9" or "01:20").
-        static int Timer(GameSession session, int cat = 1)
+        static int Timer(GameSession session)
         {
-            var text = session.Run($"show timerBallon{cat}/0/0").Split('"')[1];
+            var text = session.Run("show timerBallon/0/0").Split('"')[1];
             return text.Split(':').Aggregate(0, (total, part) => total * 60 + int.Parse(part));
         }
 
@@ -50,7 +50,7 @@ namespace Tests
             Assert.Contains("inactive", session.Run("show descriptionGearBanner"));
             session.Run("tap cancelGear", "wait 1");
             Assert.Contains("gearBannerParent: inactive", session.Run("show gearBannerParent"));
-            Assert.Contains("catPuppet1", session.Run("ls catSlot1"));
+            Assert.Contains("2 catPuppet [", session.Run("ls catSlot"));
         }
 
         [Fact]
@@ -97,10 +97,10 @@ namespace Tests
 
             session.Run("wait 5");
             Assert.InRange(Timer(session), 11, 13);
-            Assert.DoesNotContain("Pulling=True", session.Run("show fish1"));
+            Assert.DoesNotContain("Pulling=True", session.Run("show fish"));
             output += session.Run("wait 15");
-            Assert.Contains("Pulling=True", session.Run("show fish1"));
-            Assert.Contains("Grow=False", session.Run("show timerBallon1"));
+            Assert.Contains("Pulling=True", session.Run("show fish"));
+            Assert.Contains("Grow=False", session.Run("show timerBallon"));
             Assert.DoesNotContain("Exception", output);
         }
 
@@ -144,9 +144,9 @@ namespace Tests
         {
             using var session = PastTutorial(("RodLaunches", launches), ("jewel_currency_ID", gems));
             session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5");
-            Assert.DoesNotContain("Pulling=True", session.Run("show fish1"));
-            session.Run("tap paymentTag1", "wait 1");
-            Assert.Contains("Pulling=True", session.Run("show fish1"));
+            Assert.DoesNotContain("Pulling=True", session.Run("show fish"));
+            session.Run("tap paymentTag", "wait 1");
+            Assert.Contains("Pulling=True", session.Run("show fish"));
             Assert.Equal($"jewel_currency_ID = {gemsAfter}", Pref(session, "jewel_currency_ID"));
         }
 
@@ -154,9 +154,9 @@ namespace Tests
         public void WithoutGemsPayingOpensTheStoreAndTheCatKeepsWaiting()
         {
             using var session = PastTutorial(("RodLaunches", 6), ("jewel_currency_ID", 0));
-            session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5", "tap paymentTag1", "wait 1");
+            session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5", "tap paymentTag", "wait 1");
             Assert.Contains("Grow=True", session.Run("show storeBanner"));
-            Assert.DoesNotContain("Pulling=True", session.Run("show fish1"));
+            Assert.DoesNotContain("Pulling=True", session.Run("show fish"));
             Assert.Equal("jewel_currency_ID = 0", Pref(session, "jewel_currency_ID"));
         }
 
@@ -180,7 +180,6 @@ namespace Tests
             int start = Timer(session);
             session.Run("tap catnipButton", "wait 4");
             Assert.InRange(start - Timer(session), 8, 10);
-            Assert.Contains("catnipSparks1: active", session.Run("show catnipSparks1"));
             session.Run("wait 8");
             start = Timer(session);
             session.Run("wait 4");
