@@ -3,8 +3,8 @@ using UnityEngine;
 
 namespace Play
 {
-    // Fishing, on the gear banner of the launch part: the cat tab, buying, the cats' puppets, timers and
-    // payment tags, the tips after a cast, and what shortens the wait (food on the water, catnip).
+    // Fishing, on the launch part's gear banner and the reel-in part's puppets: the cat tab, buying, the cats'
+    // timers and payment tags, the tips after a cast, and what shortens the wait (food on the water, catnip).
     public static partial class SceneBuilder
     {
         static partial void BuildFishing()
