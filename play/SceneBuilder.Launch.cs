@@ -26,11 +26,7 @@ namespace Play
                 Object("catButton" + slot, catSlot);
                 var cat = Button<CatsButton>("catButton" + slot, catSlot);
                 cat.catNumber = slot;
-                cat.catSlot = catSlot;
                 Object("catShadow" + slot, catSlot);
-                cat.catPuppet = Object("catPuppet" + slot, catSlot);
-                Art(Script<MissedTapCat>("cat" + slot, cat.catPuppet), 10);
-                cat.fish = Object("fish" + slot);
                 cat.idleSignals = new[] { Script<Animator>("idleSignal" + slot + "a"), Script<Animator>("idleSignal" + slot + "b") };
             }
             Script<Quantity>("quantity", mainMenu);
@@ -68,18 +64,6 @@ namespace Play
             Script<MusicSFX>("musicSFX");
             Script<LevelButton>("levelButton");
 
-            var miniGame = Script<MiniGame1>("miniGame1");
-            miniGame.enabled = false; // until CatsButton enables it
-            Art(miniGame, 6);
-            Object("okSellMiniGame", Object("fishCaptureBanner", Object("fishCaptureBannerParent")));
-            Button<OkSellButton>("okSellMiniGame");
-            Engine.Aliases["OkSellButton.level"] = "levelButton";
-            Engine.Aliases["OkSellButton.cats"] = "catSlot1,catSlot2,catSlot3";
-            Engine.Aliases["OkSellButton.fishes"] = "fish1,fish2,fish3";
-            foreach (var field in new[] { "miniGame1Logic", "minigame1", "CatConstructor.miniGame" })
-            {
-                Engine.Aliases[field] = "miniGame1";
-            }
         }
 
         // The cat's gear banner as far as the tutorial goes through it: its four tabs, six rods, six lines, seven baits.

@@ -88,7 +88,7 @@ namespace Tests
             session.Run(Enumerable.Repeat("tap", 40).ToArray());
             session.Run("wait 3");
             Assert.Equal("Tutorial = 7", Tutorial(session));
-            session.Run("tap okSellMiniGame", "wait 3");
+            session.Run("event cat Snapshot", "wait 2", "tap okSellMiniGame", "wait 3");
             session.Run(Taps(7));
             session.Run("wait 2");
             Assert.Equal("Tutorial = 9", Tutorial(session));

@@ -198,7 +198,6 @@ namespace Tests
             using var session = Restored(Saved + NoFish);
             session.Run("tap catButton2", "wait 1", "tap cancelSpot", "wait 1");
             Assert.Contains("spotBanners: inactive", session.Run("show spotBanners"));
-            session.Run("key escape", "wait 1");
             Assert.Equal("60", Pref(session, "jewel_currency_ID"));
             Assert.Equal("0", Pref(session, "ExtraSlot"));
             Assert.Contains("BoxCollider2D\n", session.Run("show catButton2"));
