@@ -9,13 +9,6 @@ namespace Play
     {
         static partial void BuildReelIn()
         {
-            // The main camera's audio sources that AudioFromAnim plays on (0-5).
-            var camera = Object("Main Camera");
-            while (camera.GetComponents<AudioSource>().Length < 6)
-            {
-                camera.AddComponent<AudioSource>();
-            }
-
             // The background: child 15 holds the cats on the dock (slots 0-2) and their fish (3-5).
             var bg = Object("BGMainMenu");
             bg.transform.GetChild(14);
@@ -60,42 +53,8 @@ namespace Play
             Engine.Aliases["bgMainMenu"] = "BGMainMenu";
             Engine.Aliases["SellGarbageButton.cats"] = "miniGame1";
             Engine.Aliases["OkSellButton.cats"] = Engine.Aliases["YesQuit.cats"] = string.Join(",", slots);
-            Engine.Aliases.TryAdd("CancelGear.catSlots", string.Join(",", slots));
+            Engine.Aliases["CancelGear.catSlots"] = string.Join(",", slots);
             Engine.Aliases["OkSellButton.fishes"] = Engine.Aliases["YesQuit.fishes"] = string.Join(",", fishes);
-            Engine.Aliases.TryAdd("idleSignals", "idleSignal1,idleSignal2");
-            Engine.Aliases.TryAdd("gamelogic", "gameLogic");
-            Engine.Aliases.TryAdd("catsButton", "catButton1,catButton2,catButton3");
-            // Every AudioFromAnim's sound effects, which it indexes up to 8.
-            Engine.Aliases.TryAdd("AudioFromAnim.sound", string.Join(",", Enumerable.Range(0, 10).Select(i => "sound" + i)));
-            // The lines' hearts, where the gear part gives none.
-            if (Engine.Aliases.GetValueOrDefault("lineSelectedButton", "lineButton1,").StartsWith("lineButton1,"))
-            {
-                var lines = Object("lineButtons", null, false);
-                int[] hearts = { 3, 4, 5, 6, 7, 9 };
-                Engine.Aliases["lineSelectedButton"] = string.Join(",", hearts.Select((h, i) => Script<LineButton>("lineButton" + (i + 1), lines).name));
-                for (int i = 0; i < hearts.Length; i++)
-                {
-                    Script<LineButton>("lineButton" + (i + 1)).maxLifeLine = hearts[i];
-                }
-            }
-
-            // Cast and pay for the wait, where the gear part gave no Ready button or price tag of its own.
-            var gear = Object("gearBanner", Object("gearBanners", null, false), false);
-            Button<CancelGear>("cancelGear", gear);
-            var ready = Button<ReadyButton>("readyButton", gear);
-            ready.gearCat = ready.gearCat == 0 ? 1 : ready.gearCat;
-            Engine.Aliases.TryAdd("catButtons", "catButton1,catButton2,catButton3");
-            var pay = Button<PayCountDown>("paymentTag");
-            pay.catButton ??= Script<CatsButton>("catButton1");
-            pay.catSlot = pay.catSlot == 0 ? 1 : pay.catSlot;
-
-            // The achievements that GameLogic and the slot purchase update, where no other part gave their steps.
-            foreach (var name in new[] { "fishesCollection", "dayLogged", "catUnlocked", "gearUnlocked" })
-            {
-                var achievement = Script<AchievementButton>(name, Object(name + " parent"));
-                achievement.numberAchievement ??= new[] { 5, 10, 25, 50, 100 };
-                achievement.priceAchievement ??= new[] { 5, 10, 25, 50, 100 };
-            }
 
             // The mini game's interface: pause (0), hearts (1), the pause banner (2), the catch banners.
             var ui = Object("miniGameInterface", null, false);

@@ -28,9 +28,13 @@ public class SettingsButton : MonoBehaviour
 	{
 		if (GetComponent<Collider2D>().enabled && Input.GetKeyUp(KeyCode.Escape))
 		{
-			foreach (Collider2D collider in mainMenu.GetComponentsInChildren<Collider2D>()) collider.enabled = false;
+			foreach(Collider2D collider in mainMenu.GetComponentsInChildren<Collider2D>()){
+				collider.enabled = false;
+			}
 			noExit.transform.parent.gameObject.SetActive(true);
-			foreach (Animator fade in noExit.fadeObjects) fade.SetBool("Fade", true);
+			foreach(Animator fade in noExit.fadeObjects){
+				fade.SetBool("Fade", true);
+			}
 			noExit.GetComponent<BoxCollider2D>().enabled = true;
 			noExit.fadeObjects[2].GetComponent<BoxCollider2D>().enabled = true;
 		}
