@@ -282,13 +282,13 @@ namespace Play
 
         void Prefs(IEnumerable<string> keys)
         {
-            foreach (var key in keys.DefaultIfEmpty().SelectMany(k => k == null ? PlayerPrefs.Keys : new[] { k }).ToList())
+            foreach (var key in keys.DefaultIfEmpty().SelectMany(k => k == null ? PlayerPrefs.Keys.Where(key => !key.EndsWith("_encryption_check")) : new[] { k }).ToList())
             {
                 if (EncryptedPlayerPrefs.HasKey(key))
                 {
                     output.AppendLine(key + " = " + EncryptedPlayerPrefs.GetString(key));
                 }
-                else if (PlayerPrefs.HasKey(key))
+                else if (PlayerPrefs.HasKey(key) && !PlayerPrefs.HasKey(key + "_encryption_check"))
                 {
                     output.AppendLine(key + " = " + (PlayerPrefs.GetString(key) is var s && s != "" ? s : PlayerPrefs.GetInt(key).ToString()));
                 }

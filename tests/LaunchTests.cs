@@ -22,6 +22,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ASavedValueEditedOutsideTheGameReadsAsNotSet()
+        {
+            using var session = new GameSession();
+            session.Run("event modifyPlayerPrefs GiveCoins", "quit");
+            Assert.Contains("coin_currency_ID = 1000", session.Run("prefs coin_currency_ID"));
+            UnityEngine.PlayerPrefs.SetString("coin_currency_ID", System.Convert.ToBase64String(new byte[] { 1, 2, 3 }));
+            UnityEngine.PlayerPrefs.Save();
+            session.Restart();
+            Assert.Contains("coin_currency_ID is not set", session.Run("prefs coin_currency_ID"));
+        }
+
+        [Fact]
         public void SplashFadesToTheMainMenuWithCurrenciesAndTheTwoDailyNotifications()
         {
             NotificationService.Scheduled.Clear();
