@@ -121,21 +121,12 @@ namespace Play
                 ("AquariumGameLogic.worm", "Worm"), ("AquariumGameLogic.pauseButton", "homeMiniGame"),
                 ("AquariumGameLogic.homeButton", "homeMiniGame"), ("AquariumGameLogic.scoreText", "scoreTextAquarium"),
                 ("AquariumGameLogic.scoreNumberText", "scoreNumber"), ("FishGameAquarium.gameLogic", "miniGameAquarium"),
-                ("HomeMiniGameAquarium.gameLogic", "miniGameAquarium"), ("ClimateLogic.gamelogic", "gameLogic"),
+                ("HomeMiniGameAquarium.gameLogic", "miniGameAquarium"),
             })
             {
                 Engine.Aliases[field] = name;
             }
         }
-
-        // A round button: its script with a CircleCollider2D, the collider the game switches.
-        static T Circle<T>(string name, GameObject parent) where T : Component
-        {
-            var script = Script<T>(name, parent);
-            script.GetComponent<CircleCollider2D>();
-            return script;
-        }
-
 
         // A button of the collection book: frame (0), the puppet fish of each page (1), stars (2-4).
         static FishButton BookButton(string name, GameObject parent, int pages)

@@ -48,7 +48,7 @@ namespace Play
             // The daily task: the button on the menu; the banner with close (0), Collect/ad (1), texts (2-5) and prize (10).
             Button<TaskButton>("taskButton", mainMenu);
             var taskBanner = Object("taskBanner", Object("taskWindow", null, false));
-            Script<CancelTask>("cancelTask", taskBanner).GetComponent<CircleCollider2D>();
+            Circle<CancelTask>("cancelTask", taskBanner);
             var collect = Button<CollectWatchTask>("collectTask", taskBanner);
             collect.taskValue = new[] { 50, 100, 30, 50, 40, 60, 100, 50, 80, 100 };
             collect.GetComponent<SpriteRenderer>();

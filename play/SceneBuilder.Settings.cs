@@ -75,7 +75,7 @@ namespace Play
             }
 
             var nextUpdate = Object("nextUpdateBanner", Object("nextUpdate", null, false));
-            Script<CancelNextUpdate>("cancelNextUpdate", nextUpdate).GetComponent<CircleCollider2D>();
+            Circle<CancelNextUpdate>("cancelNextUpdate", nextUpdate);
             Button<SocialMedia>("facebookButton", nextUpdate).socialButton = 1;
         }
     }

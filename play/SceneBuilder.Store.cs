@@ -10,7 +10,7 @@ namespace Play
             var mainMenu = Object("mainMenu");
             Button<StoreButton>("storeButton", mainMenu);
             Button<GearButton>("baitShopButton", mainMenu);
-            Script<PromoButton>("promoButton", mainMenu).GetComponent<CircleCollider2D>();
+            Circle<PromoButton>("promoButton", mainMenu);
 
             // The underwater store: its banner's child i is the close (0), the ad (1) or the pack of packSelected i.
             var store = Object("store");
@@ -52,7 +52,7 @@ namespace Play
             // The bait shop: close, arrows, baits page, power-ups page, title; CancelPowerUps closes it after power-up 1.
             var banner = Object("baitsPowerupsBanner", Object("baitsPowerups"));
             Script<Execute>("baitsPowerupsBanner");
-            Script<CancelBaitBanner>("cancelBaitBanner", banner).GetComponent<CircleCollider2D>();
+            Circle<CancelBaitBanner>("cancelBaitBanner", banner);
             var arrows = Object("arrows", banner);
             Object("baitComponents", banner);
             var powerUps = Object("powerupsComponents", banner);

@@ -54,6 +54,14 @@ namespace Play
             return script;
         }
 
+        // A round button: its script with a CircleCollider2D.
+        static T Circle<T>(string name, GameObject parent = null, bool active = true) where T : Component
+        {
+            var script = Script<T>(name, parent, active);
+            script.GetComponent<CircleCollider2D>();
+            return script;
+        }
+
         // Blank art where the game indexes an array of it.
         static T[] Blanks<T>(string name, int count) where T : UnityEngine.Object, new()
         {
