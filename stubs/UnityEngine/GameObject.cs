@@ -51,11 +51,6 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public static GameObject Find(string name)
-        {
-            return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-        }
-
         public void SetActive(bool value)
         {
             if (value == active)
