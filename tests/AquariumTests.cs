@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -9,34 +8,23 @@ namespace Tests
         // A save past the tutorial with fish 0 (three stars), fish 16 (two) and the legend 107 caught, in the aquarium.
         static GameSession Aquarium(params (string key, int value)[] prefs)
         {
-            var session = new GameSession();
-            session.Run("event modifyPlayerPrefs EndTutorial", "quit");
-            var fish = new string('0', 111).ToCharArray();
-            (fish[0], fish[16], fish[107]) = ('3', '2', '1');
-            EncryptedPlayerPrefs.SetString("FishNumbers", new string(fish));
-            foreach (var (key, value) in prefs)
+            var session = GameSession.PastTutorial(() =>
             {
-                EncryptedPlayerPrefs.SetInt(key, value);
-            }
-            PlayerPrefs.Save();
-            session.Restart();
+                var fish = new string('0', 111).ToCharArray();
+                (fish[0], fish[16], fish[107]) = ('3', '2', '1');
+                EncryptedPlayerPrefs.SetString("FishNumbers", new string(fish));
+                foreach (var (key, value) in prefs)
+                {
+                    EncryptedPlayerPrefs.SetInt(key, value);
+                }
+            });
             session.Run("wait 5", "tap fishCollectorButton", "wait 1");
             return session;
         }
 
         static string Text(GameSession session, string path) => Regex.Match(session.Run("show " + path), "\"(.*)\"").Groups[1].Value;
 
-        static int Pref(GameSession session, string key) => int.Parse("0" + Regex.Match(session.Run("prefs " + key), "= (\\d+)").Groups[1].Value);
-
         static bool Active(GameSession session, string path) => session.Run("show " + path).Contains(": active");
-
-        static void NoErrorsFrom(GameSession session, params string[] classes)
-        {
-            foreach (var name in classes)
-            {
-                Assert.DoesNotContain("at " + name, session.Log);
-            }
-        }
 
         [Fact]
         public void OpeningTheAquariumFillsTheTankWithTheCaughtFishAndHomeReturnsToTheMenu()
@@ -47,16 +35,16 @@ namespace Tests
             Assert.Contains("sprite fish160", session.Run("show aquariumFishesParent/1/0/0/Body"));
             Assert.False(Active(session, "aquariumFishesParent/2"));
             Assert.True(Active(session, "aquariumFishesParent/107"));
-            int money = Pref(session, "coin_currency_ID") + Pref(session, "jewel_currency_ID");
-            for (int tap = 0; tap < 300 && Pref(session, "coin_currency_ID") + Pref(session, "jewel_currency_ID") == money; tap++)
+            int money = session.Number("coin_currency_ID") + session.Number("jewel_currency_ID");
+            for (int tap = 0; tap < 300 && session.Number("coin_currency_ID") + session.Number("jewel_currency_ID") == money; tap++)
             {
                 session.Run("tap aquariumFishesParent/0");
             }
-            Assert.Equal(money + 1, Pref(session, "coin_currency_ID") + Pref(session, "jewel_currency_ID"));
+            Assert.Equal(money + 1, session.Number("coin_currency_ID") + session.Number("jewel_currency_ID"));
             session.Run("tap homeButton", "wait 1");
             Assert.True(Active(session, "mainMenu"));
             Assert.False(Active(session, "aquarium"));
-            NoErrorsFrom(session, "FishCollectorButton", "GameLogic.FillAquarium", "FishBehaviour", "HomeAquariumButton");
+            session.NoErrorsFrom("FishCollectorButton|GameLogic.FillAquarium|FishBehaviour|HomeAquariumButton");
         }
 
         [Fact]
@@ -92,7 +80,7 @@ namespace Tests
             Assert.True(Active(session, "fishButton0Puppet0"));
             session.Run("tap cancelFishCollection", "wait 1");
             Assert.False(Active(session, "fishCollectionFrame"));
-            NoErrorsFrom(session, "FishInventory", "ArrowsFishCollection", "FishButton", "CancelFishDescription", "CancelFishCollection");
+            session.NoErrorsFrom("FishInventory|ArrowsFishCollection|FishButton|CancelFishDescription|CancelFishCollection");
         }
 
         [Fact]
@@ -115,7 +103,7 @@ namespace Tests
             Assert.True(Active(session, "legendaryFishesButtons"));
             Assert.Contains("RGBA(1.000, 1.000, 1.000", session.Run("show LegButton2Puppet0"));
             Assert.Contains("RGBA(0.000, 0.000, 0.000", session.Run("show LegButton1Puppet0"));
-            NoErrorsFrom(session, "ArrowsFishDescription", "CancelFishDescription", "ArrowsFishCollection");
+            session.NoErrorsFrom("ArrowsFishDescription|CancelFishDescription|ArrowsFishCollection");
         }
 
         [Fact]
@@ -126,7 +114,7 @@ namespace Tests
             Assert.Equal("0", Text(session, "bestScore"));
             session.Run("tap playMiniGames", "wait 1");
             Assert.False(Active(session, "aquarium"));
-            int coins = Pref(session, "coin_currency_ID");
+            int coins = session.Number("coin_currency_ID");
             for (int round = 0; round < 60 && int.Parse(Text(session, "scoreNumber")) < 10; round++)
             {
                 session.Run("wait 0.5");
@@ -142,10 +130,10 @@ namespace Tests
             Assert.True(Active(session, "endComponents"));
             int score = int.Parse(Text(session, "endScore"));
             Assert.True(score >= 10);
-            Assert.Equal(score, Pref(session, "MaxScore1"));
+            Assert.Equal(score, session.Number("MaxScore1"));
             // Golden piranhas pay a coin each besides.
-            Assert.InRange(Pref(session, "coin_currency_ID") - coins, score / 10, score / 10 + score);
-            NoErrorsFrom(session, "MiniGames", "PlayMiniGames", "AquariumGameLogic", "FishGameAquarium", "ParticlesAquarium");
+            Assert.InRange(session.Number("coin_currency_ID") - coins, score / 10, score / 10 + score);
+            session.NoErrorsFrom("MiniGames|PlayMiniGames|AquariumGameLogic|FishGameAquarium|ParticlesAquarium");
         }
 
         [Fact]
@@ -156,8 +144,8 @@ namespace Tests
             Assert.Equal("50", Text(session, "bestScore"));
             session.Run("tap playMiniGames", "wait 20");
             Assert.Equal("0", Text(session, "endScore"));
-            Assert.Equal(50, Pref(session, "MaxScore1"));
-            Assert.Equal(7, Pref(session, "coin_currency_ID"));
+            Assert.Equal(50, session.Number("MaxScore1"));
+            Assert.Equal(7, session.Number("coin_currency_ID"));
             Assert.Contains("Share: ", session.Run("tap shareMiniGames", "wait 1"));
             session.Run("tap retryMiniGames", "wait 1");
             Assert.False(Active(session, "endComponents"));
@@ -166,7 +154,7 @@ namespace Tests
             Assert.False(Active(session, "miniGameAquarium"));
             Assert.True(Active(session, "aquarium"));
             Assert.True(Active(session, "aquariumFishesParent/0"));
-            NoErrorsFrom(session, "RetryMiniGames", "HomeMiniGameAquarium", "ShareMiniGames", "AquariumGameLogic");
+            session.NoErrorsFrom("RetryMiniGames|HomeMiniGameAquarium|ShareMiniGames|AquariumGameLogic");
         }
 
         [Fact]
@@ -178,7 +166,7 @@ namespace Tests
             session.Run("tap cancelMiniGames", "wait 1");
             session.Run("tap fishInventory", "wait 1");
             Assert.True(Active(session, "fishCollectionFrame"));
-            NoErrorsFrom(session, "CancelMiniGames", "MiniGames");
+            session.NoErrorsFrom("CancelMiniGames|MiniGames");
         }
     }
 }

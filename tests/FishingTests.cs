@@ -11,21 +11,15 @@ namespace Tests
         // A save past the tutorial (the game's own test helper), with these saved values on top.
         static GameSession PastTutorial(params (string key, int value)[] prefs)
         {
-            var session = new GameSession();
-            session.Run("event modifyPlayerPrefs EndTutorial");
-            foreach (var (key, value) in prefs)
+            var session = GameSession.PastTutorial(() =>
             {
-                EncryptedPlayerPrefs.SetInt(key, value);
-            }
-            session.Run("quit");
-            session.Restart();
+                foreach (var (key, value) in prefs)
+                {
+                    EncryptedPlayerPrefs.SetInt(key, value);
+                }
+            });
             session.Run("wait 5");
             return session;
-        }
-
-        static string Pref(GameSession session, string key)
-        {
-            return session.Run("prefs " + key).Trim();
         }
 
         // The seconds a timer balloon shows ("9" or "01:20").
@@ -88,9 +82,9 @@ namespace Tests
             using var session = PastTutorial(("BaitQuantity0", 3));
             var output = session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 1");
             Assert.Equal("BaitQuantity0 = 2\nRodLaunches = 1\nRodLaunchCat1 = 1", session.Run("prefs BaitQuantity0 RodLaunches RodLaunchCat1").Trim());
-            int fish = int.Parse(Pref(session, "PossibleCaptureFish1").Split(" = ")[1]);
+            int fish = int.Parse(session.Pref("PossibleCaptureFish1"));
             Assert.InRange(fish, 0, 104);
-            var id = Pref(session, "notif1").Split(" = ")[1];
+            var id = session.Pref("notif1");
             var notification = NotificationService.Scheduled.Single(n => n.ID == id);
             Assert.StartsWith("A fish is on the line!", notification.AlertBody);
             Assert.InRange((notification.FireDate - DateTime.Now).TotalSeconds, 10, 16);
@@ -110,7 +104,7 @@ namespace Tests
             using var session = PastTutorial(("BaitQuantity0", 0));
             session.Run("tap catButton1", "wait 1");
             Assert.Contains("has no enabled collider", session.Run("tap readyButton"));
-            Assert.Equal("RodLaunches = 0", Pref(session, "RodLaunches"));
+            Assert.Equal("0", session.Pref("RodLaunches"));
         }
 
         [Theory]
@@ -147,7 +141,7 @@ namespace Tests
             Assert.DoesNotContain("Pulling=True", session.Run("show fish"));
             session.Run("tap paymentTag", "wait 1");
             Assert.Contains("Pulling=True", session.Run("show fish"));
-            Assert.Equal($"jewel_currency_ID = {gemsAfter}", Pref(session, "jewel_currency_ID"));
+            Assert.Equal(gemsAfter.ToString(), session.Pref("jewel_currency_ID"));
         }
 
         [Fact]
@@ -157,7 +151,7 @@ namespace Tests
             session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5", "tap paymentTag", "wait 1");
             Assert.Contains("Grow=True", session.Run("show storeBanner"));
             Assert.DoesNotContain("Pulling=True", session.Run("show fish"));
-            Assert.Equal("jewel_currency_ID = 0", Pref(session, "jewel_currency_ID"));
+            Assert.Equal("0", session.Pref("jewel_currency_ID"));
         }
 
         [Fact]
@@ -165,9 +159,9 @@ namespace Tests
         {
             using var session = PastTutorial(("RodLaunches", 3));
             session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5");
-            var before = DateTime.Parse(Pref(session, "IdleTime1").Split(" = ")[1], CultureInfo.InvariantCulture);
+            var before = DateTime.Parse(session.Pref("IdleTime1"), CultureInfo.InvariantCulture);
             session.Run("tap");
-            var after = DateTime.Parse(Pref(session, "IdleTime1").Split(" = ")[1], CultureInfo.InvariantCulture);
+            var after = DateTime.Parse(session.Pref("IdleTime1"), CultureInfo.InvariantCulture);
             Assert.Equal(TimeSpan.FromSeconds(1), before - after);
         }
 

@@ -23,6 +23,25 @@ namespace Tests
             Restart();
         }
 
+        // A save past the tutorial through the scene's own test helper, on its second launch; edit changes the saved values before it.
+        public static GameSession PastTutorial(Action edit = null)
+        {
+            var session = new GameSession();
+            session.Run("event modifyPlayerPrefs EndTutorial", "quit");
+            edit?.Invoke();
+            UnityEngine.PlayerPrefs.Save();
+            session.Restart();
+            return session;
+        }
+
+        // A save restored from the cloud at the first launch: the player answers the prompt Yes and the game runs these seconds.
+        public static GameSession Restored(string cloud, int seconds)
+        {
+            var session = new GameSession(cloud);
+            session.Run("answer Yes", "wait " + seconds);
+            return session;
+        }
+
         public string SaveFile => Path.Combine(folder, "save");
         public string CloudFile => Path.Combine(folder, "cloud");
 
@@ -42,6 +61,26 @@ namespace Tests
             }
             Log += text;
             return text;
+        }
+
+        // A saved value as the prefs command shows it, "" when it is not set.
+        public string Pref(string key)
+        {
+            var line = Run("prefs " + key).Trim();
+            return line.StartsWith(key + " = ") ? line.Substring(key.Length + 3) : "";
+        }
+
+        // A saved whole number, 0 when it is not set.
+        public int Number(string key)
+        {
+            var value = Pref(key);
+            return value == "" ? 0 : int.Parse(value);
+        }
+
+        // No exception came from these scripts (a regex alternation): "at SCRIPT" of a stack line is nowhere in the log.
+        public void NoErrorsFrom(string scripts)
+        {
+            Assert.DoesNotMatch("at (" + scripts + ")", Log);
         }
 
         public void Dispose()

@@ -56,11 +56,6 @@ namespace Tests
             return Enumerable.Repeat(new[] { "tap", "wait 1" }, count).SelectMany(c => c).ToArray();
         }
 
-        static string Tutorial(GameSession session)
-        {
-            return session.Run("prefs Tutorial").Trim();
-        }
-
         [Fact]
         public void TutorialGoesFromTheFirstBalloonThroughTheGearToTheFirstCatchAndResumes()
         {
@@ -75,7 +70,7 @@ namespace Tests
             session.Run("tap rodButton", "wait 1");
             session.Run(Taps(3));
             session.Run("tap rodButton1", "wait 1");
-            Assert.Equal("Tutorial = 1", Tutorial(session));
+            Assert.Equal("1", session.Pref("Tutorial"));
             // A second launch opens the gear again at the step it had reached.
             session.Run("quit");
             session.Restart();
@@ -83,28 +78,28 @@ namespace Tests
             session.Run("tap fishingLineButton", "wait 1");
             Assert.Contains("\"Great! Now the fishing line.\"", session.Run("show balloon0/0"));
             session.Run(Taps(4));
-            Assert.Equal("Tutorial = 2", Tutorial(session));
+            Assert.Equal("2", session.Pref("Tutorial"));
             session.Run("tap lineButton1", "wait 1", "tap confirmButton", "wait 1", "tap lineButton1", "wait 1");
             // The tutorial's 1000 coins less the repair, in the save and on the main menu's coin count.
             Assert.Contains("coin_currency_ID = 800", session.Run("prefs coin_currency_ID"));
             Assert.Contains("EasyFontTextMesh: \"800\"", session.Run("show quantity/0"));
-            Assert.Equal("Tutorial = 4", Tutorial(session));
+            Assert.Equal("4", session.Pref("Tutorial"));
             session.Run("tap baitButton", "wait 1");
             session.Run(Taps(3));
             session.Run("tap baitButton0", "wait 1", "tap readyButton", "wait 1");
-            Assert.Equal("Tutorial = 6", Tutorial(session));
+            Assert.Equal("6", session.Pref("Tutorial"));
             session.Run("wait 10");
             Assert.Contains("\"Look! A fish is biting!\"", session.Run("show balloon0/0"));
             session.Run(Taps(2));
             session.Run("tap catButton1", "wait 5");
             session.Run(Enumerable.Repeat("tap", 40).ToArray());
             session.Run("wait 3");
-            Assert.Equal("Tutorial = 7", Tutorial(session));
+            Assert.Equal("7", session.Pref("Tutorial"));
             session.Run("event cat Snapshot", "wait 2", "tap okSellMiniGame", "wait 3");
             session.Run(Taps(7));
             session.Run("wait 2");
-            Assert.Equal("Tutorial = 9", Tutorial(session));
-            Assert.StartsWith("1", session.Run("prefs FishNumbers").Split(" = ")[1]);
+            Assert.Equal("9", session.Pref("Tutorial"));
+            Assert.StartsWith("1", session.Pref("FishNumbers"));
             Assert.DoesNotContain("Exception", session.Log);
             // Launches after the tutorial are clean too.
             session.Run("quit");

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -10,19 +9,7 @@ namespace Tests
         // A save past the tutorial, restored from the cloud at the first launch (500 coins, 20 gems).
         static GameSession Restored(string cloud = "")
         {
-            var session = new GameSession("coin_currency_ID=500\njewel_currency_ID=20\nTutorial=9\n" + cloud);
-            session.Run("answer Yes", "wait 3");
-            return session;
-        }
-
-        static int Pref(GameSession session, string key)
-        {
-            return int.Parse(Regex.Match(session.Run("prefs " + key), key + " = (-?\\d+)").Groups[1].Value);
-        }
-
-        static void NoFaultIn(GameSession session, string scripts)
-        {
-            Assert.DoesNotMatch("at (" + scripts + ")\\.", session.Log);
+            return GameSession.Restored("coin_currency_ID=500\njewel_currency_ID=20\nTutorial=9\n" + cloud, 3);
         }
 
         [Fact]
@@ -30,7 +17,7 @@ namespace Tests
         {
             using var session = Restored("Level=2\nFishestoLevel=4\nDaysLogged=5\n");
             Assert.Contains("Level = 3", session.Run("prefs Level"));
-            Assert.Equal(1, Pref(session, "FishestoLevel"));
+            Assert.Equal(1, session.Number("FishestoLevel"));
             Assert.Contains("\"03\"", session.Run("show levelButton/1"));
             session.Run("tap levelButton", "wait 1");
             Assert.Contains("\"You are level 3\"", session.Run("show youAreLevelText"));
@@ -38,14 +25,14 @@ namespace Tests
             Assert.Contains("\"Fish collection: 0%\"", session.Run("show fishCollectionText"));
             Assert.Contains("\"5/3\"", session.Run("show daysLoggedIn/0/1"));
             session.Run("tap daysLoggedIn", "wait 1");
-            Assert.Equal(22, Pref(session, "jewel_currency_ID"));
+            Assert.Equal(22, session.Number("jewel_currency_ID"));
             Assert.Contains("\"5/7\"", session.Run("show daysLoggedIn/0/1"));
             Assert.Contains("no enabled collider", session.Run("tap daysLoggedIn"));
-            Assert.Equal(22, Pref(session, "jewel_currency_ID"));
+            Assert.Equal(22, session.Number("jewel_currency_ID"));
             session.Run("tap cancelStatus", "wait 1");
             Assert.Contains("statusWindow: inactive", session.Run("show statusWindow"));
             Assert.DoesNotContain("(disabled)", session.Run("show levelButton"));
-            NoFaultIn(session, "LevelButton|AchievementButton|AchievementScroll|CancelStatus");
+            session.NoErrorsFrom("LevelButton|AchievementButton|AchievementScroll|CancelStatus");
         }
 
         [Fact]
@@ -55,19 +42,19 @@ namespace Tests
             session.Run("tap levelButton", "wait 1");
             Assert.Contains("no enabled collider", session.Run("tap daysLoggedIn"));
             session.Run("tap catsUnlocked", "wait 1");
-            Assert.Equal(600, Pref(session, "coin_currency_ID"));
-            Assert.Equal(20, Pref(session, "jewel_currency_ID"));
+            Assert.Equal(600, session.Number("coin_currency_ID"));
+            Assert.Equal(20, session.Number("jewel_currency_ID"));
             Assert.Contains("\"2/3\"", session.Run("show catsUnlocked/0/1"));
-            Assert.Equal(0, Pref(session, "MasteryAchievement1"));
-            NoFaultIn(session, "LevelButton|AchievementButton");
+            Assert.Equal("0", session.Pref("MasteryAchievement1"));
+            session.NoErrorsFrom("LevelButton|AchievementButton");
         }
 
         [Fact]
         public void TheTaskShowsItsMissionAndTheAdSwapsItWithoutPaying()
         {
             using var session = Restored();
-            int task = Pref(session, "ActualTask");
-            int steps = Pref(session, "Steps");
+            int task = session.Number("ActualTask");
+            int steps = int.Parse(session.Pref("Steps"));
             Assert.InRange(task, 1, 4);
             Assert.Contains(steps.ToString(), session.Run("show taskButton/1"));
             session.Run("tap taskButton", "wait 1");
@@ -75,12 +62,12 @@ namespace Tests
             Assert.Contains("\"New task\"", session.Run("show taskBanner/2"));
             session.Run("tap collectTask", "wait 1");
             // Fewer than four casts: a fish task (1, 2) turns into a bottle task (3, 4) and back.
-            int swapped = Pref(session, "ActualTask");
+            int swapped = session.Number("ActualTask");
             Assert.InRange(swapped, task <= 2 ? 3 : 1, task <= 2 ? 4 : 2);
-            Assert.Equal(new[] { 75, 150, 2, 3 }[swapped - 1], Pref(session, "Steps"));
-            Assert.Contains(Pref(session, "Steps").ToString(), session.Run("show taskButton/1"));
-            Assert.Equal(500, Pref(session, "coin_currency_ID"));
-            NoFaultIn(session, "TaskButton|CollectWatchTask|CancelTask");
+            Assert.Equal(new[] { 75, 150, 2, 3 }[swapped - 1], session.Number("Steps"));
+            Assert.Contains(session.Number("Steps").ToString(), session.Run("show taskButton/1"));
+            Assert.Equal(500, session.Number("coin_currency_ID"));
+            session.NoErrorsFrom("TaskButton|CollectWatchTask|CancelTask");
         }
 
         [Fact]
@@ -97,11 +84,11 @@ namespace Tests
             session.Run("tap taskButton", "wait 1");
             Assert.Contains("\"Collect\"", session.Run("show taskBanner/2"));
             session.Run("tap collectTask", "wait 1");
-            Assert.Equal(530, Pref(session, "coin_currency_ID"));
-            Assert.InRange(Pref(session, "ActualTask"), 1, 2);
+            Assert.Equal(530, session.Number("coin_currency_ID"));
+            Assert.InRange(session.Number("ActualTask"), 1, 2);
             Assert.Contains("taskWindow: inactive", session.Run("show taskWindow"));
-            Assert.True(Pref(session, "Steps") > 0);
-            NoFaultIn(session, "TaskButton|CollectWatchTask|CancelTask");
+            Assert.True(session.Number("Steps") > 0);
+            session.NoErrorsFrom("TaskButton|CollectWatchTask|CancelTask");
         }
 
         [Fact]
@@ -110,14 +97,14 @@ namespace Tests
             using var session = Restored();
             session.Run("tap dailyRewardsButton", "wait 1", "tap treasure2", "wait 1");
             // The ad chest: 20 to 29 coins on the first day, times 1.5.
-            Assert.InRange(Pref(session, "coin_currency_ID"), 530, 543);
-            Assert.Equal(1, Pref(session, "DailyRewards"));
+            Assert.InRange(session.Number("coin_currency_ID"), 530, 543);
+            Assert.Equal(1, session.Number("DailyRewards"));
             Assert.Contains("is inactive", session.Run("tap dailyRewardsButton"));
             session.Run("quit");
             session.Restart();
             Assert.Contains("is inactive", session.Run("tap dailyRewardsButton"));
-            Assert.Equal(1, Pref(session, "DailyRewards"));
-            NoFaultIn(session, "DailyRewardsButton|TreasureButton");
+            Assert.Equal(1, session.Number("DailyRewards"));
+            session.NoErrorsFrom("DailyRewardsButton|TreasureButton");
         }
 
         [Fact]
@@ -128,14 +115,14 @@ namespace Tests
             session.Run("tap dailyRewardsButton", "wait 1");
             Assert.Contains("no enabled collider", session.Run("tap treasure3"));
             session.Run("tap treasure1", "wait 1");
-            Assert.Equal(23, Pref(session, "jewel_currency_ID"));
-            Assert.Equal(500, Pref(session, "coin_currency_ID"));
-            Assert.Equal(0, Pref(session, "DailyRewards"));
+            Assert.Equal(23, session.Number("jewel_currency_ID"));
+            Assert.Equal(500, session.Number("coin_currency_ID"));
+            Assert.Equal("0", session.Pref("DailyRewards"));
 
             using var missed = Restored("DailyRewards=2\nFirstDayCicle=" + day + "\n");
             Assert.Contains("is inactive", missed.Run("tap dailyRewardsButton"));
-            Assert.Equal(0, Pref(missed, "DailyRewards"));
-            NoFaultIn(session, "DailyRewardsButton|TreasureButton");
+            Assert.Equal("0", missed.Pref("DailyRewards"));
+            session.NoErrorsFrom("DailyRewardsButton|TreasureButton");
         }
     }
 }

@@ -12,20 +12,7 @@ namespace Tests
         static readonly string NoFish = "FishNumbers=" + new string('0', 111) + "\n";
         const string GarbageBite = "PossibleCaptureFish1=-1\nPossibleLevelFish1=1\nIdleTime1=01/01/2020 00:00:00\n";
 
-        // The saved game restored from the cloud at the first launch, as the player answers the prompt.
-        static GameSession Restored(string cloud)
-        {
-            var session = new GameSession(cloud);
-            session.Run("answer Yes", "wait 1");
-            return session;
-        }
-
-        static string Pref(GameSession session, string key)
-        {
-            return session.Run("prefs " + key).Trim().Split(" = ").Last();
-        }
-
-        static int Coins(GameSession session) => int.Parse(Pref(session, "coin_currency_ID"));
+        static int Coins(GameSession session) => int.Parse(session.Pref("coin_currency_ID"));
 
         // Cast with Ready, pay a gem to end the wait, tap the cat with the bite; the mini game has said GO.
         static void StartReel(GameSession session)
@@ -44,31 +31,26 @@ namespace Tests
             return int.Parse(Regex.Match(session.Run("show arrowMiniGame"), @"position \((\d)").Groups[1].Value);
         }
 
-        static void NoErrorsFrom(GameSession session, string scripts)
-        {
-            Assert.DoesNotMatch(@"Exception: .*\n\s+at (" + scripts + @")\b", session.Log);
-        }
-
         [Fact]
         public void TappingTheCatWithABiteStartsTheMiniGameAndTapsReelTheFishIn()
         {
-            using var session = Restored(Saved + NoFish);
+            using var session = GameSession.Restored(Saved + NoFish, 1);
             StartReel(session);
             Assert.Contains("  MiniGame1\n", session.Run("show miniGame1"));
             Assert.Contains("miniGameInterface: active", session.Run("show miniGameInterface"));
-            Assert.Equal("59", Pref(session, "jewel_currency_ID"));
-            int fish = int.Parse(Pref(session, "PossibleCaptureFish1"));
+            Assert.Equal("59", session.Pref("jewel_currency_ID"));
+            int fish = int.Parse(session.Pref("PossibleCaptureFish1"));
             Taps(session, 200);
-            Assert.Equal("1", Pref(session, "TotalCapture"));
-            Assert.NotEqual('0', Pref(session, "FishNumbers")[fish]);
+            Assert.Equal("1", session.Pref("TotalCapture"));
+            Assert.NotEqual('0', session.Pref("FishNumbers")[fish]);
             Assert.Contains("is not set", session.Run("prefs PossibleCaptureFish1"));
-            NoErrorsFrom(session, "MiniGame1|CatsButton|MissedTapCat|ReadyButton|PayCountDown|CancelGear|FishEvents");
+            session.NoErrorsFrom("MiniGame1|CatsButton|MissedTapCat|ReadyButton|PayCountDown|CancelGear|FishEvents");
         }
 
         [Fact]
         public void ARightSwipeKeepsTheHeartsAndAWrongOneCostsOne()
         {
-            using var session = Restored(Saved + NoFish);
+            using var session = GameSession.Restored(Saved + NoFish, 1);
             StartReel(session);
             session.Run("event fish JumpStarted");
             for (int i = 0; i < 50 && ArrowSide(session) == 0; i++)
@@ -76,23 +58,23 @@ namespace Tests
                 session.Run("event fish JumpStarted");
             }
             session.Run("swipe " + new[] { "none", "left", "right", "up" }[ArrowSide(session)]);
-            Assert.Equal("3", Pref(session, "Slot1LineLife1"));
+            Assert.Equal("3", session.Pref("Slot1LineLife1"));
             Assert.Contains("RGBA(0.000, 0.882, 0.835, 1.000)", session.Run("show arrowMiniGame"));
             // The arrow never points down.
             session.Run("event fish JumpStarted", "swipe down");
-            Assert.Equal("2", Pref(session, "Slot1LineLife1"));
+            Assert.Equal("2", session.Pref("Slot1LineLife1"));
         }
 
         [Fact]
         public void MissedJumpsCostHeartsUntilTheLineBreaks()
         {
-            using var session = Restored(Saved + NoFish);
+            using var session = GameSession.Restored(Saved + NoFish, 1);
             StartReel(session);
             session.Run("event fish JumpStarted", "event fish JumpEnded");
-            Assert.Equal("2", Pref(session, "Slot1LineLife1"));
+            Assert.Equal("2", session.Pref("Slot1LineLife1"));
             session.Run("event fish JumpStarted", "event fish JumpEnded", "event fish JumpStarted", "event fish JumpEnded", "wait 10");
-            Assert.Equal("0", Pref(session, "Slot1LineLife1"));
-            Assert.Equal("0", Pref(session, "SlotSelectedLine1"));
+            Assert.Equal("0", session.Pref("Slot1LineLife1"));
+            Assert.Equal("0", session.Pref("SlotSelectedLine1"));
             Assert.Contains("is not set", session.Run("prefs PossibleCaptureFish1"));
             Assert.Contains("TotalCapture is not set", session.Run("prefs TotalCapture"));
             Assert.Contains("mainMenu: active", session.Run("show mainMenu"));
@@ -102,7 +84,7 @@ namespace Tests
         [Fact]
         public void PauseResumeReleaseAndQuitOrNotDoWhatTheySay()
         {
-            using var session = Restored(Saved + NoFish);
+            using var session = GameSession.Restored(Saved + NoFish, 1);
             StartReel(session);
             Assert.Contains("does nothing", session.Run("tap resumeButton"));
             session.Run("tap pauseButton", "wait 1");
@@ -121,42 +103,42 @@ namespace Tests
             Assert.Contains("mainMenu: active", session.Run("show mainMenu"));
             Assert.Contains("miniGameInterface: inactive", session.Run("show miniGameInterface"));
             Assert.Contains("is not set", session.Run("prefs PossibleCaptureFish1"));
-            Assert.Equal("3", Pref(session, "Slot1LineLife1"));
+            Assert.Equal("3", session.Pref("Slot1LineLife1"));
         }
 
         [Fact]
         public void OkKeepsTheCaughtFishAndShareShowsTheSheet()
         {
-            using var session = Restored(Saved + NoFish);
+            using var session = GameSession.Restored(Saved + NoFish, 1);
             StartReel(session);
             Taps(session, 200);
             session.Run("event cat Snapshot", "wait 2");
             Assert.Contains("Share: Look what I caught in CatFish!", session.Run("tap shareButton"));
             session.Run("tap okSellMiniGame", "wait 3");
             Assert.InRange(Coins(session) - 500, 35, 124);
-            Assert.Equal("1", Pref(session, "TotalCapture"));
-            Assert.Single(Pref(session, "FishNumbers"), c => c != '0');
+            Assert.Equal("1", session.Pref("TotalCapture"));
+            Assert.Single(session.Pref("FishNumbers"), c => c != '0');
             Assert.Contains("mainMenu: active", session.Run("show mainMenu"));
-            NoErrorsFrom(session, "OkSellButton|ShareButton|MissedTapCat");
+            session.NoErrorsFrom("OkSellButton|ShareButton|MissedTapCat");
         }
 
         [Fact]
         public void SellingAFishCaughtBeforePaysCoinsAndLeavesTheCollection()
         {
             var caught = new string('3', 111);
-            using var session = Restored(Saved + "FishNumbers=" + caught + "\n");
+            using var session = GameSession.Restored(Saved + "FishNumbers=" + caught + "\n", 1);
             StartReel(session);
             Taps(session, 200);
             session.Run("event cat Snapshot", "wait 2", "tap okSellMiniGame", "wait 3");
             Assert.InRange(Coins(session) - 500, 35, 124);
-            Assert.Equal(caught, Pref(session, "FishNumbers"));
+            Assert.Equal(caught, session.Pref("FishNumbers"));
             Assert.Contains("BoxCollider2D\n", session.Run("show catButton1"));
         }
 
         [Fact]
         public void AGarbageCatchIsSoldForCoins()
         {
-            using var session = Restored(Saved + NoFish + GarbageBite);
+            using var session = GameSession.Restored(Saved + NoFish + GarbageBite, 1);
             Assert.Contains("is inactive", session.Run("tap sellGarbageButton"));
             session.Run("tap catButton1", "wait 4");
             Assert.Contains("Grow=True", session.Run("show garbageBanner"));
@@ -165,49 +147,49 @@ namespace Tests
             Assert.Contains("is not set", session.Run("prefs PossibleCaptureFish1"));
             Assert.Contains("is not set", session.Run("prefs IdleTime1"));
             Assert.Contains("no enabled collider", session.Run("tap sellGarbageButton"));
-            NoErrorsFrom(session, "SellGarbageButton|CatsButton");
+            session.NoErrorsFrom("SellGarbageButton|CatsButton");
         }
 
         [Fact]
         public void BuyingTheSecondSlotWith50GemsGivesItACat()
         {
-            using var session = Restored(Saved + NoFish);
+            using var session = GameSession.Restored(Saved + NoFish, 1);
             session.Run("tap catButton2", "wait 1", "tap buySpotButton", "wait 1");
-            Assert.Equal("1", Pref(session, "ExtraSlot"));
-            Assert.Equal("10", Pref(session, "jewel_currency_ID"));
-            Assert.Equal("2", Pref(session, "CatSelected2"));
+            Assert.Equal("1", session.Pref("ExtraSlot"));
+            Assert.Equal("10", session.Pref("jewel_currency_ID"));
+            Assert.Equal("2", session.Pref("CatSelected2"));
             Assert.Contains("dockSlot2: active", session.Run("show dockSlot2"));
             Assert.Contains("spotBanners: inactive", session.Run("show spotBanners"));
-            NoErrorsFrom(session, "BuySpotButton|CancelSpot|CatConstructor|CatsButton");
+            session.NoErrorsFrom("BuySpotButton|CancelSpot|CatConstructor|CatsButton");
         }
 
         [Fact]
         public void TooFewGemsForTheSlotOpenTheStoreAndTakeNothing()
         {
-            using var session = Restored(Saved.Replace("jewel_currency_ID=60", "jewel_currency_ID=40") + NoFish);
+            using var session = GameSession.Restored(Saved.Replace("jewel_currency_ID=60", "jewel_currency_ID=40") + NoFish, 1);
             session.Run("tap catButton2", "wait 1", "tap buySpotButton", "wait 1");
             Assert.Contains("Grow=True", session.Run("show storeBanner"));
-            Assert.Equal("40", Pref(session, "jewel_currency_ID"));
-            Assert.Equal("0", Pref(session, "ExtraSlot"));
+            Assert.Equal("40", session.Pref("jewel_currency_ID"));
+            Assert.Equal("0", session.Pref("ExtraSlot"));
             Assert.Contains("no enabled collider", session.Run("tap cancelSpot"));
         }
 
         [Fact]
         public void ClosingTheSlotBannerTakesNothing()
         {
-            using var session = Restored(Saved + NoFish);
+            using var session = GameSession.Restored(Saved + NoFish, 1);
             session.Run("tap catButton2", "wait 1", "tap cancelSpot", "wait 1");
             Assert.Contains("spotBanners: inactive", session.Run("show spotBanners"));
-            Assert.Equal("60", Pref(session, "jewel_currency_ID"));
-            Assert.Equal("0", Pref(session, "ExtraSlot"));
+            Assert.Equal("60", session.Pref("jewel_currency_ID"));
+            Assert.Equal("0", session.Pref("ExtraSlot"));
             Assert.Contains("BoxCollider2D\n", session.Run("show catButton2"));
-            NoErrorsFrom(session, "CancelSpot|CatsButton");
+            session.NoErrorsFrom("CancelSpot|CatsButton");
         }
 
         [Fact]
         public void TheIdleBottleAndEnvelopePayCoins()
         {
-            using var session = Restored(Saved + NoFish);
+            using var session = GameSession.Restored(Saved + NoFish, 1);
             Assert.Contains("is inactive", session.Run("tap bottleButton"));
             session.Run("wait 21", "tap bottleButton");
             Assert.Contains(Coins(session) - 500, new[] { 15, 20, 25 });
@@ -215,7 +197,7 @@ namespace Tests
             Assert.Contains("no enabled collider", session.Run("tap bottleButton"));
             session.Run("wait 40", "tap envelopeButton", "wait 1");
             Assert.Equal(coins + 65, Coins(session));
-            NoErrorsFrom(session, "BottleButton|EnvelopeButton|ClimateLogic.ActivateIdle");
+            session.NoErrorsFrom("BottleButton|EnvelopeButton|ClimateLogic.ActivateIdle");
         }
     }
 }

@@ -178,7 +178,7 @@ namespace Tests
         public void GiveCoinsAddsTenAndTheInspectorSwitchesGrantAtStart()
         {
             using var session = PastTutorial();
-            var coins = Number(session.Run("prefs coin_currency_ID"), "coin_currency_ID");
+            var coins = session.Number("coin_currency_ID");
             Assert.Contains("coin_currency_ID = " + (coins + 10), session.Run("tap giveCoins", "prefs coin_currency_ID"));
             var text = session.Run("event modifyPlayerPrefs FishCapture", "event modifyPlayerPrefs LevelUp", "prefs FishNumbers Level",
                 "event modifyPlayerPrefs DeletePlayerPrefs", "prefs Tutorial");

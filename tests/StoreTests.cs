@@ -5,18 +5,8 @@ namespace Tests
 {
     public class StoreTests
     {
-        // A save past the tutorial, through the scene's own test helper.
-        static GameSession PastTutorial()
-        {
-            var session = new GameSession();
-            session.Run("event modifyPlayerPrefs EndTutorial", "quit");
-            session.Restart();
-            return session;
-        }
-
-        // No exception thrown by the store's scripts (others' are their parts' to fix).
-        static void NoFaults(GameSession session) => Assert.DoesNotMatch(
-            @"at (StoreButton|CancelStore|StorePack|IAPManager|PromoButton|BuyPromo|CancelPromos|GearButton|ArrowBaitsPowerUps|PowerUpButton|CancelPowerUps|CancelBaitBanner|TransactionButton|YesTransaction|NoTransaction)\.", session.Log);
+        // The store's scripts (others' exceptions are their parts' to fix).
+        const string Scripts = "StoreButton|CancelStore|StorePack|IAPManager|PromoButton|BuyPromo|CancelPromos|GearButton|ArrowBaitsPowerUps|PowerUpButton|CancelPowerUps|CancelBaitBanner|TransactionButton|YesTransaction|NoTransaction";
 
         static string Money(GameSession session) =>
             session.Run("prefs coin_currency_ID jewel_currency_ID").Replace("\r", "").Replace("\n", " ").Trim();
@@ -26,7 +16,7 @@ namespace Tests
         [Fact]
         public void StoreOpensAndClosesOverTheMenuAndItsAdPaysOnceAnHour()
         {
-            using var session = PastTutorial();
+            using var session = GameSession.PastTutorial();
             session.Run("tap storeButton", "wait 1");
             Assert.Contains("store: active", session.Run("show store"));
             Assert.Contains("BoxCollider2D (disabled)", session.Run("show catButton1"));
@@ -37,13 +27,13 @@ namespace Tests
             session.Run("tap cancelStore", "wait 1");
             Assert.Contains("store: inactive", session.Run("show store"));
             Assert.DoesNotContain("(disabled)", session.Run("show catButton1"));
-            NoFaults(session);
+            session.NoErrorsFrom(Scripts);
         }
 
         [Fact]
         public void TheAdStaysOffAfterARestartAndTheStoreGivesABannerItsButtonsBack()
         {
-            using var session = PastTutorial();
+            using var session = GameSession.PastTutorial();
             session.Run("tap storeButton", "wait 1", "tap adButton", "wait 1", "quit");
             session.Restart();
             session.Run("tap baitShopButton", "wait 1", "tap storeButton", "wait 1");
@@ -53,13 +43,13 @@ namespace Tests
             session.Run("tap cancelStore", "wait 1");
             Assert.DoesNotContain("(disabled)", session.Run("show arrowRight"));
             Assert.Contains("BoxCollider2D (disabled)", session.Run("show catButton1"));
-            NoFaults(session);
+            session.NoErrorsFrom(Scripts);
         }
 
         [Fact]
         public void APackIsRefusedUnpaidAndCreditedWhenTheStorePays()
         {
-            using var session = PastTutorial();
+            using var session = GameSession.PastTutorial();
             session.Run("tap storeButton", "wait 1");
             Assert.Contains("Purchase Failed", session.Run("tap pack1"));
             Assert.Contains("coin_currency_ID is not set", Prefs(session));
@@ -70,13 +60,13 @@ namespace Tests
             Assert.Contains("jewel_currency_ID = 90", prefs);
             Assert.Contains("VIPMember = 225", prefs);
             Assert.Contains("1775", session.Run("show becomeVipText"));
-            NoFaults(session);
+            session.NoErrorsFrom(Scripts);
         }
 
         [Fact]
         public void ThePromoBannerShowsThePromoAndItsTimeAndItsBuyIsRefused()
         {
-            using var session = PastTutorial();
+            using var session = GameSession.PastTutorial();
             Assert.Contains("71h: 59m", session.Run("wait 1", "show promoButton/1"));
             session.Run("tap promoButton", "wait 1");
             Assert.Contains("promo1 [", session.Run("ls promosBanner"));
@@ -87,13 +77,13 @@ namespace Tests
             session.Run("tap cancelPromo", "wait 1");
             Assert.Contains("promos: inactive", session.Run("show promos"));
             Assert.DoesNotContain("(disabled)", session.Run("show catButton1"));
-            NoFaults(session);
+            session.NoErrorsFrom(Scripts);
         }
 
         [Fact]
         public void APaidPromoCreditsClosesTheBannerAndTurnsToAnotherPromoForADay()
         {
-            using var session = PastTutorial();
+            using var session = GameSession.PastTutorial();
             session.Run("tap promoButton", "wait 1");
             StandInStore.Pay("promo2_id");
             session.Run("wait 1");
@@ -104,13 +94,13 @@ namespace Tests
             Assert.Contains("promos: inactive", session.Run("show promos"));
             Assert.Matches("PromoNumber = [234]", session.Run("prefs PromoNumber"));
             Assert.Contains("23h: 59m", session.Run("show promoButton/1"));
-            NoFaults(session);
+            session.NoErrorsFrom(Scripts);
         }
 
         [Fact]
         public void TheBaitShopTurnsToPowerUpsWhosePurchaseIsRefusedAndCloses()
         {
-            using var session = PastTutorial();
+            using var session = GameSession.PastTutorial();
             session.Run("tap baitShopButton", "wait 1");
             Assert.Contains("baitsPowerups: active", session.Run("show baitsPowerups"));
             Assert.Contains("BoxCollider2D (disabled)", session.Run("show catButton1"));
@@ -124,13 +114,13 @@ namespace Tests
             session.Run("tap cancelBaitBanner", "wait 1");
             Assert.Contains("baitsPowerups: inactive", session.Run("show baitsPowerups"));
             Assert.DoesNotContain("(disabled)", session.Run("show catButton1"));
-            NoFaults(session);
+            session.NoErrorsFrom(Scripts);
         }
 
         [Fact]
         public void APaidPowerUpIsSoldOutAndPowerUp1ClosesTheBanner()
         {
-            using var session = PastTutorial();
+            using var session = GameSession.PastTutorial();
             session.Run("tap baitShopButton", "wait 1", "tap arrowRight", "wait 1");
             StandInStore.Pay("powerup2_id");
             Assert.Contains("PowerUp2 = 1", session.Run("prefs PowerUp2"));
@@ -140,13 +130,13 @@ namespace Tests
             session.Run("wait 1");
             Assert.Contains("baitsPowerups: inactive", session.Run("show baitsPowerups"));
             Assert.Contains("VIPMember = 125", Prefs(session));
-            NoFaults(session);
+            session.NoErrorsFrom(Scripts);
         }
 
         [Fact]
         public void CoinsAndGemsAreExchangedOnYesAndNotOnNo()
         {
-            using var session = PastTutorial();
+            using var session = GameSession.PastTutorial();
             StandInStore.Pay("pack2_id");
             session.Run("tap storeButton", "wait 1", "tap needGems", "wait 1");
             Assert.Contains("BoxCollider2D (disabled)", session.Run("show pack1"));
@@ -157,19 +147,19 @@ namespace Tests
             Assert.DoesNotContain("(disabled)", session.Run("show pack1"));
             session.Run("tap needCoins", "wait 1", "tap yesTransaction", "wait 1");
             Assert.Equal("coin_currency_ID = 500 jewel_currency_ID = 21", Money(session));
-            NoFaults(session);
+            session.NoErrorsFrom(Scripts);
         }
 
         [Fact]
         public void WithTooLittleMoneyNothingIsExchanged()
         {
-            using var session = PastTutorial();
+            using var session = GameSession.PastTutorial();
             session.Run("tap storeButton", "wait 1", "tap needCoins", "wait 1", "tap yesTransaction", "wait 1");
             Assert.Equal("coin_currency_ID is not set jewel_currency_ID is not set", Money(session));
             StandInStore.Pay("pack1_id");
             session.Run("tap needGems", "wait 1", "tap yesTransaction", "wait 1");
             Assert.Equal("coin_currency_ID = 500 jewel_currency_ID = 10", Money(session));
-            NoFaults(session);
+            session.NoErrorsFrom(Scripts);
         }
     }
 }
