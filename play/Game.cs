@@ -196,7 +196,7 @@ namespace Play
             Engine.Frame();
         }
 
-        // The animation events that the missing clips would send.
+        // The animation events that the missing clips would send, and the states they would enter (Animator.Play).
         void Event(string path, string method, string arg)
         {
             var go = Found(path);
@@ -205,16 +205,24 @@ namespace Play
                 return;
             }
             bool sent = false;
-            foreach (var script in go.GetComponents<MonoBehaviour>())
+            foreach (var component in go.GetComponents<Component>())
             {
-                var m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                var m = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == method);
                 if (m == null)
                 {
                     continue;
                 }
-                var parameters = m.GetParameters();
-                var args = parameters.Length == 0 ? new object[0] : new[] { Convert.ChangeType(arg, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
-                sent = Engine.Send(script, method, args);
+                // ARG goes to the first parameter, the others take their defaults (e.g. Animator.Play's layer and time).
+                var args = m.GetParameters().Select((p, i) => i == 0 ? Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+                if (component is MonoBehaviour script)
+                {
+                    sent = Engine.Send(script, method, args);
+                }
+                else
+                {
+                    m.Invoke(component, args);
+                    sent = true;
+                }
             }
             if (!sent)
             {

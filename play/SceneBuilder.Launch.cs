@@ -13,12 +13,12 @@ namespace Play
             Script<FishBuild>("fishBuild", Object("splashFishes", Object("splash")));
             var camera = Script<Camera>("Main Camera");
             Script<AudioSource>("music", camera.gameObject).clip = new AudioClip { name = "music" };
-            // The sounds: AudioFromAnim plays its clips on the camera's six audio sources.
+            // The sounds: AudioFromAnim plays its clips on the camera's six audio sources; MiniGame1 plays clip 8 as the legendary fish's music.
             for (int i = 0; i < 6; i++)
             {
                 camera.gameObject.AddComponent<AudioSource>();
             }
-            Engine.Aliases["AudioFromAnim.sound"] = "sfx0,sfx1,sfx2,sfx3,sfx4,sfx5,sfx6,sfx7";
+            Engine.Aliases["AudioFromAnim.sound"] = "sfx0,sfx1,sfx2,sfx3,sfx4,sfx5,sfx6,sfx7,sfx8";
             var mainMenu = Object("mainMenu");
             for (int slot = 1; slot <= 3; slot++)
             {

@@ -20,9 +20,14 @@ namespace Play
             bg.transform.GetChild(18);
             string[] slots = { "catSlot", "dockSlot2", "dockSlot3" }, fishes = { "fish", "fish2", "fish3" };
             string[] puppets = { "catPuppet", "catPuppet2", "catPuppet3" }, cats = { "cat", "cat2", "cat3" };
+            // The slots first (0-2), their fish after them (3-5).
             for (int i = 0; i < 3; i++)
             {
-                var slot = Object(slots[i], miniGame.gameObject, i == 0);
+                Object(slots[i], miniGame.gameObject, i == 0);
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                var slot = Object(slots[i]);
                 slot.transform.GetChild(1);
                 var puppet = Script<CatConstructor>(puppets[i], slot);
                 puppet.catBuild = i + 1;
@@ -49,6 +54,8 @@ namespace Play
                 catsButton.garbageImage = Blanks<Sprite>("garbage", 3);
                 catsButton.buoySprites = Blanks<Sprite>("buoy", 6);
             }
+            // The legendary fish's buoy, shown at each of its levels; its clip sends CatArrow, CatJump, CatCrash, BuoyEnd.
+            Script<BuoyMiniGame>("buoy", miniGame.gameObject, false);
             Engine.Aliases["miniGame1Logic"] = Engine.Aliases["minigame1"] = Engine.Aliases["CatConstructor.miniGame"] = "miniGame1";
             Engine.Aliases["bgMainMenu"] = "BGMainMenu";
             Engine.Aliases["SellGarbageButton.cats"] = "miniGame1";

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Play;
 using Xunit;
 
@@ -40,6 +41,23 @@ namespace Tests
             var session = new GameSession(cloud);
             session.Run("answer Yes", "wait " + seconds);
             return session;
+        }
+
+        // A cloud save past the tutorial: cat 1 with rod 1, line 1 (3 hearts) and 5 baits, 6 casts done; NoFish: nothing caught yet.
+        public const string Saved = "coin_currency_ID=500\njewel_currency_ID=60\nTutorial=9\nRodLaunches=6\nCatSelected1=1\n"
+            + "SlotSelectedRod1=1\nSlotSelectedLine1=1\nSlot1LineLife1=3\nSelectedBait1=1\nBaitQuantity1=5\nTotalBait=5\n";
+        public static readonly string NoFish = "FishNumbers=" + new string('0', 111) + "\n";
+
+        // Cast with Ready, pay a gem to end the wait, tap the cat with the bite; the mini game has said GO.
+        public static void StartReel(GameSession session)
+        {
+            session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5", "tap paymentTag", "wait 1", "tap catButton1", "wait 4");
+        }
+
+        // Taps on empty water (the mini game's taps reel the fish in).
+        public static void Taps(GameSession session, int count)
+        {
+            session.Run(Enumerable.Repeat("tap", count).ToArray());
         }
 
         public string SaveFile => Path.Combine(folder, "save");

@@ -1,29 +1,14 @@
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Tests.GameSession;
 
 namespace Tests
 {
     public class ReelInTests
     {
-        // A game past the tutorial: cat 1 with rod 1, line 1 (3 hearts) and 5 baits, 6 casts done.
-        const string Saved = "coin_currency_ID=500\njewel_currency_ID=60\nTutorial=9\nRodLaunches=6\nCatSelected1=1\n"
-            + "SlotSelectedRod1=1\nSlotSelectedLine1=1\nSlot1LineLife1=3\nSelectedBait1=1\nBaitQuantity1=5\nTotalBait=5\n";
-        static readonly string NoFish = "FishNumbers=" + new string('0', 111) + "\n";
         const string GarbageBite = "PossibleCaptureFish1=-1\nPossibleLevelFish1=1\nIdleTime1=01/01/2020 00:00:00\n";
 
         static int Coins(GameSession session) => int.Parse(session.Pref("coin_currency_ID"));
-
-        // Cast with Ready, pay a gem to end the wait, tap the cat with the bite; the mini game has said GO.
-        static void StartReel(GameSession session)
-        {
-            session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5", "tap paymentTag", "wait 1", "tap catButton1", "wait 4");
-        }
-
-        static void Taps(GameSession session, int count)
-        {
-            session.Run(Enumerable.Repeat("tap", count).ToArray());
-        }
 
         // The side the swipe arrow points to (the builder places arrow i at x = i).
         static int ArrowSide(GameSession session)
@@ -133,6 +118,28 @@ namespace Tests
             Assert.InRange(Coins(session) - 500, 35, 124);
             Assert.Equal(caught, session.Pref("FishNumbers"));
             Assert.Contains("BoxCollider2D\n", session.Run("show catButton1"));
+        }
+
+        [Fact]
+        public void TheFirstLegendaryFishIsReeledInAfterTheBigPullPastTheBuoyAndKept()
+        {
+            // The 21st cast brings the first legendary fish, the climate's: the cat waits for its big pull, which the missing clip would play.
+            using var session = GameSession.Restored(Saved.Replace("RodLaunches=6", "RodLaunches=20") + NoFish, 1);
+            StartReel(session);
+            Assert.Equal("1", session.Pref("FirstLegendary"));
+            int fish = 104 + session.Number("ActualClimate");
+            Assert.Equal(fish, session.Number("PossibleCaptureFish1"));
+            Assert.Contains("miniGameInterface: inactive", session.Run("show miniGameInterface"));
+            session.Run("event cat Play BigCatchPull", "wait 6");
+            Taps(session, 100);
+            Assert.Contains("buoy: active", session.Run("show buoy"));
+            Taps(session, 250);
+            session.Run("event cat FadeToBlack", "wait 5", "tap okSellMiniGame", "wait 3");
+            Assert.Equal('3', session.Pref("FishNumbers")[fish]);
+            Assert.Equal("1", session.Pref("TotalCapture"));
+            Assert.InRange(Coins(session) - 500, 75, 124);
+            Assert.Contains("mainMenu: active", session.Run("show mainMenu"));
+            session.NoErrorsFrom("MiniGame1|CatsButton|MissedTapCat|BuoyMiniGame|OkSellButton");
         }
 
         [Fact]

@@ -149,15 +149,21 @@ namespace Tests
             Assert.DoesNotMatch(Thrown, text);
         }
 
-        [Fact]
-        public void TheRatePromptsAnswersSetLaterAndShareAppAndRateOpensTheStore()
+        // The tenth cast (ShareApp 9 to 10) and a kept catch open the prompt; the answer closes it.
+        [Theory]
+        [InlineData("rateNever", "Later = 2\nShareApp = 10\n")]
+        [InlineData("rateLater", "Later = 1\nShareApp = 0\n")]
+        [InlineData("rateNow", "Later = 1\nShareApp = 0\n")]
+        public void TheRatePromptAfterACatchTakesTheTappedAnswerAndRateOpensTheStore(string answer, string prefs)
         {
-            using var session = PastTutorial();
-            var text = session.Run("event rateNever OnMouseUp", "prefs Later", "event rateLater OnMouseUp", "prefs Later ShareApp", "event rateNow OnMouseUp", "prefs Later ShareApp");
-            Assert.Contains("Later = 2", text);
-            Assert.Contains("Later = 1", text);
-            Assert.Contains("ShareApp = 0", text);
-            Assert.Contains("play.google.com/store/apps/details?id=com.samplestudio.catfish", text);
+            using var session = GameSession.Restored(GameSession.Saved + GameSession.NoFish + "ShareApp=9\n", 1);
+            GameSession.StartReel(session);
+            GameSession.Taps(session, 200);
+            session.Run("event cat Snapshot", "wait 2", "tap okSellMiniGame", "wait 3");
+            var text = session.Run("tap " + answer, "wait 1", "prefs Later ShareApp");
+            Assert.Contains(prefs, text);
+            Assert.Equal(answer == "rateNow", text.Contains("play.google.com/store/apps/details?id=com.samplestudio.catfish"));
+            Assert.Contains("no enabled collider", session.Run("tap rateLater"));
         }
 
         [Fact]

@@ -97,10 +97,10 @@ namespace UnityEngine
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
 
-        public void Play(string stateName, int layer, float normalizedTime)
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             state = stateName;
-            stateStart = Time.time - normalizedTime;
+            stateStart = Time.time - (float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime);
         }
 
         public void Rebind()

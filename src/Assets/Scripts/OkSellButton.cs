@@ -241,6 +241,7 @@ public class OkSellButton : MonoBehaviour
     }
     IEnumerator SellFish()
     {
+        sell = false;
         GetComponent<BoxCollider2D>().enabled = false;
         shareButton.GetComponent<BoxCollider2D>().enabled = false;
         int random = 0;
