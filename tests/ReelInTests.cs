@@ -121,6 +121,25 @@ namespace Tests
         }
 
         [Fact]
+        public void AfterASaleTheNextNewFishIsKeptNotSold()
+        {
+            // Every common fish caught before: the 20th cast's is sold; the 21st brings the first legendary fish, new, kept.
+            // Only a kept catch opens the rate prompt (ShareApp 11 by then).
+            var caught = "ShareApp=9\nFishNumbers=" + new string('3', 105) + new string('0', 6) + "\n";
+            using var session = GameSession.Restored(Saved.Replace("RodLaunches=6", "RodLaunches=19") + caught, 1);
+            // The 20th cast also opens the promo banner.
+            session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5", "tap cancelPromo", "wait 2", "tap paymentTag", "wait 1", "tap catButton1", "wait 4");
+            Taps(session, 200);
+            session.Run("event cat Snapshot", "wait 2", "tap okSellMiniGame", "wait 6");
+            Assert.Contains("rate: inactive", session.Run("show rate"));
+            StartReel(session);
+            session.Run("event cat Play BigCatchPull", "wait 6");
+            Taps(session, 350);
+            session.Run("event cat FadeToBlack", "wait 5", "tap okSellMiniGame", "wait 3");
+            Assert.Contains("rate: active", session.Run("show rate"));
+        }
+
+        [Fact]
         public void TheFirstLegendaryFishIsReeledInAfterTheBigPullPastTheBuoyAndKept()
         {
             // The 21st cast brings the first legendary fish, the climate's: the cat waits for its big pull, which the missing clip would play.

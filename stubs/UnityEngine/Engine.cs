@@ -241,7 +241,8 @@ namespace UnityEngine
 
         internal static void Log(Exception e)
         {
-            var at = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
+            var lines = e.StackTrace?.Split('\n').Select(l => l.Trim()).ToList();
+            var at = lines?.FirstOrDefault(l => !l.StartsWith("at System.") && !l.StartsWith("at UnityEngine.")) ?? lines?.FirstOrDefault();
             Print(e.GetType().Name + ": " + e.Message + (at == null ? "" : "\n  " + at));
         }
 
