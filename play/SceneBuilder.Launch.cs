@@ -23,7 +23,6 @@ namespace Play
             for (int slot = 1; slot <= 3; slot++)
             {
                 var catSlot = Object("catSlot" + slot, mainMenu);
-                Object("catButton" + slot, catSlot);
                 var cat = Button<CatsButton>("catButton" + slot, catSlot);
                 cat.catNumber = slot;
                 Object("catShadow" + slot, catSlot);
@@ -35,8 +34,7 @@ namespace Play
             gameLogic.weatherSprite = Blanks<Sprite>("weather", 6);
             gameLogic.balloons = Enumerable.Range(0, 3).Select(i => Object("balloon" + i)).ToArray();
             // The tutorial: GameLogic shows it on a first launch.
-            Object("tutorialButton", null, false);
-            Script<TutorialButton>("tutorialButton");
+            Script<TutorialButton>("tutorialButton", null, false);
             Engine.Aliases["TutorialButton.catButton"] = "catButton1";
             // The main menu's buttons that the tutorial hides: the level bar third, then blanks.
             Engine.Aliases["deactivateObjects"] = string.Join(",", Enumerable.Range(0, 12).Select(i => i == 2 ? "levelButton" : "tutorialHides" + i));
@@ -47,10 +45,8 @@ namespace Play
             Script<ModifyPlayerPrefs>("modifyPlayerPrefs");
             Script<IAPManager>("iapManager");
             // The weather: its button in the main menu, its banner (close, change by ad, ..., the five daily fish at 7).
-            Object("weatherButton", mainMenu);
             Button<WeatherButton>("weatherButton", mainMenu);
             var weatherBanner = Script<Execute>("weatherBanner", Object("weatherBannerParent")).gameObject;
-            Object("cancelWeather", weatherBanner);
             Button<CancelWeather>("cancelWeather", weatherBanner).GetComponent<CircleCollider2D>();
             Button<ChangeClimate>("changeClimate", weatherBanner);
             var climate = Script<ClimateLogic>("climateLogic");
@@ -63,7 +59,6 @@ namespace Play
             Engine.Aliases["gamelogic"] = "gameLogic";
             Script<MusicSFX>("musicSFX");
             Script<LevelButton>("levelButton");
-
         }
 
         // The cat's gear banner as far as the tutorial goes through it: its four tabs, six rods, six lines, seven baits.
@@ -75,8 +70,7 @@ namespace Play
             var tabNames = new[] { "catTab", "rodButton", "fishingLineButton", "baitButton" };
             for (int type = 1; type <= 4; type++)
             {
-                Object(tabNames[type - 1], type == 1 ? tabs : Object(tabNames[type - 1] + "Holder", tabs));
-                var tab = Button<GearOption>(tabNames[type - 1]);
+                var tab = Button<GearOption>(tabNames[type - 1], type == 1 ? tabs : Object(tabNames[type - 1] + "Holder", tabs));
                 (tab.gearType, tab.lineColors) = (type, new Gradient[6]);
                 Art(tab, 7);
             }
@@ -89,12 +83,10 @@ namespace Play
             var repairs = new[] { 200, 300, 400, 500, 600, 700 };
             for (int type = 1; type <= 6; type++)
             {
-                Object("rodButton" + type, Object("rodComponents", gearBanner));
-                var rod = Button<RodButton>("rodButton" + type);
+                var rod = Button<RodButton>("rodButton" + type, Object("rodComponents", gearBanner));
                 (rod.rodType, rod.unlockables, rod.priceBuy, rod.priceRepair) = (type, levels, prices, repairs);
                 Art(rod, 6);
-                Object("lineButton" + type, Object("linesComponents", gearBanner));
-                var line = Button<LineButton>("lineButton" + type);
+                var line = Button<LineButton>("lineButton" + type, Object("linesComponents", gearBanner));
                 (line.lineType, line.unlockables, line.priceBuy, line.priceRepair) = (type, levels, prices, repairs);
                 line.maxLifeLine = new[] { 3, 4, 5, 6, 7, 9 }[type - 1];
                 line.lineColors = new Gradient[6];
@@ -102,22 +94,17 @@ namespace Play
             }
             for (int type = 0; type < 7; type++)
             {
-                Object("baitButton" + type, Object("baitsComponets", gearBanner));
-                var bait = Button<BaitButton>("baitButton" + type);
+                var bait = Button<BaitButton>("baitButton" + type, Object("baitsComponets", gearBanner));
                 (bait.baitType, bait.unlockables, bait.priceBuy) = (type, levels, prices);
                 Art(bait, 7);
             }
             var description = Script<Execute>("descriptionGearBanner", gearBanner, false).gameObject;
-            Object("cancelDescription", description);
-            Button<CancelDescription>("cancelDescription").GetComponent<CircleCollider2D>();
+            Button<CancelDescription>("cancelDescription", description).GetComponent<CircleCollider2D>();
             Engine.Aliases["CancelDescription.catCharacterButton"] = "catTab";
-            Object("confirmButton", description);
-            Button<ConfirmButton>("confirmButton");
-            Object("readyButton", gearBanner);
-            Button<ReadyButton>("readyButton");
+            Button<ConfirmButton>("confirmButton", description);
+            Button<ReadyButton>("readyButton", gearBanner);
             Engine.Aliases["ReadyButton.catButtons"] = "catButton1,catButton2,catButton3";
-            Object("cancelGear", gearBanner);
-            Button<CancelGear>("cancelGear").GetComponent<CircleCollider2D>();
+            Button<CancelGear>("cancelGear", gearBanner).GetComponent<CircleCollider2D>();
             Engine.Aliases["catSlots"] = "catSlot1,catSlot2,catSlot3";
             Engine.Aliases["gearDescription"] = "descriptionGearBanner";
             Engine.Aliases["linesButtons"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "lineButton" + i));
