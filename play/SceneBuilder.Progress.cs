@@ -55,9 +55,7 @@ namespace Play
             taskBanner.transform.GetChild(10);
 
             // The daily chest: the button on the menu; the banner with the plain, the ad and the VIP chests.
-            var daily = Script<DailyRewardsButton>("dailyRewardsButton", mainMenu);
-            daily.GetComponent<CircleCollider2D>();
-            daily.GetComponent<SpriteRenderer>();
+            Circle<DailyRewardsButton>("dailyRewardsButton", mainMenu).GetComponent<SpriteRenderer>();
             var dailyBanner = Object("dailyRewardsBanner", Object("dailyRewardsWindow", null, false));
             for (int chest = 1; chest <= 3; chest++)
             {

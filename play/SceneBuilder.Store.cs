@@ -16,9 +16,7 @@ namespace Play
             var store = Object("store");
             var storeBanner = Object("storeBanner", store);
             Button<CancelStore>("cancelStore", storeBanner);
-            var ad = Script<StorePack>("adButton", storeBanner);
-            ad.packSelected = 1;
-            ad.GetComponent<CircleCollider2D>();
+            Circle<StorePack>("adButton", storeBanner).packSelected = 1;
             for (int pack = 1; pack <= 7; pack++)
             {
                 Button<StorePack>("pack" + pack, storeBanner).packSelected = pack + 1;
