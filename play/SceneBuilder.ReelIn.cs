@@ -57,7 +57,7 @@ namespace Play
             // The legendary fish's buoy, shown at each of its levels; its clip sends CatArrow, CatJump, CatCrash, BuoyEnd.
             Script<BuoyMiniGame>("buoy", miniGame.gameObject, false);
             Engine.Aliases["miniGame1Logic"] = Engine.Aliases["minigame1"] = Engine.Aliases["CatConstructor.miniGame"] = "miniGame1";
-            Engine.Aliases["bgMainMenu"] = "BGMainMenu";
+            Engine.Aliases["bgMainMenu"] = Engine.Aliases["bGMainMenu"] = "BGMainMenu";
             Engine.Aliases["SellGarbageButton.cats"] = "miniGame1";
             Engine.Aliases["OkSellButton.cats"] = Engine.Aliases["YesQuit.cats"] = string.Join(",", slots);
             Engine.Aliases["CancelGear.catSlots"] = string.Join(",", slots);
