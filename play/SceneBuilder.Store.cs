@@ -69,7 +69,7 @@ namespace Play
 
             Engine.Aliases["IAPManager.powerUpsBanner"] = "baitsPowerupsBanner";
             Engine.Aliases["CancelPowerUps.fadePowerUps"] = "fadeBaitsBanner";
-            Engine.Aliases["CancelBaitBanner.gearDescriptionBanner"] = "gearDescription";
+            Engine.Aliases["CancelBaitBanner.gearDescriptionBanner"] = "descriptionGearBanner";
             Engine.Aliases["plusSprite1"] = Engine.Aliases["storePlusSprite"] = "plusStore";
         }
     }
