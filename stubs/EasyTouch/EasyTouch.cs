@@ -28,11 +28,6 @@ public static class EasyTouch
         enabled = enable;
     }
 
-    public static bool GetEnabled()
-    {
-        return enabled;
-    }
-
     public static void RaiseTouchStart(Gesture gesture)
     {
         Raise(On_TouchStart, gesture);

@@ -172,14 +172,6 @@ namespace UnityEngine
             return c.Reach * Math.Max(Math.Abs(scale.x), Math.Abs(scale.y));
         }
 
-        public static void RunFor(float seconds)
-        {
-            for (float t = 0; t < seconds - 0.0001f && !QuitRequested; t += FrameTime)
-            {
-                Frame();
-            }
-        }
-
         // Calls a message on every script of the object, as Unity's messages reach them.
         public static void Send(GameObject go, string message, params object[] args)
         {

@@ -55,7 +55,6 @@ namespace VoxelBusters.NativePlugins
     {
         public delegate void GameServiceViewClosed(string _error);
 
-        public static Dictionary<string, int> AchievementSteps = new Dictionary<string, int>();
         public static Dictionary<string, double> AchievementProgress = new Dictionary<string, double>();
         public static Dictionary<string, long> Scores = new Dictionary<string, long>();
 
@@ -68,7 +67,7 @@ namespace VoxelBusters.NativePlugins
 
         public int GetNoOfStepsForCompletingAchievement(string _achievementGID)
         {
-            return AchievementSteps.TryGetValue(_achievementGID, out int steps) ? steps : 1;
+            return 1;
         }
 
         public void ReportProgressWithGlobalID(string _achievementGID, double _progressPercentage, Achievement.ReportProgressCompletion _onCompletion)
