@@ -37,7 +37,7 @@ namespace Play
             for (int i = 1; i <= 3; i++)
             {
                 var c = characters[i - 1] = Button<CatCharacterButton>("catCharacter" + i, Object("catCharacterSlot" + i, holder));
-                (c.slotCat, c.gearCat, c.catImages) = (i, 1, Blanks<Sprite>("catImage", 9));
+                (c.slotCat, c.catImages) = (i, Blanks<Sprite>("catImage", 9));
                 c.unlockables = new[] { 1, 1, 5, 10, 15, 20, 30, 40, 99 };
                 c.priceCharacters = new[] { 0, 50, 60, 80, 100, 120, 150, 200, 250 };
                 c.nameCats = Enumerable.Range(1, 9).Select(k => "Cat " + k).ToArray();
@@ -53,9 +53,6 @@ namespace Play
             {
                 cat.catSelectButtons = characters;
             }
-
-            // Ready, like the cat tab, shows the first cat until a cat's banner opens (their OnEnable comes first).
-            Object("readyButton").GetComponent<ReadyButton>().gearCat = 1;
 
             // Buying: what the confirm button refreshes after a purchase.
             var confirm = Object("confirmButton").GetComponent<ConfirmButton>();

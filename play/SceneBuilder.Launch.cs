@@ -62,17 +62,24 @@ namespace Play
         }
 
         // The cat's gear banner as far as the tutorial goes through it: its four tabs, six rods, six lines, seven baits.
+        // Its parent (CatsButton activates it, CancelGear leaves it inactive) holds the banner (0) and the item description (1).
         static void BuildGear()
         {
-            var gearBanner = Object("gearBanner", Object("gearBannerParent"), false);
-            var tabs = Object("gearTabs", gearBanner);
-            Object("gearTabsBack", tabs);
+            var parent = Object("gearBannerParent", null, false);
+            var gearBanner = Object("gearBanner", parent, false);
+            // The banner's children as CatsButton, GearOption and CancelStore index them: 1 the cat tab, 2-4 holders of the
+            // rod, line and bait tabs, 8-11 the cat, rod, line and bait panels.
+            Object("gearTabsBack", gearBanner);
             var tabNames = new[] { "catTab", "rodButton", "fishingLineButton", "baitButton" };
             for (int type = 1; type <= 4; type++)
             {
-                var tab = Button<GearOption>(tabNames[type - 1], type == 1 ? tabs : Object(tabNames[type - 1] + "Holder", tabs));
+                var tab = Button<GearOption>(tabNames[type - 1], type == 1 ? gearBanner : Object(tabNames[type - 1] + "Holder", gearBanner));
                 (tab.gearType, tab.lineColors) = (type, new Gradient[6]);
                 Art(tab, 7);
+            }
+            foreach (var name in new[] { "gearBanner5", "gearBanner6", "gearBanner7", "catComponents", "rodComponents", "linesComponents", "baitsComponets" })
+            {
+                Object(name, gearBanner);
             }
             Engine.Aliases["gearButtons"] = string.Join(",", tabNames);
             Engine.Aliases["RodButton.gearButton"] = "rodButton";
@@ -98,7 +105,7 @@ namespace Play
                 (bait.baitType, bait.unlockables, bait.priceBuy) = (type, levels, prices);
                 Art(bait, 7);
             }
-            var description = Script<Execute>("descriptionGearBanner", gearBanner, false).gameObject;
+            var description = Script<Execute>("descriptionGearBanner", parent, false).gameObject;
             Button<CancelDescription>("cancelDescription", description).GetComponent<CircleCollider2D>();
             Engine.Aliases["CancelDescription.catCharacterButton"] = "catTab";
             Button<ConfirmButton>("confirmButton", description);

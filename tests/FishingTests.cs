@@ -98,13 +98,14 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // Cat 2's gear opened first after launch: Ready checks cat 2's empty bait, not cat 1's.
         [Fact]
         public void ReadyStaysOffWithoutBait()
         {
-            using var session = PastTutorial(("BaitQuantity0", 0));
-            session.Run("tap catButton1", "wait 1");
+            using var session = PastTutorial(("ExtraSlot", 1), ("SlotSelectedRod2", 1), ("SlotSelectedLine2", 1), ("SelectedBait2", 2));
+            session.Run("tap catButton2", "wait 1");
             Assert.Contains("has no enabled collider", session.Run("tap readyButton"));
-            Assert.Equal("0", session.Pref("RodLaunches"));
+            Assert.Equal("RodLaunches = 0\nBaitQuantity2 = 0", session.Run("prefs RodLaunches BaitQuantity2").Trim());
         }
 
         [Theory]

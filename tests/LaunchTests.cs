@@ -65,7 +65,9 @@ namespace Tests
             Assert.Contains("catButton1 has no enabled collider", session.Run("tap catButton1"));
             session.Run("wait 1");
             session.Run(Taps(14));
+            // While the cat shows its gear, the line and bait tabs take no tap: the rod comes first.
             session.Run("tap catButton1", "wait 2");
+            Assert.Equal(2, session.Run("tap fishingLineButton", "tap baitButton").Split("no enabled collider").Length - 1);
             session.Run(Taps(2));
             session.Run("tap rodButton", "wait 1");
             session.Run(Taps(3));
