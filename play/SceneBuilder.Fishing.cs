@@ -17,14 +17,17 @@ namespace Play
                 Engine.Aliases[owner + ".catComponents"] = "descriptionCatComponents";
             }
 
-            // Each cat's timer balloon and payment tag; the puppets are the reel-in part's.
+            // Each cat's timer balloon: its countdown (child 0) and its payment tag, tappable once the balloon has grown.
+            // The puppets are the reel-in part's.
             foreach (var cat in cats)
             {
                 int n = cat.catNumber;
                 string own = n == 1 ? "" : n.ToString();
                 cat.timerBallon = Object("timerBallon" + own);
+                Object("countdown" + own, cat.timerBallon);
                 var pay = Button<PayCountDown>("paymentTag" + own, cat.timerBallon);
                 (pay.catButton, pay.catSlot, cat.paymentTag) = (cat, n, pay.gameObject);
+                pay.GetComponent<BoxCollider2D>().enabled = false;
                 cat.arrowPuppet = Object("arrowPuppet" + n, null, false);
                 cat.lessCostTime = new[] { 0, 5, 10, 15, 20, 30 };
             }

@@ -22,10 +22,12 @@ namespace Tests
             return session;
         }
 
-        // The seconds a timer balloon shows ("9" or "01:20").
+        // The seconds a timer balloon's countdown shows ("9" or "01:20"); it shows on every cast.
         static int Timer(GameSession session)
         {
-            var text = session.Run("show timerBallon/0/0").Split('"')[1];
+            var shown = session.Run("show timerBallon/0/0");
+            Assert.Contains("timerBallon/0/0: active", shown);
+            var text = shown.Split('"')[1];
             return text.Split(':').Aggregate(0, (total, part) => total * 60 + int.Parse(part));
         }
 
@@ -149,7 +151,10 @@ namespace Tests
         public void WithoutGemsPayingOpensTheStoreAndTheCatKeepsWaiting()
         {
             using var session = PastTutorial(("RodLaunches", 6), ("jewel_currency_ID", 0));
-            session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 5", "tap paymentTag", "wait 1");
+            // Before the balloon has grown (4 s) the tag takes no tap.
+            session.Run("tap catButton1", "wait 1", "tap readyButton", "wait 1");
+            Assert.Contains("has no enabled collider", session.Run("tap paymentTag"));
+            session.Run("wait 4", "tap paymentTag", "wait 1");
             Assert.Contains("Grow=True", session.Run("show storeBanner"));
             Assert.DoesNotContain("Pulling=True", session.Run("show fish"));
             Assert.Equal("0", session.Pref("jewel_currency_ID"));
