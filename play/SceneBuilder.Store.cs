@@ -15,7 +15,8 @@ namespace Play
             // The underwater store: its banner's child i is the close (0), the ad (1) or the pack of packSelected i.
             var store = Object("store");
             var storeBanner = Object("storeBanner", store);
-            Button<CancelStore>("cancelStore", storeBanner);
+            // Closed over the gear, it gives the colliders back to the gear banner (child 0) or its description (1).
+            Button<CancelStore>("cancelStore", storeBanner).gearComponents = Object("gearBannerParent");
             Circle<StorePack>("adButton", storeBanner).packSelected = 1;
             for (int pack = 1; pack <= 7; pack++)
             {

@@ -76,6 +76,9 @@ namespace Tests
             Assert.Contains("Grow=True", session.Run("show storeBanner"));
             Assert.Equal(string.Join("\n", "coin_currency_ID = 40", "jewel_currency_ID = 10", owned),
                 session.Run("prefs coin_currency_ID jewel_currency_ID " + owned.Split(' ')[0]).Trim());
+            // Closing the store gives the description its buttons back.
+            session.Run("tap cancelStore", "wait 1", "tap cancelDescription", "wait 1");
+            Assert.Contains("descriptionGearBanner: inactive", session.Run("show descriptionGearBanner"));
         }
 
         [Fact]
