@@ -53,7 +53,15 @@ namespace Play
             Script<Execute>("baitsPowerupsBanner");
             Circle<CancelBaitBanner>("cancelBaitBanner", banner);
             var arrows = Object("arrows", banner);
-            Object("baitComponents", banner);
+            // The baits page: the gear's seven baits for sale (baitBanner), each opening the gear's description.
+            var baits = Object("baitComponents", banner);
+            for (int i = 0; i < 7; i++)
+            {
+                var gear = Object("baitButton" + i).GetComponent<BaitButton>();
+                var bait = Button<BaitButton>("shopBait" + i, baits);
+                (bait.baitType, bait.baitBanner, bait.unlockables, bait.priceBuy) = (i, true, gear.unlockables, gear.priceBuy);
+                Art(bait, 7);
+            }
             var powerUps = Object("powerupsComponents", banner);
             var title = Script<EasyFontTextMesh>("baitsTitle", banner);
             Script<CancelPowerUps>("cancelPowerUps", banner);
@@ -71,6 +79,7 @@ namespace Play
             Engine.Aliases["IAPManager.powerUpsBanner"] = "baitsPowerupsBanner";
             Engine.Aliases["CancelPowerUps.fadePowerUps"] = "fadeBaitsBanner";
             Engine.Aliases["CancelBaitBanner.gearDescriptionBanner"] = "descriptionGearBanner";
+            Engine.Aliases["CancelDescription.baitsBanner"] = "baitsPowerupsBanner";
             Engine.Aliases["plusSprite1"] = Engine.Aliases["storePlusSprite"] = "plusStore";
         }
     }

@@ -118,6 +118,20 @@ namespace Tests
         }
 
         [Fact]
+        public void TheBaitShopSellsBaitsForCoinsAndTheirDescriptionClosesBackToTheShop()
+        {
+            using var session = GameSession.PastTutorial(() => { EncryptedPlayerPrefs.SetInt("Level", 5); EncryptedPlayerPrefs.SetInt("coin_currency_ID", 500); });
+            string prefs = "prefs coin_currency_ID BaitQuantity1 TotalBait";
+            session.Run("tap baitShopButton", "wait 1", "tap shopBait1", "wait 1", "tap confirmButton", "wait 1");
+            Assert.Equal("coin_currency_ID = 0\nBaitQuantity1 = 10\nTotalBait = 20", session.Run(prefs).Trim());
+            // Refused for lack of coins: the store opens over the description, and nothing changes.
+            session.Run("tap shopBait1", "wait 1", "tap confirmButton", "wait 1", "tap cancelStore", "wait 1", "tap cancelDescription", "wait 1");
+            Assert.Equal("coin_currency_ID = 0\nBaitQuantity1 = 10\nTotalBait = 20", session.Run(prefs).Trim());
+            Assert.Contains("descriptionGearBanner: active", session.Run("tap shopBait2", "wait 1", "show descriptionGearBanner"));
+            session.NoErrorsFrom(Scripts);
+        }
+
+        [Fact]
         public void APaidPowerUpIsSoldOutAndPowerUp1ClosesTheBanner()
         {
             using var session = GameSession.PastTutorial();
