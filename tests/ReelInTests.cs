@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Tests.GameSession;
@@ -33,20 +34,23 @@ namespace Tests
         }
 
         [Fact]
-        public void ARightSwipeKeepsTheHeartsAndAWrongOneCostsOne()
+        public void EachSideIsWonByItsOwnSwipeAndAWrongOneCostsAHeart()
         {
             using var session = GameSession.Restored(Saved + NoFish, 1);
             StartReel(session);
-            session.Run("event fish JumpStarted");
-            for (int i = 0; i < 50 && ArrowSide(session) == 0; i++)
+            var swipes = new[] { "left", "right", "up", "down" };
+            var won = new bool[4];
+            for (int i = 0; i < 60 && won.Contains(false); i++)
             {
                 session.Run("event fish JumpStarted");
+                int side = ArrowSide(session);
+                session.Run("swipe " + swipes[side]);
+                won[side] = session.Run("show arrowMiniGame").Contains("RGBA(0.000, 0.882, 0.835, 1.000)");
             }
-            session.Run("swipe " + new[] { "none", "left", "right", "up" }[ArrowSide(session)]);
+            Assert.DoesNotContain(false, won);
             Assert.Equal("3", session.Pref("Slot1LineLife1"));
-            Assert.Contains("RGBA(0.000, 0.882, 0.835, 1.000)", session.Run("show arrowMiniGame"));
-            // The arrow never points down.
-            session.Run("event fish JumpStarted", "swipe down");
+            session.Run("event fish JumpStarted");
+            session.Run("swipe " + swipes[(ArrowSide(session) + 1) % 4]);
             Assert.Equal("2", session.Pref("Slot1LineLife1"));
         }
 

@@ -1,14 +1,13 @@
 // Stand-in for EasyTouch 3 (Hedgehog Team): touch events that the start program raises.
 public static class EasyTouch
 {
+    // The four sides as MiniGame1 numbers them (0-3).
     public enum SwipeType
     {
-        None,
         Left,
         Right,
         Up,
-        Down,
-        Other
+        Down
     }
 
     public delegate void TouchStartHandler(Gesture gesture);
