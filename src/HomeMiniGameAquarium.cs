@@ -49,13 +49,13 @@ public class HomeMiniGameAquarium : MonoBehaviour {
 		bgAquarium.transform.GetChild(9).GetChild(2).gameObject.SetActive(true);
 		yield return new WaitForSeconds(0.2f);
 
+		bgAquarium.transform.GetChild(4).gameObject.SetActive(true);
 		foreach(Collider2D coll in aquariumFishesParent.transform.GetComponentsInChildren<Collider2D>()){
 			coll.enabled = true;
 		}
 
 		endComponents.gameObject.SetActive(false);
 
-		bgAquarium.transform.GetChild(4).gameObject.SetActive(true);
 		fadeBlack.SetBool("Fade", false);
 		aquarium.gameObject.SetActive(true);
 		aquarium.transform.GetChild(0).GetComponent<AquariumScroll>().enabled = true;

@@ -153,7 +153,7 @@ namespace Tests
             session.Run("wait 4", "tap homeMiniGame", "wait 1");
             Assert.False(Active(session, "miniGameAquarium"));
             Assert.True(Active(session, "aquarium"));
-            Assert.True(Active(session, "aquariumFishesParent/0"));
+            Assert.DoesNotContain("does nothing", session.Run("tap aquariumFishesParent/0"));
             session.NoErrorsFrom("RetryMiniGames|HomeMiniGameAquarium|ShareMiniGames|AquariumGameLogic");
         }
 
