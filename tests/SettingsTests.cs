@@ -129,9 +129,11 @@ namespace Tests
         [Fact]
         public void TheRestoreButtonRestoresOnceAndNoSaveChangesNothing()
         {
-            using var session = PastTutorial(CloudSave);
+            // A full-length cloud record: its fish merge with the local first fish.
+            using var session = PastTutorial(CloudSave.Replace("1020000000", "0213" + new string('0', 107)));
             Assert.DoesNotContain("Alert", session.Log);
-            var text = Settings(session, "tap restoreButton", "wait 1", "prefs coin_currency_ID Slot1Rod3 RestoreSuccess");
+            var text = Settings(session, "tap restoreButton", "wait 1", "prefs coin_currency_ID Slot1Rod3 RestoreSuccess FishNumbers");
+            Assert.Contains("FishNumbers = 1213" + new string('0', 107), text);
             Assert.Contains("coin_currency_ID = 4321", text);
             Assert.Contains("Slot1Rod3 = 1", text);
             Assert.Contains("RestoreSuccess = 1", text);

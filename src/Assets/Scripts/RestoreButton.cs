@@ -51,7 +51,7 @@ public class RestoreButton : MonoBehaviour {
 			} else {
 				string f = EncryptedPlayerPrefs.GetString ("FishNumbers");
 				for (int k = 0; k < f.Length; k++) {
-					if (char.GetNumericValue (s [k]) > char.GetNumericValue (f [k])) {
+					if (char.GetNumericValue (s [k]) < char.GetNumericValue (f [k])) {
 						char[] fick = s.ToCharArray ();
 						fick [k] = f [k];
 						s = new string (fick);
