@@ -126,7 +126,7 @@ namespace Tests
             Assert.Contains("\"" + first + "\"", session.Run("show balloon0/0"));
         }
 
-        // The climate and the five daily fish that the banner shows: each a fish of that climate.
+        // The climate and the five daily fish that the banner shows: each a fish of that climate, black while uncaught.
         static int DailyFishOfTheClimate(GameSession session)
         {
             int climate = Prefs(session, "ActualClimate")[0];
@@ -134,7 +134,7 @@ namespace Tests
             for (int i = 0; i < 5; i++)
             {
                 Assert.Equal(climate, 1 + fishes[i] % 6);
-                Assert.Contains($"sprite fish{fishes[i]}0,", session.Run($"show weatherBanner/7/{i}/0/0"));
+                Assert.Contains($"sprite fish{fishes[i]}0, RGBA(0.000, 0.000, 0.000, 1.000)", session.Run($"show weatherBanner/7/{i}/0/0"));
             }
             Assert.Equal(5, fishes.Distinct().Count());
             return climate;

@@ -993,7 +993,7 @@ public class GameLogic : MonoBehaviour
 
                 if (fishesCaptured[dayCompatibility[i]] == '0')
                 {
-                    SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>();
+                    SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>(true);
                     foreach (var x in sprRendersDaily)
                     {
                         x.color = Color.black;
@@ -1035,7 +1035,7 @@ public class GameLogic : MonoBehaviour
 
                 if (fishesCaptured[dayCompatibility[i]] == '0')
                 {
-                    SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>();
+                    SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>(true);
                     foreach (var x in sprRendersDaily)
                     {
                         x.color = Color.black;
@@ -1043,7 +1043,7 @@ public class GameLogic : MonoBehaviour
                 }
                 else
                 {
-                    SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>();
+                    SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>(true);
                     foreach (var x in sprRendersDaily)
                     {
                         x.color = Color.white;
@@ -1067,7 +1067,7 @@ public class GameLogic : MonoBehaviour
         {
             if (fishesCaptured[dayCompatibility[i]] != '0')
             {
-                SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>();
+                SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>(true);
                 foreach (var x in sprRendersDaily)
                 {
                     x.color = Color.white;
