@@ -157,8 +157,14 @@ namespace Tests
             Assert.Contains("weatherButton has no enabled collider: the tap does nothing", session.Run("tap weatherButton"));
             session.Run("tap cancelWeather", "wait 1");
             Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
-            session.Run("tap weatherButton", "wait 1", "key escape", "wait 1");
+            // The first close opens the next-update banner once; its close gives the menu back.
+            Assert.Contains("Grow=True", session.Run("show nextUpdateBanner"));
+            Assert.Equal("1", session.Pref("NextUpdate"));
+            session.Run("tap cancelNextUpdate", "wait 1", "tap weatherButton", "wait 1");
+            Assert.Contains("weatherBannerParent: active", session.Run("show weatherBannerParent"));
+            session.Run("key escape", "wait 1");
             Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            Assert.Contains("nextUpdate: inactive", session.Run("show nextUpdate"));
             // The back key with no banner open does nothing.
             session.Run("key escape", "wait 1");
             Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));

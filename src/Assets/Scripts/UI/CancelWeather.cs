@@ -46,6 +46,16 @@ public class CancelWeather : MonoBehaviour {
             climateLogic.activateBanner = true;
             climateLogic.ChangeComponents();
         }
+        else if (EncryptedPlayerPrefs.GetInt("NextUpdate") != 1)
+        {
+            EncryptedPlayerPrefs.SetInt("NextUpdate", 1);
+            transform.parent.GetChild(1).gameObject.SetActive(true);
+            transform.parent.GetChild(8).gameObject.SetActive(true);
+            nextUpdateBanner.transform.parent.gameObject.SetActive(true);
+            fadeNextUpdate.SetBool("Fade", true);
+            plusStore.enabled = false;
+            nextUpdateBanner.GetComponent<Animator>().SetBool("Grow", true);
+        }
         else
         {
             transform.parent.GetChild(1).gameObject.SetActive(true);
