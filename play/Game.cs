@@ -59,6 +59,9 @@ namespace Play
                 case "swipe":
                     Swipe(arg);
                     break;
+                case "drag" when arg == "up" || arg == "down":
+                    Drag(arg == "up" ? 1 : -1);
+                    break;
                 case "key" when arg == "escape":
                     Input.Release(KeyCode.Escape);
                     Engine.Frame();
@@ -86,7 +89,7 @@ namespace Play
                     output.AppendLine("bye");
                     break;
                 default:
-                    output.AppendLine("commands: tap [PATH], swipe left|right|up|down, key escape, wait SECONDS, event PATH METHOD [ARG], answer BUTTON, show PATH, ls [PATH], prefs [KEY...], quit");
+                    output.AppendLine("commands: tap [PATH], swipe left|right|up|down, drag up|down, key escape, wait SECONDS, event PATH METHOD [ARG], answer BUTTON, show PATH, ls [PATH], prefs [KEY...], quit");
                     break;
             }
             return Flush();
@@ -193,6 +196,20 @@ namespace Play
                 return;
             }
             EasyTouch.RaiseSwipeEnd(new Gesture { touchCount = 1, swipe = EasyTouch.SwipeType.Left + index });
+            Engine.Frame();
+        }
+
+        // A finger pressed mid-screen, moved a quarter of the screen up or down over half a second, and lifted.
+        void Drag(int direction)
+        {
+            Gesture At(int step) => new Gesture { touchCount = 1, position = new Vector2(Screen.width / 2f, Screen.height * (0.5f + direction * step / 60f)) };
+            EasyTouch.RaiseTouchStart(At(0));
+            for (int step = 1; step <= 15; step++)
+            {
+                Engine.Frame();
+                EasyTouch.RaiseTouchDown(At(step));
+            }
+            EasyTouch.RaiseTouchUp(At(15));
             Engine.Frame();
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -155,6 +156,24 @@ namespace Tests
             Assert.True(Active(session, "aquarium"));
             Assert.DoesNotContain("does nothing", session.Run("tap aquariumFishesParent/0"));
             session.NoErrorsFrom("RetryMiniGames|HomeMiniGameAquarium|ShareMiniGames|AquariumGameLogic");
+        }
+
+        [Fact]
+        public void DragsMoveTheTankAndTheStatusListAndStopAtTheirEnds()
+        {
+            using var session = Aquarium();
+            void Drags(string path, string end)
+            {
+                session.Run("drag up", "wait 1");
+                Assert.DoesNotContain("position (0.00, 0.00,", session.Run("show " + path));
+                session.Run(Enumerable.Repeat("drag up", 10).ToArray());
+                Assert.Contains($"position (0.00, {end}, ", session.Run("show " + path));
+                session.Run(Enumerable.Repeat("drag down", 11).ToArray());
+                Assert.Contains("position (0.00, 0.00, ", session.Run("show " + path));
+            }
+            Drags("bGAquarium", "29.25");
+            session.Run("tap homeButton", "wait 1", "tap levelButton", "wait 1");
+            Drags("scrollStatus", "15.00");
         }
 
         [Fact]

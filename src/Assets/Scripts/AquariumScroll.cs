@@ -13,6 +13,8 @@ public class AquariumScroll : MonoBehaviour
     float posy;
     // Where the aquarium rests between drags (its local y). PlayMiniGames puts it back to 0.
     public float fPosy;
+    // The tank that the drag moves.
+    public GameObject bgAquarium;
     float iTime;
     float fTime;
     float y;
@@ -28,9 +30,9 @@ public class AquariumScroll : MonoBehaviour
 
     void DragAquarium()
     {
-        y = Mathf.Clamp(transform.localPosition.y + Time.deltaTime * speed, 0, maxPosy);
+        y = Mathf.Clamp(bgAquarium.transform.localPosition.y + Time.deltaTime * speed, 0, maxPosy);
         fPosy = y;
-        transform.localPosition = new Vector3(transform.localPosition.x, y, transform.localPosition.z);
+        bgAquarium.transform.localPosition = new Vector3(bgAquarium.transform.localPosition.x, y, bgAquarium.transform.localPosition.z);
 
         if (speed > 0)
         {
@@ -60,12 +62,12 @@ public class AquariumScroll : MonoBehaviour
     void TouchDown(Gesture gesture)
     {
         posy = gesture.GetTouchToWordlPoint(10).y;
-        transform.localPosition = new Vector3(transform.localPosition.x, Mathf.Clamp(posy - iPosy, 0, maxPosy), transform.localPosition.z);
+        bgAquarium.transform.localPosition = new Vector3(bgAquarium.transform.localPosition.x, Mathf.Clamp(posy - iPosy, 0, maxPosy), bgAquarium.transform.localPosition.z);
     }
 
     void TouchUp(Gesture gesture)
     {
-        fPosy = transform.localPosition.y;
+        fPosy = bgAquarium.transform.localPosition.y;
         InvokeRepeating("DragAquarium", 0f, 0.02f);
 
         fTime = Time.time;
