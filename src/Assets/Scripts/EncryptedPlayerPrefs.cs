@@ -79,7 +79,7 @@ public static class EncryptedPlayerPrefs
     private static byte[] Xor(string key, byte[] bytes)
     {
         Init();
-        byte[] pad = MD5.HashData(Encoding.UTF8.GetBytes(key + Convert.ToBase64String(secret)));
+        byte[] pad = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(key + Convert.ToBase64String(secret)));
         for (int i = 0; i < bytes.Length; i++)
         {
             bytes[i] ^= pad[i % pad.Length];
@@ -90,6 +90,11 @@ public static class EncryptedPlayerPrefs
     private static string Check(string key, string value)
     {
         Init();
-        return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(key + "\n" + value + "\n" + Convert.ToBase64String(secret))));
+        StringBuilder hex = new StringBuilder();
+        foreach (byte b in MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(key + "\n" + value + "\n" + Convert.ToBase64String(secret))))
+        {
+            hex.Append(b.ToString("X2"));
+        }
+        return hex.ToString();
     }
 }
