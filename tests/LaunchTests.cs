@@ -128,7 +128,7 @@ namespace Tests
             Assert.Contains("\"" + first + "\"", session.Run("show balloon0/0"));
         }
 
-        // The climate and the five daily fish that the banner shows: each a fish of that climate.
+        // The climate and the five daily fish that the banner shows: each a fish of that climate, black while uncaught.
         static int DailyFishOfTheClimate(GameSession session)
         {
             int climate = Prefs(session, "ActualClimate")[0];
@@ -136,7 +136,7 @@ namespace Tests
             for (int i = 0; i < 5; i++)
             {
                 Assert.Equal(climate, 1 + fishes[i] % 6);
-                Assert.Contains($"sprite fish{fishes[i]}0,", session.Run($"show weatherBanner/7/{i}/0/0"));
+                Assert.Contains($"sprite fish{fishes[i]}0, RGBA(0.000, 0.000, 0.000, 1.000)", session.Run($"show weatherBanner/7/{i}/0/0"));
             }
             Assert.Equal(5, fishes.Distinct().Count());
             return climate;
@@ -159,8 +159,14 @@ namespace Tests
             Assert.Contains("weatherButton has no enabled collider: the tap does nothing", session.Run("tap weatherButton"));
             session.Run("tap cancelWeather", "wait 1");
             Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
-            session.Run("tap weatherButton", "wait 1", "key escape", "wait 1");
+            // The first close opens the next-update banner once; its close gives the menu back.
+            Assert.Contains("Grow=True", session.Run("show nextUpdateBanner"));
+            Assert.Equal("1", session.Pref("NextUpdate"));
+            session.Run("tap cancelNextUpdate", "wait 1", "tap weatherButton", "wait 1");
+            Assert.Contains("weatherBannerParent: active", session.Run("show weatherBannerParent"));
+            session.Run("key escape", "wait 1");
             Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            Assert.Contains("nextUpdate: inactive", session.Run("show nextUpdate"));
             // The back key with no banner open does nothing.
             session.Run("key escape", "wait 1");
             Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
