@@ -10,7 +10,12 @@ namespace Play
         {
             // The splash first: its Awake writes the caught-fish record that the others read. It closes the
             // splash (transform.parent.parent) once it has faded to the main menu.
-            Script<FishBuild>("fishBuild", Object("splashFishes", Object("splash")));
+            // Its child k is the slot of the k-th caught fish that it shows: the fish (0), its body (0) and the body's parts.
+            var fishBuild = Script<FishBuild>("fishBuild", Object("splashFishes", Object("splash")));
+            for (int k = 0; k < 5; k++)
+            {
+                Object("splashFish" + k, fishBuild.gameObject, false).transform.GetChild(0).GetChild(0).GetChild(3);
+            }
             var camera = Script<Camera>("Main Camera");
             Script<AudioSource>("music", camera.gameObject).clip = new AudioClip { name = "music" };
             // The sounds: AudioFromAnim plays its clips on the camera's six audio sources; MiniGame1 plays clip 8 as the legendary fish's music.
@@ -19,7 +24,10 @@ namespace Play
                 camera.gameObject.AddComponent<AudioSource>();
             }
             Engine.Aliases["AudioFromAnim.sound"] = "sfx0,sfx1,sfx2,sfx3,sfx4,sfx5,sfx6,sfx7,sfx8";
-            var mainMenu = Object("mainMenu");
+            // The main menu, its background and the game's logic wait for the splash's end (FishBuild.FadeMainMenu).
+            var mainMenu = Object("mainMenu", null, false);
+            Object("BGMainMenu", null, false);
+            Engine.Aliases["FishBuild.backGround"] = "BGMainMenu";
             for (int slot = 1; slot <= 3; slot++)
             {
                 var catSlot = Object("catSlot" + slot, mainMenu);
@@ -29,7 +37,7 @@ namespace Play
                 cat.idleSignals = new[] { Script<Animator>("idleSignal" + slot + "a"), Script<Animator>("idleSignal" + slot + "b") };
             }
             Script<Quantity>("quantity", mainMenu);
-            var gameLogic = Script<GameLogic>("gameLogic");
+            var gameLogic = Script<GameLogic>("gameLogic", null, false);
             gameLogic.fishes = Enumerable.Range(0, 105).Select(Fish).ToList();
             gameLogic.weatherSprite = Blanks<Sprite>("weather", 6);
             gameLogic.balloons = Enumerable.Range(0, 3).Select(i => Object("balloon" + i)).ToArray();
@@ -46,7 +54,7 @@ namespace Play
             Script<IAPManager>("iapManager");
             // The weather: its button in the main menu, its banner (close, change by ad, ..., the five daily fish at 7).
             Button<WeatherButton>("weatherButton", mainMenu);
-            var weatherBanner = Script<Execute>("weatherBanner", Object("weatherBannerParent")).gameObject;
+            var weatherBanner = Script<Execute>("weatherBanner", Object("weatherBannerParent", null, false)).gameObject;
             Button<CancelWeather>("cancelWeather", weatherBanner).GetComponent<CircleCollider2D>();
             Button<ChangeClimate>("changeClimate", weatherBanner);
             var climate = Script<ClimateLogic>("climateLogic");

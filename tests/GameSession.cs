@@ -15,13 +15,14 @@ namespace Tests
         public Game Game { get; private set; }
         public string Log { get; private set; }
 
-        public GameSession(string cloud = null)
+        // splash: the session starts at load, before the splash has faded to the main menu.
+        public GameSession(string cloud = null, bool splash = false)
         {
             if (cloud != null)
             {
                 File.WriteAllText(CloudFile, cloud);
             }
-            Restart();
+            Restart(splash);
         }
 
         // A save past the tutorial through the scene's own test helper, on its second launch; edit changes the saved values before it.
@@ -35,11 +36,11 @@ namespace Tests
             return session;
         }
 
-        // A save restored from the cloud at the first launch: the player answers the prompt Yes and the game runs these seconds.
+        // A save restored from the cloud at the first launch: the player answers the prompt Yes and the game runs these seconds past the reloaded scene's splash.
         public static GameSession Restored(string cloud, int seconds)
         {
             var session = new GameSession(cloud);
-            session.Run("answer Yes", "wait " + seconds);
+            session.Run("answer Yes", "wait 4.5", "wait " + seconds);
             return session;
         }
 
@@ -63,11 +64,11 @@ namespace Tests
         public string SaveFile => Path.Combine(folder, "save");
         public string CloudFile => Path.Combine(folder, "cloud");
 
-        public void Restart()
+        public void Restart(bool splash = false)
         {
             IAPManager.m_StoreController = null; // static: a new scene's IAPManager initialises the store again
             Game = new Game(SaveFile, CloudFile);
-            Log = Game.Start();
+            Log = Game.Start() + (splash ? "" : Game.Run("wait 4.5"));
         }
 
         public string Run(params string[] commands)

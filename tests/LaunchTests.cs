@@ -37,16 +37,19 @@ namespace Tests
         public void SplashFadesToTheMainMenuWithCurrenciesAndTheTwoDailyNotifications()
         {
             NotificationService.Scheduled.Clear();
-            using var session = new GameSession();
+            using var session = new GameSession(splash: true);
             Assert.Contains("splash: active", session.Run("show splash"));
+            // The menu waits for the splash's end: a tap on a cat does nothing.
+            Assert.Contains("catButton1 is inactive", session.Run("tap catButton1"));
             var shown = session.Run("wait 5", "show mainMenu", "show splash", "show quantity/0", "show quantity/1");
             Assert.Contains("mainMenu: active", shown);
             Assert.Contains("splash: inactive", shown);
             Assert.Equal(2, shown.Split("EasyFontTextMesh: \"0\"").Length - 1);
-            // A second launch replaces the day's notifications instead of adding more.
-            session.Run("quit");
+            // A second launch replaces the day's notifications instead of adding more, and the splash shows the caught fish.
+            session.Run("event modifyPlayerPrefs FishCapture", "quit");
             session.Restart();
             Assert.Equal(new[] { 12, 21 }, NotificationService.Scheduled.Select(n => n.FireDate.Hour).OrderBy(h => h));
+            Assert.Contains("sprite fish30,", session.Run("show fishBuild/0/0/0/0"));
             Assert.DoesNotContain("Exception", session.Log + session.Run("wait 5"));
         }
 

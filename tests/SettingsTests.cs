@@ -111,7 +111,7 @@ namespace Tests
         [Fact]
         public void TheStartPromptRestoresACloudSaveAndReloadsTheScene()
         {
-            using var session = new GameSession(CloudSave);
+            using var session = new GameSession(CloudSave, true); // answered during the splash
             Assert.Contains("Alert: Restore progress", session.Log);
             Assert.Contains("2 fish, ", session.Log);
             var text = session.Run("answer Yes", "wait 1", "prefs coin_currency_ID jewel_currency_ID Tutorial CatCharacter2 Slot1Rod3 RestoreSuccess FishNumbers");
@@ -131,7 +131,7 @@ namespace Tests
         {
             using var session = PastTutorial(CloudSave);
             Assert.DoesNotContain("Alert", session.Log);
-            var text = Settings(session, "tap restoreButton", "wait 1", "prefs coin_currency_ID Slot1Rod3 RestoreSuccess");
+            var text = Settings(session, "tap restoreButton", "wait 5", "prefs coin_currency_ID Slot1Rod3 RestoreSuccess");
             Assert.Contains("coin_currency_ID = 4321", text);
             Assert.Contains("Slot1Rod3 = 1", text);
             Assert.Contains("RestoreSuccess = 1", text);

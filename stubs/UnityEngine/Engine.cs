@@ -72,12 +72,12 @@ namespace UnityEngine
             {
                 loading = false;
             }
-            // From the roots down, so each script gets one OnEnable.
+            // From the roots down, so each script gets one OnEnable: those a script's Awake already woke are passed.
             foreach (var go in objects.ToList())
             {
                 if (go.transform.parent == null && go.activeInHierarchy)
                 {
-                    go.Wake();
+                    go.Wake(true);
                 }
             }
         }

@@ -69,20 +69,20 @@ namespace UnityEngine
             }
         }
 
-        // Awake and OnEnable for this object and its active children, as they become active.
-        internal void Wake()
+        // Awake and OnEnable for this object and its active children, as they become active (at load: those not yet awoken).
+        internal void Wake(bool load = false)
         {
             if (Engine.loading || !activeInHierarchy)
             {
                 return;
             }
-            foreach (var b in components.OfType<MonoBehaviour>().ToList())
+            foreach (var b in components.OfType<MonoBehaviour>().Where(b => !load || !b.awoken).ToList())
             {
                 b.Wake();
             }
             foreach (var child in transform.children.ToList())
             {
-                child.gameObject.Wake();
+                child.gameObject.Wake(load);
             }
         }
 

@@ -367,14 +367,14 @@ public class ModifyPlayerPrefs : MonoBehaviour
         if (NPBinding.CloudServices.HasKey("FishNumbers"))
         {
             string fishes = NPBinding.CloudServices.GetString("FishNumbers");
-            if (fishes.Length - 6 < GameLogic.Instance.fishes.Count && fishes.Length != 0)
+            if (fishes.Length - 6 < gameLogic.fishes.Count && fishes.Length != 0)
             {
                 string newString = string.Empty;
-                for (int i = 0; i < GameLogic.Instance.fishes.Count - (fishes.Length - 6); i++)
+                for (int i = 0; i < gameLogic.fishes.Count - (fishes.Length - 6); i++)
                 {
                     newString += "0";
                 }
-                fishes = fishes.Insert(GameLogic.Instance.fishes.Count - (GameLogic.Instance.fishes.Count - (fishes.Length - 6)), newString);
+                fishes = fishes.Insert(gameLogic.fishes.Count - (gameLogic.fishes.Count - (fishes.Length - 6)), newString);
             }
             EncryptedPlayerPrefs.SetString("FishNumbers", fishes);
         }
