@@ -40,7 +40,10 @@ namespace Play
             Button<RestoreButton>("restoreButton", banner);
             var restoreText = Script<Language>("restoreButton");
             restoreText.id = "Restore";
-            Button<ChangeLanguage>("languageButton", banner).changeLocalization = new[] { restoreText };
+            var language = Button<ChangeLanguage>("languageButton", banner);
+            language.changeLocalization = new[] { restoreText };
+            // The task button's label, its child 1, which TaskButton writes too.
+            language.taskText = Object("taskButton").transform.GetChild(1).GetComponent<EasyFontTextMesh>();
             var google = Object("googlePlay", banner);
             Button<GoogleConnect>("googleConnect", google);
             Button<GoogleAchievementButton>("googleAchievements", google);

@@ -67,6 +67,7 @@ namespace Tests
         public void Restart(bool splash = false)
         {
             IAPManager.m_StoreController = null; // static: a new scene's IAPManager initialises the store again
+            LocalizationText.SetLanguage("EN"); // static too: a new launch starts in the device's English
             Game = new Game(SaveFile, CloudFile);
             Log = Game.Start() + (splash ? "" : Game.Run("wait 4.5"));
         }

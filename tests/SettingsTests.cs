@@ -60,14 +60,19 @@ namespace Tests
             using var session = PastTutorial();
             var texts = new[] { "Restaurar progreso", "Restaurar progresso", "恢复进度", "恢復進度", "Restore progress" };
             Assert.Contains("\"Restore progress\"", Settings(session, "show restoreButton"));
+            // The menu's task label follows too: its mission (1 or 2 for a first task) in the new language.
+            var mission = "Mission" + (session.Number("ActualTask") <= 2 ? 1 : 2) + "-1";
             for (int i = 0; i < 5; i++)
             {
-                var text = session.Run("tap languageButton", "prefs language", "show restoreButton");
+                var text = session.Run("tap languageButton", "prefs language", "show restoreButton", "show taskButton/1");
                 Assert.Contains("language = " + (i + 1) % 5, text);
                 Assert.Contains("\"" + texts[i] + "\"", text);
+                Assert.Contains("\"" + LocalizationText.GetText(mission), text);
             }
             session.Run("tap languageButton", "quit");
             session.Restart();
+            // The menu's task label shows the saved language at launch.
+            Assert.Contains("\"¡", session.Run("show taskButton/1"));
             Assert.Contains("\"Restaurar progreso\"", Settings(session, "show restoreButton"));
         }
 
