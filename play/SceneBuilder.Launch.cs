@@ -44,8 +44,9 @@ namespace Play
             // The tutorial: GameLogic shows it on a first launch.
             Script<TutorialButton>("tutorialButton", null, false);
             Engine.Aliases["TutorialButton.catButton"] = "catButton1";
-            // The main menu's buttons that the tutorial hides: the level bar third, then blanks.
-            Engine.Aliases["deactivateObjects"] = string.Join(",", Enumerable.Range(0, 12).Select(i => i == 2 ? "levelButton" : "tutorialHides" + i));
+            // The main menu's buttons that the tutorial hides: the locked cat slots (0, 1), the level bar (2) and the aquarium (3),
+            // shown again after the first catch, the others, and last the one shown then too but hidden on an iPhone X (child 13).
+            Engine.Aliases["deactivateObjects"] = "catSlot2,catSlot3,levelButton,fishCollectorButton,weatherButton,taskButton,dailyRewardsButton,storeButton,baitShopButton,promoButton,settingsButton,giveCoins";
             Engine.Aliases["basicRodButton"] = "rodButton1";
             Engine.Aliases["basicLineButton"] = "lineButton1";
             Engine.Aliases["basicBaitButton"] = "baitButton0";

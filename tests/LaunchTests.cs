@@ -63,8 +63,9 @@ namespace Tests
         public void TutorialGoesFromTheFirstBalloonThroughTheGearToTheFirstCatchAndResumes()
         {
             using var session = new GameSession();
-            // Before the balloon has grown a tap does not skip it, and the cat waits for its turn.
+            // Before the balloon has grown a tap does not skip it, and the cat waits for its turn; the menu's other buttons are hidden.
             Assert.Contains("\"Meow! Welcome to the dock!\"", session.Run("tap", "show balloon0/0"));
+            Assert.Contains("weatherButton is inactive", session.Run("tap weatherButton"));
             Assert.Contains("catButton1 has no enabled collider", session.Run("tap catButton1"));
             session.Run("wait 1");
             session.Run(Taps(14));
@@ -102,6 +103,7 @@ namespace Tests
             session.Run(Taps(7));
             session.Run("wait 2");
             Assert.Equal("9", session.Pref("Tutorial"));
+            Assert.Contains("weatherBannerParent: active", session.Run("tap weatherButton", "wait 1", "show weatherBannerParent"));
             Assert.StartsWith("1", session.Pref("FishNumbers"));
             Assert.DoesNotContain("Exception", session.Log);
             // Launches after the tutorial are clean too.
@@ -152,7 +154,7 @@ namespace Tests
         [Fact]
         public void WeatherBannerListsTheDailyFishAndClosesByTapOrBackKey()
         {
-            using var session = new GameSession();
+            using var session = GameSession.PastTutorial();
             Assert.Contains(DailyFishOfTheClimate(session), new[] { 1, 2 });
             session.Run("wait 5", "tap weatherButton", "wait 1");
             Assert.Contains("weatherBannerParent: active", session.Run("show weatherBannerParent"));
@@ -171,12 +173,13 @@ namespace Tests
         [Fact]
         public void WatchingTheAdChangesTheClimateAndItsDailyFish()
         {
-            using var session = new GameSession();
+            using var session = GameSession.PastTutorial();
             int before = DailyFishOfTheClimate(session);
             session.Run("wait 5", "tap weatherButton", "wait 1", "tap changeClimate", "wait 2");
             int after = DailyFishOfTheClimate(session);
             Assert.NotEqual(before, after);
-            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            // The banner opens again on the new climate.
+            Assert.Contains("weatherBannerParent: active", session.Run("show weatherBannerParent"));
             Assert.Contains($"sprite weather{after - 1},", session.Run("show climateSimbol"));
             // Well past the change of scenery, the scene still runs cleanly.
             session.Run("wait 30");
