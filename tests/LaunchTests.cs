@@ -113,6 +113,17 @@ namespace Tests
             Assert.DoesNotContain("Exception", session.Log);
         }
 
+        [Fact]
+        public void ATutorialQuitBeforeKeepingTheFirstCatchResumesAfterItAndEnds()
+        {
+            using var session = new GameSession();
+            session.Run("event modifyPlayerPrefs AfterMinigame", "quit");
+            session.Restart();
+            Assert.Contains("\"Wow, your first fish! Well done!\"", session.Run("wait 1", "show balloon1/0"));
+            session.Run(Taps(7));
+            Assert.Equal("9", session.Pref("Tutorial"));
+        }
+
         [Theory]
         [InlineData(0, "ENG")]
         [InlineData(1, "ESP")]

@@ -483,7 +483,7 @@ public class GameLogic : MonoBehaviour
                 balloons[i].gameObject.SetActive(true);
             }
             catButton1.enabled = false;
-            Instance.tutorialTexts.SetNextNode(25);
+            Instance.tutorialTexts.SetNextNode(27);
             GetComponent<AudioFromAnim>().PlayAudioSFX3(0,0.5f,1.3f);
             tutorialButton.GetComponent<TutorialButton>().deactivateObjects[2].gameObject.SetActive(true);
             tutorialButton.GetComponent<TutorialButton>().deactivateObjects[2].GetComponent<CircleCollider2D>().enabled = false;
