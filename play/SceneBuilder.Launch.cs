@@ -60,6 +60,58 @@ namespace Play
             Button<ChangeClimate>("changeClimate", weatherBanner);
             var climate = Script<ClimateLogic>("climateLogic");
             Art(climate, 6);
+            // The day/night scenery: the main background's children in the order CatsButton moves them for the mini game and
+            // OkSellButton puts them back: the sky (0), the sun or moon's holder (1), the stars (2), the clouds (3: the clear ones,
+            // each moving a lane of its own, and the rainy ones), the mountains (4), the sea (5), the water's shines (6), the docks
+            // (7), the waves (8) and the mini game's mountains (14). ClimateLogic shows the stars, clouds and shines, and its arrays
+            // pair each piece before a change of climate with the one after, which cross-fade.
+            var bg = Object("BGMainMenu", null, false);
+            var sky = Object("sky", bg);
+            Object("gradientBefore", sky);
+            Object("gradientAfter", sky);
+            Object("sunMoon", Object("astro", bg));
+            Script<ShineStars>("stars", bg, false).transform.GetChild(4);
+            var clouds = Object("clouds", bg);
+            for (int i = 0; i < 8; i++)
+            {
+                Script<CloudController>((i < 4 ? "cloudsBefore" : "cloudsAfter") + i % 4, Object("cloudLane" + i, Object("clearClouds", clouds, false))).cloudNumber = i % 4;
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                var storm = Script<CloudController>("cloudsRainy" + i, Object("rainyClouds", clouds, false));
+                (storm.storm, storm.cloudNumber) = (true, i);
+            }
+            Pieces(clouds, 4, "cloudsBefore", "cloudsAfter");
+            Pieces(clouds, 2, "cloudsRainy");
+            Pieces(Object("mountains", bg), 2, "mountainsBefore", "mountainsAfter");
+            var sea = Object("sea", bg);
+            Object("oceanBefore", sea);
+            Object("oceanAfter", sea);
+            for (int i = 0; i < 2; i++)
+            {
+                var shine = Script<ShineOceanController>("oceanShine" + i, sea);
+                (shine.shineOrder, shine.shineLayer) = (i, i + 1);
+                shine.transform.GetChild(2);
+            }
+            Script<ShineWaterController>("shinesWater", bg, false).transform.GetChild(4);
+            var docks = Object("docks", bg);
+            Pieces(docks, 2, "docksBefore", "docksAfter");
+            Pieces(docks, 3, "signalCatsBefore", "signalCatsAfter");
+            for (int i = 0; i < 4; i++)
+            {
+                Script<DockWavesComtroller>("dockWave" + i, docks).wavesNumber = i;
+            }
+            var waves = Object("waves", bg);
+            foreach (var field in new[] { "beforeDarkWaves", "afterDarkWaves", "beforeClearWaves", "afterClearWaves" })
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    Script<WaveController>(field + i, waves).waveNumber = i;
+                }
+                Pieces(waves, 2, field);
+            }
+            bg.transform.GetChild(13);
+            Pieces(Object("miniGameMountains", bg, false), 2, "mountainsMiniGame");
             foreach (var field in new[] { "shadowCatsBefore", "shadowCatsAfter", "shadowFishBefore", "shadowFishAfter", "ShadowFishPuppet" })
             {
                 Engine.Aliases["ClimateLogic." + field] = string.Join(",", Enumerable.Range(0, 3).Select(i => field + i));
@@ -121,6 +173,15 @@ namespace Play
             Engine.Aliases["lineSelectedButton"] = string.Join(",", Enumerable.Range(1, 6).Select(i => "lineButton" + i));
             Engine.Aliases["baitSelectedButton"] = string.Join(",", Enumerable.Range(0, 7).Select(i => "baitButton" + i));
             Engine.Aliases["BaitButton.baitsTag"] = string.Join(",", Enumerable.Range(0, 7).Select(i => "baitTag" + i));
+        }
+
+        // The scenery pieces of ClimateLogic's arrays, named after them, under their group.
+        static void Pieces(GameObject group, int count, params string[] fields)
+        {
+            foreach (var field in fields)
+            {
+                Engine.Aliases["ClimateLogic." + field] = string.Join(",", Enumerable.Range(0, count).Select(i => Object(field + i, group).name));
+            }
         }
 
         // Blank art in every array of sprites of the script.

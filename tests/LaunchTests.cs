@@ -186,14 +186,18 @@ namespace Tests
         {
             using var session = GameSession.PastTutorial();
             int before = DailyFishOfTheClimate(session);
+            // The scenery shows the climate: the mountains its art, the clear clouds drift (CloudController).
+            var scenery = session.Run("show mountainsBefore0", "show cloudsBefore0");
+            Assert.Contains($"sprite mountainsImages{before - 1},", scenery);
+            Assert.Contains("state \"CloudMovement\"", scenery);
             session.Run("wait 5", "tap weatherButton", "wait 1", "tap changeClimate", "wait 2");
             int after = DailyFishOfTheClimate(session);
             Assert.NotEqual(before, after);
             // The banner opens again on the new climate.
             Assert.Contains("weatherBannerParent: active", session.Run("show weatherBannerParent"));
             Assert.Contains($"sprite weather{after - 1},", session.Run("show climateSimbol"));
-            // Well past the change of scenery, the scene still runs cleanly.
-            session.Run("wait 30");
+            // Well past the change of scenery, the scene still runs cleanly, with the new climate's mountains.
+            Assert.Contains($"sprite mountainsImages{after - 1},", session.Run("wait 30", "show mountainsBefore0"));
             Assert.DoesNotContain("Exception", session.Log);
         }
     }
