@@ -37,16 +37,19 @@ namespace Tests
         public void SplashFadesToTheMainMenuWithCurrenciesAndTheTwoDailyNotifications()
         {
             NotificationService.Scheduled.Clear();
-            using var session = new GameSession();
+            using var session = new GameSession(splash: true);
             Assert.Contains("splash: active", session.Run("show splash"));
+            // The menu waits for the splash's end: a tap on a cat does nothing.
+            Assert.Contains("catButton1 is inactive", session.Run("tap catButton1"));
             var shown = session.Run("wait 5", "show mainMenu", "show splash", "show quantity/0", "show quantity/1");
             Assert.Contains("mainMenu: active", shown);
             Assert.Contains("splash: inactive", shown);
             Assert.Equal(2, shown.Split("EasyFontTextMesh: \"0\"").Length - 1);
-            // A second launch replaces the day's notifications instead of adding more.
-            session.Run("quit");
+            // A second launch replaces the day's notifications instead of adding more, and the splash shows the caught fish.
+            session.Run("event modifyPlayerPrefs FishCapture", "quit");
             session.Restart();
             Assert.Equal(new[] { 12, 21 }, NotificationService.Scheduled.Select(n => n.FireDate.Hour).OrderBy(h => h));
+            Assert.Contains("sprite fish30,", session.Run("show fishBuild/0/0/0/0"));
             Assert.DoesNotContain("Exception", session.Log + session.Run("wait 5"));
         }
 
@@ -60,8 +63,9 @@ namespace Tests
         public void TutorialGoesFromTheFirstBalloonThroughTheGearToTheFirstCatchAndResumes()
         {
             using var session = new GameSession();
-            // Before the balloon has grown a tap does not skip it, and the cat waits for its turn.
+            // Before the balloon has grown a tap does not skip it, and the cat waits for its turn; the menu's other buttons are hidden.
             Assert.Contains("\"Meow! Welcome to the dock!\"", session.Run("tap", "show balloon0/0"));
+            Assert.Contains("weatherButton is inactive", session.Run("tap weatherButton"));
             Assert.Contains("catButton1 has no enabled collider", session.Run("tap catButton1"));
             session.Run("wait 1");
             session.Run(Taps(14));
@@ -101,6 +105,7 @@ namespace Tests
             session.Run(Taps(7));
             session.Run("wait 2");
             Assert.Equal("9", session.Pref("Tutorial"));
+            Assert.Contains("weatherBannerParent: active", session.Run("tap weatherButton", "wait 1", "show weatherBannerParent"));
             Assert.StartsWith("1", session.Pref("FishNumbers"));
             Assert.DoesNotContain("Exception", session.Log);
             // Launches after the tutorial are clean too.
@@ -108,6 +113,17 @@ namespace Tests
             session.Restart();
             session.Run("wait 5");
             Assert.DoesNotContain("Exception", session.Log);
+        }
+
+        [Fact]
+        public void ATutorialQuitBeforeKeepingTheFirstCatchResumesAfterItAndEnds()
+        {
+            using var session = new GameSession();
+            session.Run("event modifyPlayerPrefs AfterMinigame", "quit");
+            session.Restart();
+            Assert.Contains("\"Wow, your first fish! Well done!\"", session.Run("wait 1", "show balloon1/0"));
+            session.Run(Taps(7));
+            Assert.Equal("9", session.Pref("Tutorial"));
         }
 
         [Theory]
@@ -128,15 +144,17 @@ namespace Tests
             Assert.Contains("\"" + first + "\"", session.Run("show balloon0/0"));
         }
 
-        // The climate and the five daily fish that the banner shows: each a fish of that climate, black while uncaught.
+        // The climate and the five daily fish that the banner shows: each a fish of that climate, black while uncaught, white once caught.
         static int DailyFishOfTheClimate(GameSession session)
         {
             int climate = Prefs(session, "ActualClimate")[0];
             var fishes = Prefs(session, "DailyFishes0", "DailyFishes1", "DailyFishes2", "DailyFishes3", "DailyFishes4");
+            var caught = session.Pref("FishNumbers");
             for (int i = 0; i < 5; i++)
             {
                 Assert.Equal(climate, 1 + fishes[i] % 6);
-                Assert.Contains($"sprite fish{fishes[i]}0, RGBA(0.000, 0.000, 0.000, 1.000)", session.Run($"show weatherBanner/7/{i}/0/0"));
+                var tint = caught[fishes[i]] == '0' ? "0.000, 0.000, 0.000" : "1.000, 1.000, 1.000";
+                Assert.Contains($"sprite fish{fishes[i]}0, RGBA({tint}, 1.000)", session.Run($"show weatherBanner/7/{i}/0/0"));
             }
             Assert.Equal(5, fishes.Distinct().Count());
             return climate;
@@ -151,7 +169,7 @@ namespace Tests
         [Fact]
         public void WeatherBannerListsTheDailyFishAndClosesByTapOrBackKey()
         {
-            using var session = new GameSession();
+            using var session = GameSession.PastTutorial();
             Assert.Contains(DailyFishOfTheClimate(session), new[] { 1, 2 });
             session.Run("wait 5", "tap weatherButton", "wait 1");
             Assert.Contains("weatherBannerParent: active", session.Run("show weatherBannerParent"));
@@ -176,15 +194,20 @@ namespace Tests
         [Fact]
         public void WatchingTheAdChangesTheClimateAndItsDailyFish()
         {
-            using var session = new GameSession();
+            using var session = GameSession.PastTutorial();
             int before = DailyFishOfTheClimate(session);
+            // The scenery shows the climate: the mountains its art, the clear clouds drift (CloudController).
+            var scenery = session.Run("show mountainsBefore0", "show cloudsBefore0");
+            Assert.Contains($"sprite mountainsImages{before - 1},", scenery);
+            Assert.Contains("state \"CloudMovement\"", scenery);
             session.Run("wait 5", "tap weatherButton", "wait 1", "tap changeClimate", "wait 2");
             int after = DailyFishOfTheClimate(session);
             Assert.NotEqual(before, after);
-            Assert.Contains("weatherBannerParent: inactive", session.Run("show weatherBannerParent"));
+            // The banner opens again on the new climate.
+            Assert.Contains("weatherBannerParent: active", session.Run("show weatherBannerParent"));
             Assert.Contains($"sprite weather{after - 1},", session.Run("show climateSimbol"));
-            // Well past the change of scenery, the scene still runs cleanly.
-            session.Run("wait 30");
+            // Well past the change of scenery, the scene still runs cleanly, with the new climate's mountains.
+            Assert.Contains($"sprite mountainsImages{after - 1},", session.Run("wait 30", "show mountainsBefore0"));
             Assert.DoesNotContain("Exception", session.Log);
         }
     }

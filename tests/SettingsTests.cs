@@ -60,14 +60,19 @@ namespace Tests
             using var session = PastTutorial();
             var texts = new[] { "Restaurar progreso", "Restaurar progresso", "恢复进度", "恢復進度", "Restore progress" };
             Assert.Contains("\"Restore progress\"", Settings(session, "show restoreButton"));
+            // The menu's task label follows too: its mission (1 or 2 for a first task) in the new language.
+            var mission = "Mission" + (session.Number("ActualTask") <= 2 ? 1 : 2) + "-1";
             for (int i = 0; i < 5; i++)
             {
-                var text = session.Run("tap languageButton", "prefs language", "show restoreButton");
+                var text = session.Run("tap languageButton", "prefs language", "show restoreButton", "show taskButton/1");
                 Assert.Contains("language = " + (i + 1) % 5, text);
                 Assert.Contains("\"" + texts[i] + "\"", text);
+                Assert.Contains("\"" + LocalizationText.GetText(mission), text);
             }
             session.Run("tap languageButton", "quit");
             session.Restart();
+            // The menu's task label shows the saved language at launch.
+            Assert.Contains("\"¡", session.Run("show taskButton/1"));
             Assert.Contains("\"Restaurar progreso\"", Settings(session, "show restoreButton"));
         }
 
@@ -111,7 +116,7 @@ namespace Tests
         [Fact]
         public void TheStartPromptRestoresACloudSaveAndReloadsTheScene()
         {
-            using var session = new GameSession(CloudSave);
+            using var session = new GameSession(CloudSave, true); // answered during the splash
             Assert.Contains("Alert: Restore progress", session.Log);
             Assert.Contains("2 fish, ", session.Log);
             var text = session.Run("answer Yes", "wait 1", "prefs coin_currency_ID jewel_currency_ID Tutorial CatCharacter2 Slot1Rod3 RestoreSuccess FishNumbers");
@@ -132,7 +137,7 @@ namespace Tests
             // A full-length cloud record: its fish merge with the local first fish.
             using var session = PastTutorial(CloudSave.Replace("1020000000", "0213" + new string('0', 107)));
             Assert.DoesNotContain("Alert", session.Log);
-            var text = Settings(session, "tap restoreButton", "wait 1", "prefs coin_currency_ID Slot1Rod3 RestoreSuccess FishNumbers");
+            var text = Settings(session, "tap restoreButton", "wait 5", "prefs coin_currency_ID Slot1Rod3 RestoreSuccess FishNumbers");
             Assert.Contains("FishNumbers = 1213" + new string('0', 107), text);
             Assert.Contains("coin_currency_ID = 4321", text);
             Assert.Contains("Slot1Rod3 = 1", text);
