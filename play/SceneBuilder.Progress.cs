@@ -20,7 +20,7 @@ namespace Play
             Engine.Aliases["DailyRewardsButton.idleChests"] = "treasure1,treasure2,treasure3";
 
             // The level bar on the main menu: fish needed for each level (one for the first, as the tutorial needs).
-            var levelButton = Button<LevelButton>("levelButton");
+            var levelButton = Circle<LevelButton>("levelButton");
             levelButton.transform.parent = mainMenu.transform;
             levelButton.quantities = Enumerable.Range(0, 99).Select(level => Math.Max(1, 2 * level - 1)).ToArray();
 

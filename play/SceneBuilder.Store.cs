@@ -13,7 +13,7 @@ namespace Play
             Circle<PromoButton>("promoButton", mainMenu);
 
             // The underwater store: its banner's child i is the close (0), the ad (1) or the pack of packSelected i.
-            var store = Object("store");
+            var store = Object("store", null, false);
             var storeBanner = Object("storeBanner", store);
             // Closed over the gear, it gives the colliders back to the gear banner (child 0) or its description (1).
             Button<CancelStore>("cancelStore", storeBanner).gearComponents = Object("gearBannerParent");
@@ -40,7 +40,7 @@ namespace Play
             }
 
             // The promo banner: its child i is promo i's flag, with its buy button.
-            var promosBanner = Object("promosBanner", Object("promos"));
+            var promosBanner = Object("promosBanner", Object("promos", null, false));
             Script<Execute>("promosBanner");
             Button<CancelPromos>("cancelPromo", promosBanner);
             for (int promo = 1; promo <= 4; promo++)
@@ -49,7 +49,7 @@ namespace Play
             }
 
             // The bait shop: close, arrows, baits page, power-ups page, title; CancelPowerUps closes it after power-up 1.
-            var banner = Object("baitsPowerupsBanner", Object("baitsPowerups"));
+            var banner = Object("baitsPowerupsBanner", Object("baitsPowerups", null, false));
             Script<Execute>("baitsPowerupsBanner");
             Circle<CancelBaitBanner>("cancelBaitBanner", banner);
             var arrows = Object("arrows", banner);

@@ -41,6 +41,7 @@ namespace Tests
             Assert.Contains("splash: active", session.Run("show splash"));
             // The menu waits for the splash's end: a tap on a cat does nothing.
             Assert.Contains("catButton1 is inactive", session.Run("tap catButton1"));
+            Assert.Contains("adButton is inactive", session.Run("tap adButton"));
             var shown = session.Run("wait 5", "show mainMenu", "show splash", "show quantity/0", "show quantity/1");
             Assert.Contains("mainMenu: active", shown);
             Assert.Contains("splash: inactive", shown);
@@ -85,7 +86,12 @@ namespace Tests
             Assert.Contains("\"Great! Now the fishing line.\"", session.Run("show balloon0/0"));
             session.Run(Taps(4));
             Assert.Equal("2", session.Pref("Tutorial"));
-            session.Run("tap lineButton1", "wait 1", "tap confirmButton", "wait 1", "tap lineButton1", "wait 1");
+            session.Run("tap lineButton1", "wait 1", "tap confirmButton", "wait 1");
+            // Relaunched after the repair (Tutorial 3), the repaired line is there to equip.
+            Assert.Equal("3", session.Pref("Tutorial"));
+            session.Run("quit");
+            session.Restart();
+            session.Run("tap lineButton1", "wait 1");
             // The tutorial's 1000 coins less the repair, in the save and on the main menu's coin count.
             Assert.Contains("coin_currency_ID = 800", session.Run("prefs coin_currency_ID"));
             Assert.Contains("EasyFontTextMesh: \"800\"", session.Run("show quantity/0"));
@@ -102,6 +108,8 @@ namespace Tests
             session.Run("wait 3");
             Assert.Equal("7", session.Pref("Tutorial"));
             session.Run("event cat Snapshot", "wait 2", "tap okSellMiniGame", "wait 3");
+            // The level bar shows again but takes no tap while the cat talks.
+            Assert.Contains("levelButton has no enabled collider", session.Run("tap levelButton"));
             session.Run(Taps(7));
             session.Run("wait 2");
             Assert.Equal("9", session.Pref("Tutorial"));
