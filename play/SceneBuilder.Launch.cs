@@ -26,7 +26,6 @@ namespace Play
             Engine.Aliases["AudioFromAnim.sound"] = "sfx0,sfx1,sfx2,sfx3,sfx4,sfx5,sfx6,sfx7,sfx8";
             // The main menu, its background and the game's logic wait for the splash's end (FishBuild.FadeMainMenu).
             var mainMenu = Object("mainMenu", null, false);
-            Object("BGMainMenu", null, false);
             Engine.Aliases["FishBuild.backGround"] = "BGMainMenu";
             for (int slot = 1; slot <= 3; slot++)
             {
