@@ -37,10 +37,10 @@ namespace Play
             return Flush();
         }
 
-        // Frames for the time the player spent at the prompt.
+        // Frames for the time the player spent at the prompt: that time has passed already, so they run without waiting.
         public void CatchUp(double seconds)
         {
-            Wait((float)Math.Min(seconds, 600));
+            Wait((float)Math.Min(seconds, 600), false);
         }
 
         public string Run(string line)
@@ -66,8 +66,8 @@ namespace Play
                     Input.Release(KeyCode.Escape);
                     Engine.Frame();
                     break;
-                case "wait":
-                    Wait(float.Parse(arg ?? "1", CultureInfo.InvariantCulture));
+                case "wait" when float.TryParse(arg ?? "1", NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+                    Wait(seconds);
                     break;
                 case "event" when words.Length > 2:
                     Event(arg, words[2], words.Length > 3 ? words[3] : null);
@@ -102,13 +102,13 @@ namespace Play
             return text;
         }
 
-        void Wait(float seconds)
+        void Wait(float seconds, bool inStep = true)
         {
             var clock = Stopwatch.StartNew();
             for (float t = 0; t < seconds - 0.0001f && !Over; t += Engine.FrameTime)
             {
                 Engine.Frame();
-                if (realTime)
+                if (realTime && inStep)
                 {
                     var ahead = t + Engine.FrameTime - clock.Elapsed.TotalSeconds;
                     if (ahead > 0)
@@ -133,7 +133,7 @@ namespace Play
                 }
                 var children = Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i)).ToList();
                 go = int.TryParse(part, out int index)
-                    ? (index < children.Count ? children[index].gameObject : null)
+                    ? (index >= 0 && index < children.Count ? children[index].gameObject : null)
                     : children.FirstOrDefault(c => c.name == part)?.gameObject;
             }
             return go;
@@ -233,7 +233,7 @@ namespace Play
                 var args = m.GetParameters().Select((p, i) => i == 0 ? Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
                 if (component is MonoBehaviour script)
                 {
-                    sent = Engine.Send(script, method, args);
+                    sent |= Engine.Send(script, method, args);
                 }
                 else
                 {

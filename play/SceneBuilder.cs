@@ -46,7 +46,7 @@ namespace Play
             return go.GetComponents<T>().FirstOrDefault() ?? go.AddComponent<T>();
         }
 
-        // A button: a script that the player taps, with its collider.
+        // A button: a script that the player taps, with its collider (GetComponent adds one where there is none).
         static T Button<T>(string name, GameObject parent = null, bool active = true) where T : Component
         {
             var script = Script<T>(name, parent, active);
@@ -54,7 +54,7 @@ namespace Play
             return script;
         }
 
-        // A round button: its script with a CircleCollider2D.
+        // A round button: its script with a CircleCollider2D (added by GetComponent where there is none).
         static T Circle<T>(string name, GameObject parent = null, bool active = true) where T : Component
         {
             var script = Script<T>(name, parent, active);

@@ -22,6 +22,18 @@ namespace Tests
         }
 
         [Fact]
+        public void TheStartProgramRunsThePromptTimeWithoutWaitingItAgainAndTakesABadWaitAsUnknown()
+        {
+            using var session = new GameSession();
+            var game = new Play.Game(session.SaveFile, session.CloudFile, true);
+            game.Start();
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            game.CatchUp(3);
+            Assert.True(clock.Elapsed.TotalSeconds < 2);
+            Assert.StartsWith("commands:", game.Run("wait abc"));
+        }
+
+        [Fact]
         public void ASavedValueEditedOutsideTheGameReadsAsNotSet()
         {
             using var session = new GameSession();
