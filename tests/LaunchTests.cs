@@ -103,6 +103,8 @@ namespace Tests
             Assert.Equal("3", session.Pref("Tutorial"));
             session.Run("quit");
             session.Restart();
+            // A tap on the water takes the balloon down, as at step 1.
+            Assert.Contains("Grow=False", session.Run("wait 1", "tap", "wait 1", "show balloon2"));
             session.Run("tap lineButton1", "wait 1");
             // The tutorial's 1000 coins less the repair, in the save and on the main menu's coin count.
             Assert.Contains("coin_currency_ID = 800", session.Run("prefs coin_currency_ID"));

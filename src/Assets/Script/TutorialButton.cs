@@ -142,7 +142,7 @@ public class TutorialButton : MonoBehaviour {
                 basicRodButton.GetComponent<BoxCollider2D>().enabled = true;
                 basicRodButton.transform.GetChild(7).gameObject.SetActive(true);
             }
-        }else if (readytoNext && GameLogic.Instance.tutorialTexts.TutorialNodeId() == 21)
+        }else if (readytoNext && GameLogic.Instance.tutorialTexts.TutorialNodeId() == 21 && EncryptedPlayerPrefs.GetInt ("Tutorial") == 1)
         {
 			if (EncryptedPlayerPrefs.GetInt ("Tutorial") == 1) {
 				CoinParticle.particlePosition = transform.position;

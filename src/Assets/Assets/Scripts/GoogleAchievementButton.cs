@@ -47,16 +47,15 @@ public class GoogleAchievementButton : MonoBehaviour
                         PlayerPrefs.SetInt("GoogleConnect", 1);
                         Debug.Log("Sign-In Successfully");
                         Debug.Log("Local User Details : " + NPBinding.GameServices.LocalUser);
+                        NPBinding.GameServices.ShowAchievementsUI((string _error2) =>
+                        {
+                            Debug.Log("Achievements view dismissed.");
+                        });
                     }
                     else
                     {
                         Debug.Log("Sign-In Failed with error " + _error);
                     }
-                });
-
-                NPBinding.GameServices.ShowAchievementsUI((string _error2) =>
-                {
-                    Debug.Log("Achievements view dismissed.");
                 });
             }
         }

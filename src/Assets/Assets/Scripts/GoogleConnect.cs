@@ -60,12 +60,11 @@ public class GoogleConnect : MonoBehaviour
         {
             if (Application.internetReachability != NetworkReachability.NotReachable)
             {
-                PlayerPrefs.SetInt("GoogleConnect", 0);
-
                 NPBinding.GameServices.LocalUser.SignOut((bool _success, string _error) =>
                 {
                     if (_success)
                     {
+                        PlayerPrefs.SetInt("GoogleConnect", 0);
                         Debug.Log("Local user is signed out successfully!");
                         GetComponent<SpriteRenderer>().sharedMaterial = blackWhite;
                     }

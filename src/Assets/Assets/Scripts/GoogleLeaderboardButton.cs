@@ -47,16 +47,15 @@ public class GoogleLeaderboardButton : MonoBehaviour
                         PlayerPrefs.SetInt("GoogleConnect", 1);
                         Debug.Log("Sign-In Successfully");
                         Debug.Log("Local User Details : " + NPBinding.GameServices.LocalUser);
+                        NPBinding.GameServices.ShowLeaderboardUIWithGlobalID("Captured Fishes", eLeaderboardTimeScope.ALL_TIME, (string _error2) =>
+                        {
+                            Debug.Log("Leaderboard view dismissed.");
+                        });
                     }
                     else
                     {
                         Debug.Log("Sign-In Failed with error " + _error);
                     }
-                });
-
-                NPBinding.GameServices.ShowLeaderboardUIWithGlobalID("Captured Fishes", eLeaderboardTimeScope.ALL_TIME, (string _error2) =>
-                {
-                    Debug.Log("Leaderboard view dismissed.");
                 });
             }
         }
