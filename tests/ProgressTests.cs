@@ -122,6 +122,10 @@ namespace Tests
             using var missed = Restored("DailyRewards=2\nFirstDayCicle=" + day + "\n");
             Assert.Contains("is inactive", missed.Run("tap dailyRewardsButton"));
             Assert.Equal("0", missed.Pref("DailyRewards"));
+            // Five rewards claimed: the sixth day of the cycle starts a new one.
+            using var fifth = Restored("DailyRewards=5\nFirstDayCicle=" + DateTime.Now.Date.AddDays(-5).ToString(CultureInfo.InvariantCulture) + "\n");
+            Assert.Contains("is inactive", fifth.Run("tap dailyRewardsButton"));
+            Assert.Equal("0", fifth.Pref("DailyRewards"));
             session.NoErrorsFrom("DailyRewardsButton|TreasureButton");
         }
     }

@@ -46,7 +46,7 @@ public class DailyRewardsButton : MonoBehaviour
             startDay = System.DateTime.Parse(EncryptedPlayerPrefs.GetString("FirstDayCicle"), CultureInfo.InvariantCulture);
             
             
-            if(startDay.AddDays(EncryptedPlayerPrefs.GetInt("DailyRewards"))  == actualDate)
+            if(startDay.AddDays(EncryptedPlayerPrefs.GetInt("DailyRewards"))  == actualDate && EncryptedPlayerPrefs.GetInt("DailyRewards") != 5)
             {
                 EncryptedPlayerPrefs.SetInt("DailyCharge", 0);
                 this.gameObject.SetActive(true);
