@@ -34,6 +34,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AFishLeftUnreeledEscapesAndTheCatFallsInTheWater()
+        {
+            using var session = GameSession.Restored(Saved + NoFish, 1);
+            StartReel(session);
+            // The fish reaches the far side with the line whole: the cat is dragged in and splashes.
+            session.Run("wait 4", "event cat Play DraggedFail", "wait 1");
+            Assert.Contains("Lose=True", session.Run("show splashCat"));
+            session.NoErrorsFrom("MiniGame1");
+        }
+
+        [Fact]
         public void EachSideIsWonByItsOwnSwipeAndAWrongOneCostsAHeart()
         {
             using var session = GameSession.Restored(Saved + NoFish, 1);

@@ -126,6 +126,8 @@ public class MiniGame1 : MonoBehaviour
 		orthoSize = bgCamera.orthographicSize;
 		difficulty = EncryptedPlayerPrefs.GetInt("PossibleLevelFish" + catSlot);
 		randomJumps = 0;
+		tears = cat.transform.GetChild(5).GetChild(4).GetComponent<ParticleSystem>();
+		tearsEmission = tears.emission;
 
 		if (GameLogic.Instance.fishes.Count > fishId)
 		{
@@ -137,8 +139,6 @@ public class MiniGame1 : MonoBehaviour
 			randomJumps = Random.Range(5, 8);
 			tapValue = new Vector3(6.904f / randomJumps / (12 * difficulty), 0, 0);
 			fishSpeed = 6.904f / randomJumps / (12 * difficulty);
-			tears = cat.transform.GetChild(5).GetChild(4).GetComponent<ParticleSystem>();
-			tearsEmission = tears.emission;
 			if (EncryptedPlayerPrefs.GetInt("CatSelected" + catSlot) != 7)
 			{
 				tearsEmission.rateOverTime = 4;
