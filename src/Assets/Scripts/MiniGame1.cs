@@ -304,7 +304,7 @@ public class MiniGame1 : MonoBehaviour
 			bgCamera.orthographicSize = orthoSize;
 		}
 
-		if (!Approximately(bgCamera.transform.localPosition.x, 0, 0.005f) && !Approximately(bgCamera.transform.localPosition.y, 0, 0.005f))
+		if (!Approximately(bgCamera.transform.localPosition.x, 0, 0.005f) || !Approximately(bgCamera.transform.localPosition.y, 0, 0.005f))
 		{
 			bgCamera.transform.localPosition = Vector3.Slerp(bgCamera.transform.localPosition, Vector3.zero, Time.deltaTime * 2);
 		}
@@ -817,7 +817,7 @@ public class MiniGame1 : MonoBehaviour
 			else
 			{
 				s = new Vector3(Mathf.Clamp(-3.34f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -3.34f, 0), Mathf.Clamp(-0.4935355f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -0.4935355f, 0), 0);
-				bgCamera.orthographicSize = Mathf.Clamp(Mathf.Lerp(bgCamera.orthographicSize, 3.72f + ((orthoSize - 3.72f) * (fish.transform.localPosition.x - 1.316f) / 5.224f), Time.deltaTime), 3.72f, orthoSize);
+				bgCamera.orthographicSize = Mathf.Clamp(Mathf.Lerp(bgCamera.orthographicSize, 3.72f + ((orthoSize - 3.72f) * (fish.transform.localPosition.x - 1.316f) / 6.904f), Time.deltaTime), 3.72f, orthoSize);
 			}
 		}
 
