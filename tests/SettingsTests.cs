@@ -147,6 +147,12 @@ namespace Tests
             text = Settings(session, "tap restoreButton", "wait 1", "prefs coin_currency_ID");
             Assert.Contains("coin_currency_ID = 4331", text);
 
+            // An empty cloud fish record keeps the local one.
+            using var empty = PastTutorial(CloudSave.Replace("1020000000", ""));
+            text = Settings(empty, "tap restoreButton", "wait 5", "prefs RestoreSuccess FishNumbers");
+            Assert.Contains("RestoreSuccess = 1", text);
+            Assert.Contains("FishNumbers = 1" + new string('0', 110), text);
+
             using var none = PastTutorial();
             Assert.DoesNotContain("Alert", none.Log);
             var coins = none.Run("prefs coin_currency_ID");

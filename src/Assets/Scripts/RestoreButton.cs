@@ -50,6 +50,7 @@ public class RestoreButton : MonoBehaviour {
 				s = s.Insert (GameLogic.Instance.fishes.Count - ((GameLogic.Instance.fishes.Count - (s.Length - 6))), w);
 			} else {
 				string f = EncryptedPlayerPrefs.GetString ("FishNumbers");
+				s = s.PadRight (f.Length, '0');
 				for (int k = 0; k < f.Length; k++) {
 					if (char.GetNumericValue (s [k]) < char.GetNumericValue (f [k])) {
 						char[] fick = s.ToCharArray ();
