@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -78,6 +79,19 @@ namespace Tests
             Assert.Contains("promos: inactive", session.Run("show promos"));
             Assert.DoesNotContain("(disabled)", session.Run("show catButton1"));
             session.NoErrorsFrom(Scripts);
+
+            // A phone that writes the day first counts down the same.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                using var dayFirst = GameSession.PastTutorial();
+                Assert.Contains("71h: 59m", dayFirst.Run("wait 1", "show promoButton/1"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -110,7 +110,7 @@ public class PromoButton : MonoBehaviour
         #endregion
 
 		actualDate = DateTime.Now;
-		changeDay = DateTime.Parse(EncryptedPlayerPrefs.GetString("ChangeDayPromo"), CultureInfo.InvariantCulture, DateTimeStyles.None);
+		changeDay = DateTime.Parse(EncryptedPlayerPrefs.GetString("ChangeDayPromo"));
 
 		//Invoke del countdown
 		CancelInvoke("CountDown");
@@ -371,7 +371,7 @@ public class PromoButton : MonoBehaviour
 		{
 			//CANCELA E INICIA EL COUNTDOWN
 			actualDate = DateTime.Now;
-			changeDay = DateTime.Parse(EncryptedPlayerPrefs.GetString("ChangeDayPromo"), CultureInfo.InvariantCulture, DateTimeStyles.None);
+			changeDay = DateTime.Parse(EncryptedPlayerPrefs.GetString("ChangeDayPromo"));
 			CancelInvoke("CountDown");
 			InvokeRepeating("CountDown", 0, 1);
 		}
