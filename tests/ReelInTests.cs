@@ -45,6 +45,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AWideScreenGetsItsOwnBackgroundLayout()
+        {
+            UnityEngine.Screen.width = 2220; // 2.055:1
+            try
+            {
+                using var session = GameSession.Restored(Saved + NoFish, 1);
+                StartReel(session);
+                Assert.Contains("position (6.11, -0.84, 0.00)", session.Run("show BGMainMenu/1"));
+            }
+            finally
+            {
+                UnityEngine.Screen.width = 1920;
+            }
+        }
+
+        [Fact]
         public void EachSideIsWonByItsOwnSwipeAndAWrongOneCostsAHeart()
         {
             using var session = GameSession.Restored(Saved + NoFish, 1);

@@ -1111,7 +1111,7 @@ public class CatsButton : MonoBehaviour
                 BGMainMenu.GetChild(8).localPosition = new Vector3(-6.247f, -4.06f, 0f);
                 BGMainMenu.GetChild(14).localPosition = new Vector3(7.59f, -0.94f, 0f);
             }
-            else if (Camera.main.aspect >= 2f)
+            else if (Camera.main.aspect >= 2f && (Camera.main.aspect < 2.05f || Camera.main.aspect > 2.06f) && !SystemInfo.deviceModel.Contains("iPhone10"))
             {
                 BGMainMenu.GetChild(1).localPosition = new Vector3(6.03f, -0.65f, 0f);
                 BGMainMenu.GetChild(2).localPosition = new Vector3(0f, 0.073f, 0f);
@@ -1360,7 +1360,7 @@ public class CatsButton : MonoBehaviour
                 BGMainMenu.GetChild(14).GetComponent<Animator>().enabled = true;
                 this.bgCamera.orthographicSize = 6f;
             }
-            else if (Camera.main.aspect >= 2f)
+            else if (Camera.main.aspect >= 2f && (Camera.main.aspect < 2.05f || Camera.main.aspect > 2.06f) && !SystemInfo.deviceModel.Contains("iPhone10"))
             {
                 BGMainMenu.GetChild(1).localPosition = new Vector3(6.03f, -0.65f, 0f);
                 BGMainMenu.GetChild(2).localPosition = new Vector3(0f, 0.073f, 0f);

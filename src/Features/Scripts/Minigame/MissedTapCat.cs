@@ -586,7 +586,7 @@ public class MissedTapCat : MonoBehaviour
             bgMainMenu.GetChild(8).localPosition = new Vector3(-6.247f, -4.06f, 0f);
             bgMainMenu.GetChild(14).localPosition = new Vector3(7.59f, -0.94f, 0f);
         }
-        else if (Camera.main.aspect >= 2f)
+        else if (Camera.main.aspect >= 2f && (Camera.main.aspect < 2.05f || Camera.main.aspect > 2.06f) && !SystemInfo.deviceModel.Contains("iPhone10"))
         {//iPhone X (2:00:1)
             bgMainMenu.GetChild(1).localPosition = new Vector3(6.03f, -0.65f, 0f);
             bgMainMenu.GetChild(2).localPosition = new Vector3(0f, 0.073f, 0f);
