@@ -46,6 +46,10 @@ public class ShareMiniGames : MonoBehaviour
 
         rect = new Rect(0, 0, Screen.width, Screen.height);
 
+        if (screenShot != null)
+        {
+            Destroy(screenShot);
+        }
         screenShot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 
         if (screenShot != null)

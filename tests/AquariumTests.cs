@@ -42,6 +42,16 @@ namespace Tests
                 session.Run("tap aquariumFishesParent/0");
             }
             Assert.Equal(money + 1, session.Number("coin_currency_ID") + session.Number("jewel_currency_ID"));
+            // A 3:2 screen, which no swimming bounds list: each fish stays where it swims instead of jumping to the middle.
+            UnityEngine.Screen.height = 1280;
+            try
+            {
+                Assert.DoesNotContain("position (0.00,", session.Run("wait 1", "show aquariumFishesParent/0"));
+            }
+            finally
+            {
+                UnityEngine.Screen.height = 1080;
+            }
             session.Run("tap homeButton", "wait 1");
             Assert.True(Active(session, "mainMenu"));
             Assert.False(Active(session, "aquarium"));

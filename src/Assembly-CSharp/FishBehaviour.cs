@@ -17,6 +17,7 @@ public class FishBehaviour : MonoBehaviour
 
     private Vector3 iPosition;
     private ParticleSystem.EmissionModule emi;
+    private IEnumerator bubblesOff;
     private float deaccelerationFactor = 0.9f;
 
     public Animator jewelCoinCount;
@@ -31,6 +32,7 @@ public class FishBehaviour : MonoBehaviour
         transform.GetChild(0).GetChild(0).GetComponent<Animator>().speed = speed / 0.2f;
         initialYPos = UnityEngine.Random.Range(1f,50f);
         emi = GetComponent<ParticleSystem>().emission;
+        bubblesOff = BubbleParticlesOff();
     }
     IEnumerator BubbleParticlesOff()
     {
@@ -51,8 +53,9 @@ public class FishBehaviour : MonoBehaviour
             GetComponent<AudioFromAnim>().PlayAudioSFX(0, 0.3f);
             transform.GetChild(0).GetComponent<Animator>().SetTrigger("Boing");
 			emi.rateOverTime = 10;
-			StopCoroutine(BubbleParticlesOff());
-			StartCoroutine(BubbleParticlesOff()); 
+			StopCoroutine(bubblesOff);
+			bubblesOff = BubbleParticlesOff();
+			StartCoroutine(bubblesOff); 
             int randomCoin = UnityEngine.Random.Range(0,600);
             if (randomCoin == 0)
             {
@@ -90,7 +93,7 @@ public class FishBehaviour : MonoBehaviour
         float currentScaleY = transform.localScale.y;
         if (!escape)
         {
-            Vector3 pos = Vector3.zero;
+            Vector3 pos = transform.localPosition;
             if ((SystemInfo.deviceModel.Contains("iPhone") && !SystemInfo.deviceModel.Contains("iPhone10")) || (Camera.main.aspect <= 1.8f && Camera.main.aspect >= 1.7f))
             {
                 if (!Approximately(transform.localPosition.x, (-8.2f * Mathf.Sign(transform.localScale.x)), 0.1f))
@@ -246,21 +249,6 @@ public class FishBehaviour : MonoBehaviour
             }
             else if (Camera.main.aspect == 2)
             {
-                if (transform.localPosition.x >= (8.8f))
-                {
-                    transform.localPosition = new Vector3(8.8f, transform.localPosition.y, 0);
-                    transform.localScale = new Vector3(transform.localScale.x * -1, currentScaleY, 1);
-                    escapeVector.x = escapeVector.x * -1;
-                }
-                else if (transform.localPosition.x <= (-8.8f))
-                {
-                    transform.localPosition = new Vector3(-8.8f, transform.localPosition.y, 0);
-                    transform.localScale = new Vector3(transform.localScale.x * -1, currentScaleY, 1);
-                    escapeVector.x = escapeVector.x * -1;
-                }
-            }
-            else if(Camera.main.aspect >= 2.05f && Camera.main.aspect <= 2.06f)
-            {
                 if (transform.localPosition.x >= (9.58f))
                 {
                     transform.localPosition = new Vector3(9.58f, transform.localPosition.y, 0);
@@ -270,6 +258,21 @@ public class FishBehaviour : MonoBehaviour
                 else if (transform.localPosition.x <= (-9.58f))
                 {
                     transform.localPosition = new Vector3(-9.58f, transform.localPosition.y, 0);
+                    transform.localScale = new Vector3(transform.localScale.x * -1, currentScaleY, 1);
+                    escapeVector.x = escapeVector.x * -1;
+                }
+            }
+            else if(Camera.main.aspect >= 2.05f && Camera.main.aspect <= 2.06f)
+            {
+                if (transform.localPosition.x >= (8.8f))
+                {
+                    transform.localPosition = new Vector3(8.8f, transform.localPosition.y, 0);
+                    transform.localScale = new Vector3(transform.localScale.x * -1, currentScaleY, 1);
+                    escapeVector.x = escapeVector.x * -1;
+                }
+                else if (transform.localPosition.x <= (-8.8f))
+                {
+                    transform.localPosition = new Vector3(-8.8f, transform.localPosition.y, 0);
                     transform.localScale = new Vector3(transform.localScale.x * -1, currentScaleY, 1);
                     escapeVector.x = escapeVector.x * -1;
                 }

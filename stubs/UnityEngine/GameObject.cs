@@ -24,6 +24,11 @@ namespace UnityEngine
             }
         }
 
+        // Frees an asset's native memory (a texture's pixels); the blank art here holds none.
+        public static void Destroy(Object obj)
+        {
+        }
+
         public override string ToString()
         {
             return name + " (" + GetType().Name + ")";

@@ -495,7 +495,7 @@ public class MissedTapCat : MonoBehaviour
         while (transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x > 0.5f)
         {
             transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale = new Vector3(transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x - timeToScale, transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x - timeToScale, 1f);
-            transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale = new Vector3(transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x - timeToScale, transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x - timeToScale, 1f);
+            transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale = new Vector3(transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale.x - timeToScale, transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale.x - timeToScale, 1f);
             yield return new WaitForSeconds(0.083f);
         }
         transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale = new Vector3(0.5f, 0.5f, 1f);
@@ -796,6 +796,11 @@ public class MissedTapCat : MonoBehaviour
     IEnumerator TakePhoto()
     {
         yield return new WaitForEndOfFrame();
+        if (screenShot != null)
+        {
+            Destroy(sprite.sprite);
+            Destroy(screenShot);
+        }
         if ((SystemInfo.deviceModel.Contains("iPhone") && !SystemInfo.deviceModel.Contains("iPhone10")) || (Camera.main.aspect <= 1.8f && Camera.main.aspect >= 1.7f))
         {//iPhone 8, 8 plus, 6, 6S, 7, 7 Plus, SE (4, 5, 5S)
             rect = new Rect((float)Screen.width * 0.1f, (float)Screen.height * 0.15f, (float)Mathf.RoundToInt((float)Screen.width * 0.4052f), (float)Mathf.RoundToInt((float)Screen.height * 0.72f));
