@@ -9,6 +9,7 @@ public class FishGameAquarium : MonoBehaviour {
 	public Vector3 startPosition;
 	Vector3 finalPos = Vector3.zero;
 	ParticleSystem.EmissionModule emi;
+	IEnumerator bubblesOff;
 	public Sprite eyesOpen, eyesClosed;
 	public Animator coinJewelCount;
 	public AquariumGameLogic gameLogic;
@@ -19,6 +20,7 @@ public class FishGameAquarium : MonoBehaviour {
 
 		startPosition = transform.localPosition;
 		emi = GetComponent<ParticleSystem>().emission;
+		bubblesOff = BubbleParticlesOff();
 		
 		GetComponent<CircleCollider2D>().enabled = true;
 
@@ -79,8 +81,9 @@ public class FishGameAquarium : MonoBehaviour {
 			transform.GetChild(0).GetComponent<Animator>().SetTrigger("Boing");
 			emi.rateOverTime = 10f;
 			transform.GetChild(0).GetChild(0).GetChild(3).GetComponent<SpriteRenderer>().sprite = eyesClosed;
-			StopCoroutine(BubbleParticlesOff());
-			StartCoroutine(BubbleParticlesOff());
+			StopCoroutine(bubblesOff);
+			bubblesOff = BubbleParticlesOff();
+			StartCoroutine(bubblesOff);
 			if(lifeFish <= 0){
 				touched = true;
 				if(littleFish || bigFish){

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 public class LegendaryBehaviour : MonoBehaviour {
     ParticleSystem.EmissionModule emi; 
+    IEnumerator bubblesOff;
     public Animator jewelCoinCount;
 
     static List<Vector3> randomPositions = new List<Vector3>
@@ -34,6 +35,7 @@ public class LegendaryBehaviour : MonoBehaviour {
         }
 
         emi = GetComponent<ParticleSystem>().emission;
+        bubblesOff = BubbleParticlesOff();
 
         int randomPosIndx = Random.Range(0, randomPositions.Count);
         transform.localPosition = randomPositions[randomPosIndx];
@@ -70,8 +72,9 @@ public class LegendaryBehaviour : MonoBehaviour {
             transform.GetComponent<Animator>().SetTrigger("Touched");
 
             emi.rateOverTime = 10f;
-            StopCoroutine(BubbleParticlesOff());
-            StartCoroutine(BubbleParticlesOff());
+            StopCoroutine(bubblesOff);
+            bubblesOff = BubbleParticlesOff();
+            StartCoroutine(bubblesOff);
 
             int randomReward = Random.Range(0, 600);
             if (randomReward == 0)
@@ -104,6 +107,7 @@ public class LegendaryBehaviour : MonoBehaviour {
     void OnDisable()
     {
         EasyTouch.On_TouchStart -= On_TouchStart;
+        CancelInvoke("MoveFish");
     }
 
     void OnDestroy()
