@@ -708,7 +708,7 @@ public class GameLogic : MonoBehaviour
                         {
                             climateSelector = 2;
                         }
-                        else if (randomForClimate > 56 && randomForClimate <= 85)
+                        else if (randomForClimate > 55 && randomForClimate <= 85)
                         {
                             climateSelector = 4;
                         }
@@ -742,7 +742,7 @@ public class GameLogic : MonoBehaviour
                         {
                             climateSelector = 1;
                         }
-                        else if (randomForClimate > 56 && randomForClimate <= 85)
+                        else if (randomForClimate > 55 && randomForClimate <= 85)
                         {
                             climateSelector = 3;
                         }
@@ -783,7 +783,7 @@ public class GameLogic : MonoBehaviour
                         {
                             climateSelector = 1;
                         }
-                        else if (randomForClimate > 56 && randomForClimate <= 85)
+                        else if (randomForClimate > 55 && randomForClimate <= 85)
                         {
                             climateSelector = 3;
                         }
@@ -817,7 +817,7 @@ public class GameLogic : MonoBehaviour
                         {
                             climateSelector = 2;
                         }
-                        else if (randomForClimate > 56 && randomForClimate <= 85)
+                        else if (randomForClimate > 55 && randomForClimate <= 85)
                         {
                             climateSelector = 4;
                         }
