@@ -231,6 +231,13 @@ namespace Tests
             // Well past the change of scenery, the scene still runs cleanly, with the new climate's mountains.
             Assert.Contains($"sprite mountainsImages{after - 1},", session.Run("wait 30", "show mountainsBefore0"));
             Assert.DoesNotContain("Exception", session.Log);
+            // A change to rain plays the rain's sound on either of the scenery's two layers (the changes alternate them).
+            foreach (int climate in new[] { 1, 3, 1, 1, 3 })
+            {
+                EncryptedPlayerPrefs.SetInt("ActualClimate", climate);
+                session.Run("event climateLogic ChangeComponents");
+                Assert.Equal(climate == 3 ? "sfx2" : "sfx1", UnityEngine.Camera.main.GetComponents<UnityEngine.AudioSource>()[1].clip.name);
+            }
         }
     }
 }

@@ -593,6 +593,8 @@ public class ClimateLogic : MonoBehaviour
         //Nubes/Lluvia
         if (EncryptedPlayerPrefs.GetInt("ActualClimate") == 3)
         {
+            GetComponent<AudioFromAnim>().PlayAudioBackground1(0,0.1f);
+            GetComponent<AudioFromAnim>().PlayAudioBackground2(2,0.7f);
             ParticleSystem.MinMaxCurve starRateOverTime = starsParticle.rateOverTime;
             starRateOverTime.constantMin = 0;
             starRateOverTime.constantMax = 0;
@@ -812,14 +814,14 @@ public class ClimateLogic : MonoBehaviour
             {
                 cloudsRainy[i].SetBool(FadeNameHash, false);
             }
-            for (int i = 0; i < cloudsBefore.Length; i++)
-            {
-                cloudsBefore[i].GetComponent<SpriteRenderer>().sprite = cloudsImages[EncryptedPlayerPrefs.GetInt("ActualClimate")-1];
-                cloudsBefore[i].SetBool(FadeNameHash, true);
-            }
             for (int i = 0; i < cloudsAfter.Length; i++)
             {
-                cloudsAfter[i].SetBool(FadeNameHash, false);
+                cloudsAfter[i].GetComponent<SpriteRenderer>().sprite = cloudsImages[EncryptedPlayerPrefs.GetInt("ActualClimate")-1];
+                cloudsAfter[i].SetBool(FadeNameHash, true);
+            }
+            for (int i = 0; i < cloudsBefore.Length; i++)
+            {
+                cloudsBefore[i].SetBool(FadeNameHash, false);
             }
 
             star.gameObject.SetActive(true);
@@ -1118,7 +1120,7 @@ public class ClimateLogic : MonoBehaviour
             sunMoon.GetComponent<SpriteRenderer>().sprite = astrosImages[EncryptedPlayerPrefs.GetInt("ActualClimate")-1];
             sunMoon.transform.parent.localPosition = new Vector3(6.197f, 0, 0);
             sunMoon.transform.parent.localScale = new Vector3(1f, 1f, 1f);
-            sunMoon.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
+            sunMoon.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
             sunMoon.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
             sunMoon.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(1, 0.4117647f, 0.7764706f, 1);
             sunMoon.transform.GetChild(1).GetComponent<SpriteRenderer>().color = new Color(1, 0.4117647f, 0.7764706f, 1);
