@@ -90,7 +90,7 @@ public class RodButton : MonoBehaviour {
         for (int i = 0; i < transform.GetChild(4).childCount; i++) {
             transform.GetChild(4).GetChild(i).GetComponent<SpriteRenderer>().color = blueTag;
             transform.GetChild(4).GetChild(i).GetComponent<SpriteRenderer>().material = blackWhite;
-            transform.GetChild(4).GetComponent<SpriteRenderer>().sortingOrder = 13;
+            transform.GetChild(4).GetChild(i).GetComponent<SpriteRenderer>().sortingOrder = 13;
         }
     }
 

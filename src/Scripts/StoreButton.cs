@@ -49,7 +49,7 @@ public class StoreButton : MonoBehaviour {
 	// Use this for initialization
 	private void Start () {
 		// Set dimensions of objects at the beginning of the game
-		originalSize = transform.localScale;
+		originalSize = transform.GetChild (2).localScale;
 		// Ad button
 		AdChecker ();
 	}

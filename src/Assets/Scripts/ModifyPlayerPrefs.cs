@@ -97,6 +97,11 @@ public class ModifyPlayerPrefs : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        CloudServices.KeyValueStoreDidInitialiseEvent -= KeyValueStoreDidInitialiseEvent;
+    }
+
     void KeyValueStoreDidInitialiseEvent(bool _success)
     {
         if (_success)
@@ -332,6 +337,7 @@ public class ModifyPlayerPrefs : MonoBehaviour
         EncryptedPlayerPrefs.SetInt("FishestoLevel", 1);
         EncryptedPlayerPrefs.SetInt("TotalCapture", 1);
         char[] fish = EncryptedPlayerPrefs.GetString("FishNumbers").ToCharArray();
+        fish[0] = '1';
         EncryptedPlayerPrefs.SetString("FishNumbers", new string(fish));
     }
 

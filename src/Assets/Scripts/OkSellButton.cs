@@ -313,6 +313,11 @@ public class OkSellButton : MonoBehaviour
             backgroundCamera.orthographicSize = 6;
             mountains.transform.localPosition = new Vector3(-6.87f, -.77f, 0);
         }
+        else if ((Camera.main.aspect >= 1.401f) && (Camera.main.aspect <= 1.43f)) //Jersey nexus y android normal
+        {
+            backgroundCamera.orthographicSize = 5;
+            mountains.transform.localPosition = new Vector3(-6.87f, -.77f, 0);
+        }
         level.winMiniGame = true;
         
         cats[0].transform.localPosition = new Vector3(-.13f, -2.19f, 0);

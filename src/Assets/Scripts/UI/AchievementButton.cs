@@ -429,7 +429,7 @@ public class AchievementButton : MonoBehaviour
         }
 
         transform.GetChild(2).GetComponent<Animator>().SetBool("Toing", false);
-        transform.GetChild(2).GetComponent<Animator>().enabled = false;
+        transform.GetChild(2).GetComponent<Animator>().enabled = true;
 
         int notifCounter = 0;
 

@@ -468,7 +468,7 @@ public class BaitButton : MonoBehaviour
                 centralTag.transform.GetChild(2).GetComponent<EasyFontTextMesh>().Size = 0.35f;
             }
 
-            if (baitType == 1)
+            if (baitType == 0)
             {
                 climateCircle.gameObject.SetActive(false);
             }
