@@ -117,7 +117,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; set; } = 1;
     }
 
     public class AudioSource : Behaviour
@@ -126,7 +125,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public bool loop { get; set; }
         public float pitch { get; set; } = 1;
-        public float time => 0;
         public float volume { get; set; } = 1;
 
         public void Play() => isPlaying = true;

@@ -661,8 +661,7 @@ public class GameLogic : MonoBehaviour
     public IEnumerator MusicLoop()
     {
         Camera.main.transform.GetChild(0).GetComponent<AudioSource>().Play();
-        yield return new WaitUntil(() => Camera.main.transform.GetChild(0).GetComponent<AudioSource>().time >=
-                                         Camera.main.transform.GetChild(0).GetComponent<AudioSource>().clip.length);
+        yield return new WaitUntil(() => !Camera.main.transform.GetChild(0).GetComponent<AudioSource>().isPlaying);
         musicLoop = MusicLoop();
         StartCoroutine(musicLoop);
     }
