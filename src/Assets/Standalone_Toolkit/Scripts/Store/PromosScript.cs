@@ -1,4 +1,3 @@
-using System.Globalization;
 using System;
 using System.Collections;
 using System.Collections.Generic;
