@@ -14,7 +14,7 @@ namespace Play
             Engine.Aliases["catUnlocked"] = "catsUnlocked";
             Engine.Aliases["ConfirmButton.totalBait"] = "baitsAquired";
             Engine.Aliases["OkSellButton.level"] = "levelButton";
-            Engine.Aliases["PromosScript.dailyRewards"] = "dailyRewardsButton";
+            Engine.Aliases["PromoButton.dailyRewards"] = "dailyRewardsButton";
             Engine.Aliases["TreasureButton.dailyRewardButton"] = "dailyRewardsButton";
             Engine.Aliases["TreasureButton.fadeDailyReward"] = "fadeDailyRewards";
             Engine.Aliases["DailyRewardsButton.idleChests"] = "treasure1,treasure2,treasure3";
