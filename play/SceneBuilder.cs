@@ -1,5 +1,5 @@
 // The start program's scene builder: the objects of the game's one scene that hold its scripts, under the
-// names the game's fields use, with the inspector values the jobs need. Everything else the scene
+// names the game's fields use, with the inspector values the game needs. Everything else the scene
 // would give (other objects named by fields, blank art) the engine stand-in fills in at load.
 using System.Linq;
 using UnityEngine;
