@@ -59,9 +59,9 @@ namespace Play
             // A fish's description: its stars are the banner's child 4.
             var description = Object("fishDescriptionBanner", Object("fishDescriptionFrame", null, false));
             var cancel = Button<CancelFishDescription>("cancelFishDescription", description);
-            var describe = Object("arrowsFishDescription", description);
-            Button<ArrowsFishDescription>("arrowDescriptionLeft", describe).climateSprites = Blanks<Sprite>("climate", 6);
-            var right = Button<ArrowsFishDescription>("arrowDescriptionRight", describe);
+            var descriptionArrows = Object("arrowsFishDescription", description);
+            Button<ArrowsFishDescription>("arrowDescriptionLeft", descriptionArrows).climateSprites = Blanks<Sprite>("climate", 6);
+            var right = Button<ArrowsFishDescription>("arrowDescriptionRight", descriptionArrows);
             right.leftRight = true;
             right.climateSprites = Blanks<Sprite>("climate", 6);
             cancel.puppetFishParent = Object("puppetFishParent", description);
