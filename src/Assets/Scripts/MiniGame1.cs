@@ -606,18 +606,18 @@ public class MiniGame1 : MonoBehaviour
 
 					if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 					{
-						bool conditional = false;
+						bool fishWaiting = false;
 
 						for (int i = 1; i < 4; i++)
 						{
 							if (EncryptedPlayerPrefs.HasKey("PossibleCaptureFish" + i))
 							{
-								conditional = true;
+								fishWaiting = true;
 								break;
 							}
 						}
 
-						if (!conditional)
+						if (!fishWaiting)
 						{
 							NPBinding.Utility.SetApplicationIconBadgeNumber(0);
 						}
@@ -879,18 +879,18 @@ public class MiniGame1 : MonoBehaviour
 				CancelInvoke("MoveFish");
 				if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 				{
-					bool conditional = false;
+					bool fishWaiting = false;
 
 					for (int i = 1; i < 4; i++)
 					{
 						if (EncryptedPlayerPrefs.HasKey("PossibleCaptureFish" + i))
 						{
-							conditional = true;
+							fishWaiting = true;
 							break;
 						}
 					}
 
-					if (!conditional)
+					if (!fishWaiting)
 					{
 						NPBinding.Utility.SetApplicationIconBadgeNumber(0);
 					}
@@ -927,18 +927,18 @@ public class MiniGame1 : MonoBehaviour
 				CancelInvoke("MoveFish");
 				if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 				{
-					bool conditional = false;
+					bool fishWaiting = false;
 
 					for (int i = 1; i < 4; i++)
 					{
 						if (EncryptedPlayerPrefs.HasKey("PossibleCaptureFish" + i))
 						{
-							conditional = true;
+							fishWaiting = true;
 							break;
 						}
 					}
 
-					if (!conditional)
+					if (!fishWaiting)
 					{
 						NPBinding.Utility.SetApplicationIconBadgeNumber(0);
 					}
