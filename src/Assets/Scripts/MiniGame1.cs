@@ -800,28 +800,28 @@ public class MiniGame1 : MonoBehaviour
 			}
 		}
 
-		var s = new Vector3();
+		var cameraTarget = new Vector3();
 
 		if (GameLogic.Instance.fishes.Count > fishId)
 		{
-			s = new Vector3(Mathf.Clamp(-1.75f * (1 - ((fish.transform.localPosition.x - 1.316f) / 5.224f)), -1.75f, 0), Mathf.Clamp(-0.57f * (1 - ((fish.transform.localPosition.x - 1.316f) / 5.224f)), -0.57f, 0), 0);
+			cameraTarget = new Vector3(Mathf.Clamp(-1.75f * (1 - ((fish.transform.localPosition.x - 1.316f) / 5.224f)), -1.75f, 0), Mathf.Clamp(-0.57f * (1 - ((fish.transform.localPosition.x - 1.316f) / 5.224f)), -0.57f, 0), 0);
 			bgCamera.orthographicSize = Mathf.Clamp(Mathf.Lerp(bgCamera.orthographicSize, 3.72f + ((orthoSize - 3.72f) * (fish.transform.localPosition.x - 1.316f) / 5.224f), Time.deltaTime), 3.72f, orthoSize);
 		}
 		else
 		{
 			if (SystemInfo.deviceModel.Contains("iPad") || (Camera.main.aspect >= 1.3f && Camera.main.aspect <= 1.4f))
 			{
-				s = new Vector3(Mathf.Clamp(-3.5f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -3.5f, 0), Mathf.Clamp(-0.49f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -0.4935355f, 0), 0);
+				cameraTarget = new Vector3(Mathf.Clamp(-3.5f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -3.5f, 0), Mathf.Clamp(-0.49f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -0.4935355f, 0), 0);
 				bgCamera.orthographicSize = Mathf.Clamp(Mathf.Lerp(bgCamera.orthographicSize, 4.5f + ((orthoSize - 4.5f) * (fish.transform.localPosition.x - 1.316f) / 6.904f), Time.deltaTime), 4.5f, orthoSize);
 			}
 			else
 			{
-				s = new Vector3(Mathf.Clamp(-3.34f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -3.34f, 0), Mathf.Clamp(-0.4935355f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -0.4935355f, 0), 0);
+				cameraTarget = new Vector3(Mathf.Clamp(-3.34f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -3.34f, 0), Mathf.Clamp(-0.4935355f * (1 - ((fish.transform.localPosition.x - 1.316f) / 6.904f)), -0.4935355f, 0), 0);
 				bgCamera.orthographicSize = Mathf.Clamp(Mathf.Lerp(bgCamera.orthographicSize, 3.72f + ((orthoSize - 3.72f) * (fish.transform.localPosition.x - 1.316f) / 6.904f), Time.deltaTime), 3.72f, orthoSize);
 			}
 		}
 
-		bgCamera.transform.localPosition = Vector3.Slerp(bgCamera.transform.localPosition, s, Time.deltaTime);
+		bgCamera.transform.localPosition = Vector3.Slerp(bgCamera.transform.localPosition, cameraTarget, Time.deltaTime);
 
 		Vector3 m1 = new Vector3(Mathf.Clamp(mountains1Position.x - ((Camera.main.aspect * 0.4f) / 1.778667f) * (1 - ((fish.transform.localPosition.x - 1.316f) / 5.224f)), (mountains1Position.x - ((Camera.main.aspect * 0.4f) / 1.778667f)), mountains1Position.x), mountains1Position.y, 0);
 		mountains1.localPosition = Vector3.MoveTowards(mountains1.localPosition, m1, Time.deltaTime);
