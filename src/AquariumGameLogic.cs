@@ -7,7 +7,7 @@ public class AquariumGameLogic : MonoBehaviour {
 	public static int score;
 	int choose, lapse, numberfish;
 	Vector3 finalPos;
-	Vector3 startFishPosition, startFishRotation;
+	Vector3 startFishPosition, startFishScale;
 	public GameObject worm, pauseButton, piranhasGameParent, endComponents;
 	public HomeMiniGameAquarium homeButton;
 	public EasyFontTextMesh scoreNumberText;
@@ -106,19 +106,19 @@ public class AquariumGameLogic : MonoBehaviour {
 		choose = Random.Range(0, 4);
 		switch(choose){
 			case 0:
-				startFishRotation = Vector3.one;
+				startFishScale = Vector3.one;
 				startFishPosition = new Vector3(-15, Random.Range(-6, 4), 0);
 				break;
 			case 1:
-				startFishRotation = Vector3.one;
+				startFishScale = Vector3.one;
 				startFishPosition = new Vector3(Random.Range(-12, -5), -7, 0);
 				break;
 			case 2:
-				startFishRotation = new Vector3(-1f, 1f, 1f);
+				startFishScale = new Vector3(-1f, 1f, 1f);
 				startFishPosition = new Vector3(Random.Range(12, 5), -7, 0);
 				break;
 			case 3:
-				startFishRotation = new Vector3(-1f, 1f, 1f);
+				startFishScale = new Vector3(-1f, 1f, 1f);
 				startFishPosition = new Vector3(15, Random.Range(-6, 4), 0);
 				break;
 		}
@@ -127,7 +127,7 @@ public class AquariumGameLogic : MonoBehaviour {
 			if(!piranhasGameParent.transform.GetChild(piranhas).gameObject.activeSelf){
 				
 				piranhasGameParent.transform.GetChild(piranhas).localPosition = startFishPosition;
-				piranhasGameParent.transform.GetChild(piranhas).localScale = startFishRotation;
+				piranhasGameParent.transform.GetChild(piranhas).localScale = startFishScale;
 				piranhasGameParent.transform.GetChild(piranhas).LookAt(Vector3.zero);
 				
 				if(choose == 2 || choose == 3){
