@@ -2,67 +2,67 @@ using UnityEngine;
 
 public class AudioFromAnim : MonoBehaviour {
     public AudioClip[] sound;
-    private static AudioSource[] mainCamera;
+    private static AudioSource[] cameraSources;
 
     void Awake() {
-        mainCamera = Camera.main.GetComponents<AudioSource>();
+        cameraSources = Camera.main.GetComponents<AudioSource>();
     }
 
     public void PlayAudioBackground1(int audioToPlay, float volume) {
         if (sound != null) {
-            mainCamera[0].clip = sound[audioToPlay];
+            cameraSources[0].clip = sound[audioToPlay];
             if (PlayerPrefs.GetInt("SFX") == 1) {
-                mainCamera[0].volume = volume;
+                cameraSources[0].volume = volume;
             } else {
-                mainCamera[0].volume = 0;
+                cameraSources[0].volume = 0;
             }
-            mainCamera[0].Play();
+            cameraSources[0].Play();
         }
     }
 
     public void PlayAudioBackground2(int audioToPlay, float volume) {
         if (sound != null) {
-            mainCamera[1].clip = sound[audioToPlay];
+            cameraSources[1].clip = sound[audioToPlay];
             if (PlayerPrefs.GetInt("SFX") == 1) {
-                mainCamera[1].volume = volume;
+                cameraSources[1].volume = volume;
             } else {
-                mainCamera[1].volume = 0;
+                cameraSources[1].volume = 0;
             }
-            mainCamera[1].Play();
+            cameraSources[1].Play();
         }
     }
 
     public void PlayAudioSFX(int audioToPlay, float volume = 1f) {
         if (sound != null && PlayerPrefs.GetInt("SFX") == 1) {
-            mainCamera[2].PlayOneShot(sound[audioToPlay], volume);
+            cameraSources[2].PlayOneShot(sound[audioToPlay], volume);
         }
     }
 
 
     public void PlayAudioSFX2(int audioToPlay, float volume) {
         if (sound != null) {
-            mainCamera[3].clip = sound[audioToPlay];
+            cameraSources[3].clip = sound[audioToPlay];
 
 			if (PlayerPrefs.GetInt("SFX") == 1) {
-                mainCamera[3].volume = volume;
+                cameraSources[3].volume = volume;
             } else {
-                mainCamera[3].volume = 0;
+                cameraSources[3].volume = 0;
             }
-            mainCamera[3].Play();
+            cameraSources[3].Play();
         }
     }
 
     public void PlayAudioSFX3(int audioToPlay, float volume, float pitch) {
         if (sound != null) {
-            mainCamera[4].clip = sound[audioToPlay];
+            cameraSources[4].clip = sound[audioToPlay];
 
 			if (PlayerPrefs.GetInt("SFX") == 1) {
-                mainCamera[4].volume = volume;
-				mainCamera[4].pitch = pitch;
+                cameraSources[4].volume = volume;
+				cameraSources[4].pitch = pitch;
             } else {
-                mainCamera[4].volume = 0;
+                cameraSources[4].volume = 0;
             }
-            mainCamera[4].Play();
+            cameraSources[4].Play();
         }
     }
 
@@ -71,27 +71,27 @@ public class AudioFromAnim : MonoBehaviour {
 		float audioVolumeFloat = ((float)char.GetNumericValue (audioToPlay [1])) / 10;
 
 		if (sound != null && PlayerPrefs.GetInt("SFX") == 1) {
-			mainCamera[2].PlayOneShot(sound[audioLocationInt], audioVolumeFloat);
+			cameraSources[2].PlayOneShot(sound[audioLocationInt], audioVolumeFloat);
 		}
 	}
 
     public void PlayAudioLoop(int audioToPlay, float volume) {
         if (sound != null) {
-            mainCamera[5].clip = sound[audioToPlay];
+            cameraSources[5].clip = sound[audioToPlay];
             if (PlayerPrefs.GetInt("SFX") == 1) {
-                mainCamera[5].volume = volume;
+                cameraSources[5].volume = volume;
             } else {
-                mainCamera[5].volume = 0;
+                cameraSources[5].volume = 0;
             }
-            if (!mainCamera[5].isPlaying) {
-                mainCamera[5].Play();
+            if (!cameraSources[5].isPlaying) {
+                cameraSources[5].Play();
             }
         }
     }
 
     public void StopAudioLoop() {
         if (sound != null) {
-            mainCamera[5].Stop();
+            cameraSources[5].Stop();
         }
     }
 }
