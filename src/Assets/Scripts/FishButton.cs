@@ -62,15 +62,15 @@ public class FishButton : MonoBehaviour
         }
         else
         {
-            int count0 = 0;
+            int capturedBefore = 0;
             for (int i = fishNumber - 1; i >= 0; i--)
             {
                 if (fishCapture[i] != ('0'))
                 {
-                    count0 = 1;
+                    capturedBefore = 1;
                 }
             }
-            if (count0 == 1)
+            if (capturedBefore == 1)
             {
                 arrowsFishDescription.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
             }
@@ -79,15 +79,15 @@ public class FishButton : MonoBehaviour
                 arrowsFishDescription.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
             }
 
-            int count1 = 0;
+            int capturedAfter = 0;
             for (int i = fishNumber + 1; i < fishCapture.Length; i++)
             {
                 if (fishCapture[i] != ('0'))
                 {
-                    count1 = 1;
+                    capturedAfter = 1;
                 }
             }
-            if (count1 == 1)
+            if (capturedAfter == 1)
             {
                 arrowsFishDescription.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
             }
