@@ -489,13 +489,13 @@ public class MissedTapCat : MonoBehaviour
 
     IEnumerator ScalePupils()
     {
-        float timeToScale = 0.116f;
+        float scaleStep = 0.116f;
         transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale = new Vector3(0.7f, 0.7f, 1f);
         transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale = new Vector3(0.7f, 0.7f, 1f);
         while (transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x > 0.5f)
         {
-            transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale = new Vector3(transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x - timeToScale, transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x - timeToScale, 1f);
-            transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale = new Vector3(transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale.x - timeToScale, transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale.x - timeToScale, 1f);
+            transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale = new Vector3(transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x - scaleStep, transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale.x - scaleStep, 1f);
+            transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale = new Vector3(transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale.x - scaleStep, transform.GetChild(5).GetChild(4).GetChild(0).transform.localScale.x - scaleStep, 1f);
             yield return new WaitForSeconds(0.083f);
         }
         transform.GetChild(5).GetChild(2).GetChild(0).transform.localScale = new Vector3(0.5f, 0.5f, 1f);
