@@ -1505,9 +1505,8 @@ public class CatsButton : MonoBehaviour
             obj.enabled = false;
         }
 
-        int random = 0;
         sellGarbageButton.GetComponent<SellGarbageButton>().catSlot = catNumber;
-        random = UnityEngine.Random.Range(0, garbageImage.Length);
+        int random = UnityEngine.Random.Range(0, garbageImage.Length);
         garbageBanner.transform.GetChild(3).GetComponent<SpriteRenderer>().sprite = garbageImage[random];
         garbageBanner.transform.GetChild(4).GetComponent<EasyFontTextMesh>().Text = LocalizationText.GetText("GarbageName" + random);
         garbageBanner.transform.GetChild(6).GetComponent<EasyFontTextMesh>().Text = LocalizationText.GetText("GarbageDescription" + random);
