@@ -118,9 +118,7 @@ public class PromoButton : MonoBehaviour
 
 	void CountDown() //Invoke que se reinicia cada dia. Partes de logica de Día y noche según promo banner.
 	{
-		int actualDaytime;
-		DateTime Daytime = DateTime.Now;
-		actualDaytime = int.Parse(Daytime.ToString("HHmm"));
+		int actualDaytime = int.Parse(DateTime.Now.ToString("HHmm"));
 
         #region LastDayLogged Control
 		var actual = DateTime.Now.Date;
@@ -140,9 +138,7 @@ public class PromoButton : MonoBehaviour
 			{
 				if (actualDaytime >= 1800 || actualDaytime <= 0559) //Cambia si es de noche
 				{
-					int randomClimate;
-
-					randomClimate = UnityEngine.Random.Range(0, 101);
+					int randomClimate = UnityEngine.Random.Range(0, 101);
 					// 55% - Scattered
 					// 30% - Broken
 					// 15% - Overcast
@@ -181,9 +177,7 @@ public class PromoButton : MonoBehaviour
 			}
 			else if (EncryptedPlayerPrefs.GetInt("DayNight") == 1 && actualDaytime >= 0600 && actualDaytime <= 1759) //Si el tiempo del juego es de noche
 			{
-				int randomClimate;
-
-				randomClimate = UnityEngine.Random.Range(0, 101);
+				int randomClimate = UnityEngine.Random.Range(0, 101);
 				// 55% - Scattered
 				// 30% - Broken
 				// 15% - Overcast
