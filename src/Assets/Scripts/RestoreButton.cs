@@ -53,9 +53,9 @@ public class RestoreButton : MonoBehaviour {
 				s = s.PadRight (f.Length, '0');
 				for (int k = 0; k < f.Length; k++) {
 					if (char.GetNumericValue (s [k]) < char.GetNumericValue (f [k])) {
-						char[] fick = s.ToCharArray ();
-						fick [k] = f [k];
-						s = new string (fick);
+						char[] digits = s.ToCharArray ();
+						digits [k] = f [k];
+						s = new string (digits);
 					}
 				}
 			}
