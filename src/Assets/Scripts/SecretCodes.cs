@@ -111,8 +111,8 @@ public class SecretCodes : MonoBehaviour {
 			EncryptedPlayerPrefs.SetInt ("GearUnlock", EncryptedPlayerPrefs.GetInt("GearUnlock") + 6);
 			catUnlocked.AchievementProgressLogic ();
 			gearUnlocked.AchievementProgressLogic ();
-			double a = ((double)EncryptedPlayerPrefs.GetInt ("CatCollection") / (double) NPBinding.GameServices.GetNoOfStepsForCompletingAchievement ("Now the whole gang is complete!")) * 100;
-			NPBinding.GameServices.ReportProgressWithGlobalID ("Now the whole gang is complete!", a, ( bool _success, string _error) => {
+			double progress = ((double)EncryptedPlayerPrefs.GetInt ("CatCollection") / (double) NPBinding.GameServices.GetNoOfStepsForCompletingAchievement ("Now the whole gang is complete!")) * 100;
+			NPBinding.GameServices.ReportProgressWithGlobalID ("Now the whole gang is complete!", progress, ( bool _success, string _error) => {
 				if (_success)
 				{
 					Debug.Log("Achievement finished successfully.");
