@@ -64,8 +64,7 @@ public class BottleButton : MonoBehaviour {
         GetComponent<AudioFromAnim>().PlayAudioSFX2(2, 1f);
         CoinParticle.CallNonStaticEmission(10, 1);
         GetComponent<AudioFromAnim>().PlayAudioSFX3(0, 1f, 1f);
-        int randomCoins = 0;
-        randomCoins = Random.Range(1, 4);
+        int randomCoins = Random.Range(1, 4);
         switch (randomCoins)
         {
             case 1:
