@@ -195,8 +195,7 @@ public class FishBehaviour : MonoBehaviour
         }
         else
         {
-            Vector3 pos = Vector3.zero;
-            pos = Vector3.MoveTowards(transform.localPosition, new Vector3(transform.localPosition.x + (escapeVector.x * 1.8f), (startHeight + (Mathf.Sin(Time.time + initialYPos) / 2) + escapeVector.y * 40), 0), fastSpeed * Time.deltaTime);
+            Vector3 pos = Vector3.MoveTowards(transform.localPosition, new Vector3(transform.localPosition.x + (escapeVector.x * 1.8f), (startHeight + (Mathf.Sin(Time.time + initialYPos) / 2) + escapeVector.y * 40), 0), fastSpeed * Time.deltaTime);
             fastSpeed = Mathf.Lerp(fastSpeed, speed, fastSpeed * Time.deltaTime);
             transform.GetChild(0).GetChild(0).GetComponent<Animator>().speed = fastSpeed / 0.2f;
             escapeVector.y = escapeVector.y * deaccelerationFactor;
