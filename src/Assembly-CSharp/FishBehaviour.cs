@@ -79,9 +79,9 @@ public class FishBehaviour : MonoBehaviour
         {
             if (Vector3.Distance(gesture.GetTouchToWordlPoint(10,false,bgCamera), transform.position) < 2)
             {
-                Vector3 fishToTouch = gesture.GetTouchToWordlPoint(10,false,bgCamera);
+                Vector3 touchPoint = gesture.GetTouchToWordlPoint(10,false,bgCamera);
                 escape = true;
-                escapeVector = Vector3.Normalize(transform.position - fishToTouch);
+                escapeVector = Vector3.Normalize(transform.position - touchPoint);
                 fastSpeed = 3;
                 transform.GetChild(0).GetChild(0).GetComponent<Animator>().speed = fastSpeed / 0.2f;
                 transform.localScale = new Vector3(Mathf.Abs(transform.localScale.x) * -Mathf.Sign(escapeVector.x), transform.localScale.y, 1);
