@@ -8,10 +8,10 @@ public class FishEvents : MonoBehaviour
 
     private void OnEnable()
     {
-        var a = transform.GetChild(0).GetComponent<SpriteRenderer>().color;
-        a.a = 1f;
+        var color = transform.GetChild(0).GetComponent<SpriteRenderer>().color;
+        color.a = 1f;
         transform.GetChild(0).GetComponent<Animator>().enabled = false;
-        transform.GetChild(0).GetComponent<SpriteRenderer>().color = a;
+        transform.GetChild(0).GetComponent<SpriteRenderer>().color = color;
     }
 
 
