@@ -33,9 +33,9 @@ public class MiniGames : MonoBehaviour
     IEnumerator ActivateBanner()
     {
 
-        foreach (Collider2D i in transform.parent.GetComponentsInChildren<Collider2D>())
+        foreach (Collider2D collider in transform.parent.GetComponentsInChildren<Collider2D>())
         {
-            i.enabled = false;
+            collider.enabled = false;
         }
 
         foreach (Collider2D col in aquariumFishesParent.transform.GetComponentsInChildren<Collider2D>())
