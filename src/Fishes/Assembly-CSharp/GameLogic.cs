@@ -367,17 +367,17 @@ public class GameLogic : MonoBehaviour
             GetComponent<AudioFromAnim>().PlayAudioSFX3(0,0.5f,1.3f);
             balloons[tutorialTexts.CatSizeBalloon()].GetComponent<Animator>().SetBool("Grow", true);
             balloons[tutorialTexts.CatSizeBalloon()].transform.GetChild(0).GetComponent<EasyFontTextMesh>().Text = tutorialTexts.CatNodeText();
-            SpriteRenderer[] sprRenders69 = balloons[tutorialTexts.CatSizeBalloon()].GetComponentsInChildren<SpriteRenderer>();
+            SpriteRenderer[] sprRenders = balloons[tutorialTexts.CatSizeBalloon()].GetComponentsInChildren<SpriteRenderer>();
             
-            for (int i = 0; i < sprRenders69.Length; i++)
+            for (int i = 0; i < sprRenders.Length; i++)
             {
                 if (tutorialTexts.CatColorBalloon() == 0)
                 {
-                    sprRenders69[i].color = Color.white;
+                    sprRenders[i].color = Color.white;
                 }
                 else
                 {
-                    sprRenders69[i].color = new Color(1f / 255f, 172f / 255f, 202f / 255f);
+                    sprRenders[i].color = new Color(1f / 255f, 172f / 255f, 202f / 255f);
                 }
             }
         }
@@ -417,17 +417,17 @@ public class GameLogic : MonoBehaviour
             catButton1.GetComponent<CatsButton>().StartCoroutine(catButton1.GetComponent<CatsButton>().ActivateGearBanner());
             GetComponent<AudioFromAnim>().PlayAudioSFX3(0,0.5f,1.3f);
             balloons[tutorialTexts.CatSizeBalloon()].transform.GetChild(0).GetComponent<EasyFontTextMesh>().Text = tutorialTexts.CatNodeText();
-            SpriteRenderer[] sprRenders67 = balloons[tutorialTexts.CatSizeBalloon()].GetComponentsInChildren<SpriteRenderer>();
+            SpriteRenderer[] sprRenders = balloons[tutorialTexts.CatSizeBalloon()].GetComponentsInChildren<SpriteRenderer>();
             
-            for (int i = 0; i < sprRenders67.Length; i++)
+            for (int i = 0; i < sprRenders.Length; i++)
             {
                 if (tutorialTexts.CatColorBalloon() == 0)
                 {
-                    sprRenders67[i].color = Color.white;
+                    sprRenders[i].color = Color.white;
                 }
                 else
                 {
-                    sprRenders67[i].color = new Color(1f / 255f, 172f / 255f, 202f / 255f);
+                    sprRenders[i].color = new Color(1f / 255f, 172f / 255f, 202f / 255f);
                 }
             }
 
@@ -499,17 +499,17 @@ public class GameLogic : MonoBehaviour
             }
             balloons[tutorialTexts.CatSizeBalloon()].GetComponent<Animator>().SetBool("Grow", true);
             balloons[tutorialTexts.CatSizeBalloon()].transform.GetChild(0).GetComponent<EasyFontTextMesh>().Text = tutorialTexts.CatNodeText();
-            SpriteRenderer[] sprRenders65 = balloons[tutorialTexts.CatSizeBalloon()].GetComponentsInChildren<SpriteRenderer>();
+            SpriteRenderer[] sprRenders = balloons[tutorialTexts.CatSizeBalloon()].GetComponentsInChildren<SpriteRenderer>();
             
-            for (int i = 0; i < sprRenders65.Length; i++)
+            for (int i = 0; i < sprRenders.Length; i++)
             {
                 if (tutorialTexts.CatColorBalloon() == 0)
                 {
-                    sprRenders65[i].color = Color.white;
+                    sprRenders[i].color = Color.white;
                 }
                 else
                 {
-                    sprRenders65[i].color = new Color(1f / 255f, 172f / 255f, 202f / 255f);
+                    sprRenders[i].color = new Color(1f / 255f, 172f / 255f, 202f / 255f);
                 }
             }
 
@@ -539,17 +539,17 @@ public class GameLogic : MonoBehaviour
             tutorialButton.GetComponent<TutorialButton>().deactivateObjects[11].gameObject.SetActive(true);
             balloons[tutorialTexts.CatSizeBalloon()].GetComponent<Animator>().SetBool("Grow", true);
             balloons[tutorialTexts.CatSizeBalloon()].transform.GetChild(0).GetComponent<EasyFontTextMesh>().Text = tutorialTexts.CatNodeText();
-            SpriteRenderer[] sprRenders68 = balloons[tutorialTexts.CatSizeBalloon()].GetComponentsInChildren<SpriteRenderer>();
+            SpriteRenderer[] sprRenders = balloons[tutorialTexts.CatSizeBalloon()].GetComponentsInChildren<SpriteRenderer>();
             
-            for (int i = 0; i < sprRenders68.Length; i++)
+            for (int i = 0; i < sprRenders.Length; i++)
             {
                 if (tutorialTexts.CatColorBalloon() == 0)
                 {
-                    sprRenders68[i].color = Color.white;
+                    sprRenders[i].color = Color.white;
                 }
                 else
                 {
-                    sprRenders68[i].color = new Color(1f / 255f, 172f / 255f, 202f / 255f);
+                    sprRenders[i].color = new Color(1f / 255f, 172f / 255f, 202f / 255f);
                 }
             }
 
@@ -953,32 +953,32 @@ public class GameLogic : MonoBehaviour
         
         if (!EncryptedPlayerPrefs.HasKey("DailyFishes0"))
         {
-            int[] dayCompatibility = new int[5];
+            int[] dailyFishes = new int[5];
             for (int i = 0; i < 5; i++)
             {
-                dayCompatibility[i] = climateFishes[Random.Range(0, climateFishes.Count)];
-                EncryptedPlayerPrefs.SetInt("DailyFishes" + i, dayCompatibility[i]);
-                climateFishes.Remove(dayCompatibility[i]);
+                dailyFishes[i] = climateFishes[Random.Range(0, climateFishes.Count)];
+                EncryptedPlayerPrefs.SetInt("DailyFishes" + i, dailyFishes[i]);
+                climateFishes.Remove(dailyFishes[i]);
             }
 
-            for (int i = 0; i < dayCompatibility.Length; i++)
+            for (int i = 0; i < dailyFishes.Length; i++)
             {
                 for (int y = 0; y < weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).childCount; y++)
                 {
                     weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(y).GetComponent<SpriteRenderer>().sprite = null;
                 }
 
-                for (int b = 0; b < fishes[dayCompatibility[i]].partName.Length; b++)
+                for (int b = 0; b < fishes[dailyFishes[i]].partName.Length; b++)
                 {
-                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().sprite = fishes[dayCompatibility[i]].sprites[b];
-                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).localPosition = fishes[dayCompatibility[i]].assetsPositions[b];
-                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).name = fishes[dayCompatibility[i]].partName[b];
-                    if (dayCompatibility[i] == 59 && b == 3)
+                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().sprite = fishes[dailyFishes[i]].sprites[b];
+                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).localPosition = fishes[dailyFishes[i]].assetsPositions[b];
+                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).name = fishes[dailyFishes[i]].partName[b];
+                    if (dailyFishes[i] == 59 && b == 3)
                     {
                         weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).localScale = new Vector3(1.204f,1.204f,1);
                     }
-                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().sortingOrder = fishes[dayCompatibility[i]].sortLayer[b] + 11;
-                    if (fishes[dayCompatibility[i]].isMirrored && fishes[dayCompatibility[i]].partName[b].Contains("Right"))
+                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().sortingOrder = fishes[dailyFishes[i]].sortLayer[b] + 11;
+                    if (fishes[dailyFishes[i]].isMirrored && fishes[dailyFishes[i]].partName[b].Contains("Right"))
                     {
                         weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().flipX = true;
                     }
@@ -990,7 +990,7 @@ public class GameLogic : MonoBehaviour
 
                 char[] fishesCaptured = EncryptedPlayerPrefs.GetString("FishNumbers").ToCharArray();
 
-                if (fishesCaptured[dayCompatibility[i]] == '0')
+                if (fishesCaptured[dailyFishes[i]] == '0')
                 {
                     SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>(true);
                     foreach (var x in sprRendersDaily)
@@ -1003,24 +1003,24 @@ public class GameLogic : MonoBehaviour
         }
         else
         {
-            int[] dayCompatibility = new int[5];
-            for (int i = 0; i < dayCompatibility.Length; i++)
+            int[] dailyFishes = new int[5];
+            for (int i = 0; i < dailyFishes.Length; i++)
             {
-                dayCompatibility[i] = EncryptedPlayerPrefs.GetInt("DailyFishes" + i);
+                dailyFishes[i] = EncryptedPlayerPrefs.GetInt("DailyFishes" + i);
             }
-            for (int i = 0; i < dayCompatibility.Length; i++)
+            for (int i = 0; i < dailyFishes.Length; i++)
             {
-                for (int b = 0; b < fishes[dayCompatibility[i]].partName.Length; b++)
+                for (int b = 0; b < fishes[dailyFishes[i]].partName.Length; b++)
                 {
-                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().sprite = fishes[dayCompatibility[i]].sprites[b];
-                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).localPosition = fishes[dayCompatibility[i]].assetsPositions[b];
-                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).name = fishes[dayCompatibility[i]].partName[b];
-                    if (dayCompatibility[i] == 59 && b == 3)
+                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().sprite = fishes[dailyFishes[i]].sprites[b];
+                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).localPosition = fishes[dailyFishes[i]].assetsPositions[b];
+                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).name = fishes[dailyFishes[i]].partName[b];
+                    if (dailyFishes[i] == 59 && b == 3)
                     {
                         weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).localScale = new Vector3(1.204f,1.204f,1);
                     }
-                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().sortingOrder = fishes[dayCompatibility[i]].sortLayer[b] + 11;
-                    if (fishes[dayCompatibility[i]].isMirrored && fishes[dayCompatibility[i]].partName[b].Contains("Right"))
+                    weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().sortingOrder = fishes[dailyFishes[i]].sortLayer[b] + 11;
+                    if (fishes[dailyFishes[i]].isMirrored && fishes[dailyFishes[i]].partName[b].Contains("Right"))
                     {
                         weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetChild(b).GetComponent<SpriteRenderer>().flipX = true;
                     }
@@ -1032,7 +1032,7 @@ public class GameLogic : MonoBehaviour
 
                 char[] fishesCaptured = EncryptedPlayerPrefs.GetString("FishNumbers").ToCharArray();
 
-                if (fishesCaptured[dayCompatibility[i]] == '0')
+                if (fishesCaptured[dailyFishes[i]] == '0')
                 {
                     SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>(true);
                     foreach (var x in sprRendersDaily)
@@ -1054,17 +1054,17 @@ public class GameLogic : MonoBehaviour
     //Daily fish that have been captured.
     public void CheckCaughtDaily()
     {
-        int[] dayCompatibility = new int[5];
+        int[] dailyFishes = new int[5];
         char[] fishesCaptured = EncryptedPlayerPrefs.GetString("FishNumbers").ToCharArray();
         
-        for (int i = 0; i < dayCompatibility.Length; i++)
+        for (int i = 0; i < dailyFishes.Length; i++)
         {
-            dayCompatibility[i] = EncryptedPlayerPrefs.GetInt("DailyFishes" + i);
+            dailyFishes[i] = EncryptedPlayerPrefs.GetInt("DailyFishes" + i);
         }
 
-        for (int i = 0; i < dayCompatibility.Length; i++)
+        for (int i = 0; i < dailyFishes.Length; i++)
         {
-            if (fishesCaptured[dayCompatibility[i]] != '0')
+            if (fishesCaptured[dailyFishes[i]] != '0')
             {
                 SpriteRenderer[] sprRendersDaily = weatherBanner.transform.GetChild(7).GetChild(i).GetChild(0).GetComponentsInChildren<SpriteRenderer>(true);
                 foreach (var x in sprRendersDaily)
@@ -1210,13 +1210,13 @@ public class GameLogic : MonoBehaviour
             randomForFish = -2;
             possibleFish = -2;
 
-            List<int> legacyChecker = new List<int>();
-            char[] checkLegacy = EncryptedPlayerPrefs.GetString("FishNumbers").ToCharArray();
-            for (int i = 0; i < checkLegacy.Length - 6; i++)
+            List<int> noCaughtFishes = new List<int>();
+            char[] fishesCaptured = EncryptedPlayerPrefs.GetString("FishNumbers").ToCharArray();
+            for (int i = 0; i < fishesCaptured.Length - 6; i++)
             {
-                if ((int) Char.GetNumericValue(checkLegacy[i]) == 0)
+                if ((int) Char.GetNumericValue(fishesCaptured[i]) == 0)
                 {
-                    legacyChecker.Add((int)checkLegacy[i]);
+                    noCaughtFishes.Add((int)fishesCaptured[i]);
                 }
             }
             
