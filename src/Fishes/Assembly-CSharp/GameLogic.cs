@@ -1156,7 +1156,7 @@ public class GameLogic : MonoBehaviour
                             _xPosition = 9.83f + ((fillAquarium.Count - getAstronomicals) / 2 * 1.44f) - Mathf.Floor(i / 2) * 1.44f;
                         }
                     }
-                    _yPosition = 3.37f - ((float)(33.689f / (fillAquarium.Count - getAstronomicals)) * i);
+                    _yPosition = 3.37f - ((33.689f / (fillAquarium.Count - getAstronomicals)) * i);
 
                     aquariumFishesParent.transform.GetChild(i).GetComponent<FishBehaviour>().speed = UnityEngine.Random.Range(0.5f, 1.2f);
                     aquariumFishesParent.transform.GetChild(i).GetComponent<FishBehaviour>().startHeight = _yPosition;
@@ -1530,8 +1530,7 @@ public class GameLogic : MonoBehaviour
             
             if (possibleFish != -1)
             {
-                int _probability = 0;
-                _probability = Random.Range(1, 101);
+                int _probability = Random.Range(1, 101);
                 if (_probability <= 50)
                 {
                     levelFish = 1;
