@@ -372,8 +372,7 @@ public class CatCharacterButton : MonoBehaviour {
 		} else {
 			if (EncryptedPlayerPrefs.GetInt ("CatSelected" + gearCat) != catType && inUse == false) {
 				EncryptedPlayerPrefs.SetInt ("CatSelected" + gearCat, catType);
-				int rand = 0;
-				rand = Random.Range (1, 3);
+				int rand = Random.Range (1, 3);
 				GetComponent <AudioFromAnim> ().PlayAudioSFX (rand, 1f);
 				for (int i = 0; i < 3; i++) {
 					if (transform.parent.parent.GetChild(i).GetChild (0).GetComponent <CatCharacterButton> ().selected == true) {
