@@ -28,8 +28,7 @@ public class SellGarbageButton : MonoBehaviour
       transform.parent.GetComponent<Animator>().SetBool("Grow", false);
       CoinParticle.particlePosition = transform.GetChild(0).position;
       CoinParticle.CallNonStaticEmission(10,1);
-      var random = 0;
-      random = Random.Range(40,76);
+      var random = Random.Range(40,76);
       GetComponent<AudioFromAnim>().PlayAudioSFX2(1,1);
       EncryptedPlayerPrefs.SetInt("coin_currency_ID", EncryptedPlayerPrefs.GetInt("coin_currency_ID") + random);
       cats.transform.GetChild(catSlot - 1).GetChild(2).GetChild(0).GetComponent<Animator>().SetInteger("RandomIdle", 0);
