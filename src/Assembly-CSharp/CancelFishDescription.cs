@@ -51,18 +51,18 @@ public class CancelFishDescription : MonoBehaviour
         }
         else
         {
-            char[] fishDate = EncryptedPlayerPrefs.GetString("FishNumbers").ToCharArray();
+            char[] totalFishes = EncryptedPlayerPrefs.GetString("FishNumbers").ToCharArray();
             puppetFishParent.transform.GetChild(0).GetComponent<Animator>().Rebind();
             puppetFishParent.transform.GetChild(0).GetComponent<Animator>().enabled = false;
-            int per = (ArrowsFishDescription.currentFish - (fishDate.Length - 6));
-            puppetFishParent.transform.GetChild(0).parent = legendaryFishesButtons.transform.GetChild(per).GetChild(1);
-            legendaryFishesButtons.transform.GetChild(per).GetChild(1).GetChild(0).localScale = new Vector3(0.7f, 0.7f, 1);
-            legendaryFishesButtons.transform.GetChild(per).GetChild(1).GetChild(0).localPosition = Vector3.zero;
+            int index = (ArrowsFishDescription.currentFish - (totalFishes.Length - 6));
+            puppetFishParent.transform.GetChild(0).parent = legendaryFishesButtons.transform.GetChild(index).GetChild(1);
+            legendaryFishesButtons.transform.GetChild(index).GetChild(1).GetChild(0).localScale = new Vector3(0.7f, 0.7f, 1);
+            legendaryFishesButtons.transform.GetChild(index).GetChild(1).GetChild(0).localPosition = Vector3.zero;
             foreach (SpriteRenderer renderer in legendaryFishesButtons.transform.GetChild(ArrowsFishDescription.currentFish % 15).GetChild(1).GetComponentsInChildren<SpriteRenderer>())
             {
                 renderer.sortingOrder -= 12;               
             }
-            if (ArrowsFishDescription.currentFish == (fishDate.Length - 4))
+            if (ArrowsFishDescription.currentFish == (totalFishes.Length - 4))
             {
                 for(int i = 0; i < 4; i++)
                 {
